@@ -1,0 +1,24 @@
+using System;
+using System.Reflection;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace EvsaTra.Extensions
+{
+    [ContentProperty("Source")]
+    public class ImageResourceExtension : IMarkupExtension
+    {
+        public string Source { get; set; }
+
+        public object ProvideValue(IServiceProvider serviceProvider)
+        {
+            if (Source == null)
+            {
+                return null;
+            }
+
+            return Xamarin.Forms.ImageSource.FromResource(Source, typeof(ImageResourceExtension).GetTypeInfo().Assembly);
+        }
+    }
+}

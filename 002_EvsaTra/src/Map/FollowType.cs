@@ -1,0 +1,7 @@
+namespace EvsaTra.Map {
+  public enum FollowType {
+    Follow,
+    FollowRotate,
+    Free
+  }
+}

@@ -1,0 +1,5 @@
+namespace EvsaTra.Map {
+  public interface IPreviewMapBase {
+    bool LiteMode { get; set; }
+  }
+}

@@ -1,0 +1,9 @@
+using PropertyChanged;
+
+namespace EvsaTra.Models
+{
+  [AddINotifyPropertyChangedInterface]
+  public partial class RecordingItem
+  {
+  }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace EvsaTra.Services
+{
+    public class AppStateChangedEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace EvsaTra.Services
+{
+	public interface IGpsStatusService
+	{
+		Task<bool> PromptGpsEnableAsync();
+	}
+}

@@ -1,0 +1,8 @@
+namespace EvsaTra.Services.Interfaces
+{
+    public interface IBatteryService
+    {
+        public void StartSetting();
+        public bool CheckIsIgnoringBatteryOptimizations();
+    }
+}

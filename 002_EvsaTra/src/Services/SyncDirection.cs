@@ -1,0 +1,7 @@
+namespace EvsaTra.Services
+{
+    public enum SyncDirection
+    {
+        Push, Pull
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using EvsaTra.Core;
+using Plugin.Geolocator.Abstractions;
+
+namespace EvsaTra.Tracking
+{
+    [EvsaTra.Core.Annotations.Preserve(AllMembers = true)]
+    public static class TrackCalculationExtensions
+    {
+        public static double CalculateGradient(this Position proposedPosition, Position previousPosition, double? distanceToPrevious = null)
+        {
+            var distance = distanceToPrevious ?? GeolocatorUtils.CalculateDistance(proposedPosition, previousPosition, GeolocatorUtils.DistanceUnits.Kilometers) * 1000;
+            
+            return Math.Atan(Math.Abs(proposedPosition.Altitude - previousPosition.Altitude) / distance) * 180 / Math.PI;
+        }
+
+        public static double CalculateGradient(double elevationDiff, double distanceToPrevious)
+        {
+            return Math.Atan(elevationDiff / distanceToPrevious) * 180 / Math.PI;
+        }
+    }
+}

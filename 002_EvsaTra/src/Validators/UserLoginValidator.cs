@@ -1,0 +1,26 @@
+using FluentValidation;
+using FluentValidation.Results;
+using EvsaTra.Common.Extensions;
+using EvsaTra.Resources;
+using EvsaTra.ViewModels.Startup;
+using ZiP.App.Mvvm.Validators;
+using ZiP.Logging;
+using EvsaTra.Core.Annotations;
+
+namespace EvsaTra.Validators
+{
+    public class UserLoginValidator : AbstractValidator<UserLoginModel>
+    {
+        [Preserve]
+        public UserLoginValidator()
+        {
+            RuleFor(x => x.UserNameOrEmail)
+                .NotEmpty()
+                .WithName(x => AppResources.UserEmail);
+
+            RuleFor(x => x.Password)
+                .NotEmpty()
+                .WithName(x => AppResources.UserPassword);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Microsoft.Extensions.Logging;
+
+using EvsaTra.ViewModels.Base;
+
+namespace EvsaTra.ViewModels.Equipment
+{
+    public class EquipmentEditViewModel : EvsaTraViewModelBase
+    {
+        public EquipmentEditViewModel(ILoggerFactory loggerFactory)
+            : base(loggerFactory)
+        {
+        }
+
+        public void LoadEquipment(string equipmentId)
+        {
+        }
+    }
+}

@@ -1,0 +1,368 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Acr.UserDialogs;
+using AutoMapper;
+using GalaSoft.MvvmLight;
+using Microsoft.Extensions.Logging;
+using EvsaTra.Common.Messaging;
+using EvsaTra.Common.Persistence;
+using EvsaTra.Config;
+using EvsaTra.Core.Annotations;
+using EvsaTra.Models;
+using EvsaTra.Repository;
+using EvsaTra.Resources;
+using EvsaTra.Services;
+using EvsaTra.ViewModels.Base;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace EvsaTra.ViewModels.Recordings
+{
+    public static class IListInsertIntoSortedListExtensions
+    {
+        public static void InsertIntoSortedList<T>(this IList<T> list, T value) where T : IComparable<T>
+        {
+            InsertIntoSortedList(list, value, (a, b) => a.CompareTo(b));
+        }
+
+        public static void InsertIntoSortedList<T>(this IList<T> list, T value, Comparison<T> comparison)
+        {
+            var iFirst = 0;
+            var iLast = list.Count;
+            while (iLast > iFirst)
+            {
+                var iMiddle = iFirst + (iLast - iFirst) / 2;
+                var middle = list[iMiddle];
+
+                var comparisonResult = comparison(middle, value);
+                if (comparisonResult == 0)
+                {
+                    list.Insert(iMiddle, value); // value already exists in list, inserts value before value already in list.
+                    return;
+                }
+
+                if (comparisonResult < 0)
+                {
+                    iFirst = iMiddle + 1;
+                }
+                else
+                {
+                    iLast = iMiddle;
+                }
+            }
+
+            list.Insert(iFirst, value);
+        }
+
+
+        public static void InsertIntoSortedList(this IList list, IComparable value)
+        {
+            InsertIntoSortedList(list, value, (a, b) => a.CompareTo(b));
+        }
+
+        public static void InsertIntoSortedList(this IList list, IComparable value, Comparison<IComparable> comparison)
+        {
+            int iFirst = 0;
+            int iLast = list.Count;
+            while (iLast > iFirst)
+            {
+                int iMiddle = iFirst + (iLast - iFirst) / 2;
+                IComparable middle = (IComparable) list[iMiddle];
+
+                int comparisonResult = comparison(middle, value);
+                if (comparisonResult == 0)
+                {
+                    list.Insert(iMiddle, value); // value already exists in list, inserts value before value already in list.
+                    return;
+                }
+
+                if (comparisonResult < 0)
+                {
+                    iFirst = iMiddle + 1;
+                }
+                else
+                {
+                    iLast = iMiddle;
+                }
+            }
+
+            list.Insert(iFirst, value);
+        }
+    }
+
+    public class RecordingsViewModel : EvsaTraViewModelBase
+    {
+        private IDisposable activityDeleteDisposable;
+
+        [Preserve]
+        public RecordingsViewModel(ILoggerFactory loggerFactory) : base(loggerFactory)
+        {
+            Items = new ObservableCollection<RecordingItem>();
+            activityDeleteDisposable = MessagingCenter.Subscribe<RecordingsDetailViewModel, string>
+                (this, RecordingsDetailViewModel.ActivityDeletedMessageDefinition, ActivityDeleted);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            
+            activityDeleteDisposable.Dispose();
+        }
+
+        private void ActivityDeleted(RecordingsDetailViewModel rdvm, string activityId)
+        {
+            var index = Items.IndexOf(x => x.Id == activityId);
+            if(index >= 0)
+                Items.RemoveAt(index);
+        }
+
+        private ObservableCollection<RecordingItem> items;
+
+        public ObservableCollection<RecordingItem> Items
+        {
+            get => items;
+            private set
+            {
+                if (Equals(Items, value))
+                    return;
+                items = value;
+                RaisePropertyChanged(nameof(HasItems));
+                RaisePropertyChanged(nameof(Items));
+            }
+        }
+
+
+        public ICommand TapRecord => CreateAsyncCommand<RecordingItem>(async x =>
+        {
+            if (x != null)
+                await Shell.Current.GoToAsync($"//recordings/details?activityId={x.Id}");
+        });
+
+        private DateTime? lastSync;
+
+        public ICommand SyncLastWeek
+        {
+            get
+            {
+                return CreateAsyncCommand(async () => { await SyncActivities(TimeSpan.FromDays(7)); },
+                    !IsBusy, nameof(SyncLastWeek));
+            }
+        }
+
+        public ICommand SyncActivitiesCommand =>
+            CreateAsyncCommand(async () =>
+                {
+                    try 
+                    {
+                        string[] options =
+                        {
+                            AppResources.TimeRangeLastWeek,
+                            AppResources.TimeRangeLastYear,
+                            AppResources.TimeRangeAll
+                        };
+                        var s = await Dialogs.ActionSheetAsync(AppResources.CommonSync, AppResources.CommonCancel, null, null, options);
+
+                        int index = Array.IndexOf(options, s);
+
+                        TimeSpan duration;
+                        switch (index)
+                        {
+                            case 0:
+                                duration = TimeSpan.FromDays(7);
+                                break;
+                            
+                            case 1:
+                                duration = TimeSpan.FromDays(365);
+                                break;
+                            
+                            case 2:
+                                duration = TimeSpan.FromDays(36500);
+                                break;
+                            default:
+                                return;
+                        }
+
+                        await SyncActivities(duration);
+                    }
+                    finally
+                    {
+                        IsBusy = false;
+                    }
+                },
+                !IsBusy, nameof(SyncActivitiesCommand));
+
+        public ICommand DeleteCommand => CreateAsyncCommand<RecordingItem>(async x =>
+        {
+            var success = x != null;
+            if (success) 
+                success = await ActivityService.DeleteActivity(x.Id);
+
+            if (success)
+            {
+                Snackbar.ShowSuccess(AppResources.RecordingsDeleteSuccess);
+                Items.Remove(x);
+                RaisePropertyChanged(nameof(Items));
+                RaisePropertyChanged(nameof(HasItems));
+            }
+            else
+                Snackbar.ShowError(AppResources.RecordingsDeleteError);
+        });
+
+        private async Task SyncActivities(TimeSpan duration, bool silent = false)
+        {
+            IsBusy = true;
+            
+            if (!NetworkStatusService.NotifyIfNoInternetConnectionAvailable())
+            {
+                IsBusy = false;
+                return;
+            }
+
+            IProgressDialog progressDialog = null;
+
+            var result = false;
+            try
+            {
+                lastSync = DateTime.Now;
+                var cts = new CancellationTokenSource();
+                if (!silent)
+                {
+                    progressDialog = Dialogs.Progress(new ProgressDialogConfig
+                    {
+                        Title = AppResources.RecordingsSyncingActivities,
+                        IsDeterministic = false,
+                        CancelText = AppResources.CommonCancel,
+                        OnCancel = () =>
+                        {
+                            IsBusy = false;
+                            cts.Cancel();
+                        }
+                    });
+
+                    progressDialog.PercentComplete = 10;
+                }
+
+                void OnProgress(SyncProgress s)
+                {
+                    if (silent)
+                        return;
+
+                    Device.InvokeOnMainThreadAsync(() =>
+                    {
+                        if (s.Direction == SyncDirection.DOWN)
+                        {
+                            var percent = 10 + (s.Index / (s.Total * 1.0)) * 50.0;
+                            if (progressDialog != null)
+                                progressDialog.PercentComplete = (int) percent;
+                        }
+                        else
+                        {
+                            if (progressDialog != null)
+                                progressDialog.PercentComplete = 80;
+                        }
+                    });
+                }
+
+                result = await ActivityService.SyncAllActivies(DateTimeOffset.Now.AddDays(1), duration.Add(TimeSpan.FromDays(1)), cts.Token, new Progress<SyncProgress>(OnProgress));
+
+                //update the Items List with the received values
+                var itemsFromDb = await LoadItemsFromDatabase(CancellationToken.None, MapperFactory());
+                var newItems = itemsFromDb.Where(x => !Items.Contains(x));
+
+                // Mark all item which already are in the sqlite db as IsSync.
+                foreach (var recordingItem in Items.Where(x => itemsFromDb.Contains(x)))
+                {
+                    recordingItem.IsSync = true;
+                }
+                // Insert the new items to the list which don't exist already.
+                foreach (var recordingItem in newItems)
+                {
+                    Items.InsertIntoSortedList(recordingItem);
+                }
+                RaisePropertyChanged(nameof(Items));
+                RaisePropertyChanged(nameof(HasItems));
+            }
+            catch (Exception e)
+            {
+                Logger.LogError(e, "Error syncing activities");
+            }
+            finally
+            {
+                if (progressDialog != null)
+                {
+                    progressDialog.PercentComplete = 100;
+                    progressDialog.Hide();
+                }
+            }
+
+
+            IsBusy = false;
+
+            if (!silent)
+            {
+                if (result)
+                    Snackbar.ShowSuccess(AppResources.RecordingsSyncActivitesSuccess);
+                else
+                    Snackbar.ShowError(AppResources.RecordingsSyncActivitiesError);
+            }
+        }
+
+
+        public bool HasItems => Items?.Count > 0;
+
+        public override async Task OnAppearingAsync(CancellationToken arg)
+        {
+            try
+            {
+                var mapper = MapperFactory();
+
+                var list = await LoadItemsFromDatabase(arg, mapper);
+
+                if (Items.Count == 0 || list.Count != Items.Count)
+                {
+                    Items = new ObservableCollection<RecordingItem>(list.OrderByDescending(x => x.StartDate));
+                }
+
+                RaisePropertyChanged(nameof(Items));
+                RaisePropertyChanged(nameof(HasItems));
+
+                if (NetworkStatusService.IsInternetConnectionAvailable && AppSettings.UseAutomaticSync && NetworkStatusService.IsWifiInternetConnectionAvailable)
+                {
+                    if (!lastSync.HasValue || (DateTime.Now - lastSync.Value) >= TimeSpan.FromMinutes(5))
+                        await SyncActivities(TimeSpan.FromDays(7), true);
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.LogError(e, "Failed to load/refresh Records");
+                Snackbar.ShowError(AppResources.RecordingsLoadRecordingsError);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+        private async Task<List<RecordingItem>> LoadItemsFromDatabase(CancellationToken arg, IMapper mapper)
+        {
+            return await Task.Run(async () =>
+            {
+                var activities = await (await DataAccess.Instance).GetActivitiesRecord();
+
+                var list = new List<RecordingItem>();
+                foreach (var activity in activities)
+                {
+                    list.Add(mapper.Map<RecordingItem>(activity));
+                }
+
+                return list;
+            }, arg);
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Runtime.CompilerServices;
+using EvsaTra.Common.Persistence.Model;
+using EvsaTra.Map;
+using EvsaTra.Resources;
+using EvsaTra.Styles;
+using EvsaTra.ViewModels.Cockpit;
+using EvsaTra.Views.Shared;
+using Xamarin.CommunityToolkit.UI.Views;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Xaml;
+
+namespace EvsaTra.Views.Cockpit
+{
+[global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+[global::Xamarin.Forms.QueryPropertyAttribute("ActivityId", "activityId")]
+public partial class ActivityFinishedPage : global::EvsaTra.Views.MvvmContentPage<global::EvsaTra.ViewModels.Cockpit.ActivityFinishedViewModel> {
+	
+	string _activityId;
+	public string ActivityId {
+		get => _activityId;
+		set
+		{
+			if (string.Equals(_activityId, value, StringComparison.Ordinal))
+				return;
+
+			_activityId = value;
+			OnActivityIdChanged();
+			OnPropertyChanged(nameof(ActivityId));
+		}
+	}
+	
+	public ActivityFinishedPage()
+	{
+		InitializeComponent ();
+	}
+
+	private void Slider_OnValueChanged(object sender, ValueChangedEventArgs e)
+	{
+		//devia be a discrete slider
+		var newStep = Math.Round(e.NewValue / 1);
+		Slider.Value = newStep * 1;
+	}
+
+	public async void OnActivityIdChanged()
+	{
+		await ViewModel.Init(ActivityId);
+	}
+}
+}

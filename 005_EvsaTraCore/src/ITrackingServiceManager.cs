@@ -1,0 +1,67 @@
+using System;
+using System.Threading.Tasks;
+
+namespace EvsaTra.Core
+{
+    /// <summary>
+    /// ITrackingServiceManager specifies a manager to control an activity. The Manager has got
+    /// separate Interfaces for the view and start/stop control. The one for the start/stop control is
+    /// managing the TrackingService.
+    /// </summary>
+    public interface ITrackingServiceManager
+    {
+        // Summary:
+        //     The live tracking ActivityId
+        long? ActivityId { get; set; }
+
+        // Summary:
+        //     Indicates, if the tracking service is paused, tracking or not active.
+        TrackingStatus Status { get; }
+
+        // Summary:
+        //     Indicates, which SportType is tracked now.
+        SportTypesEnum SportType { get; }
+
+        /// <summary>
+        /// Observable for IEvsaTraTrackingService status change
+        /// </summary>
+        IObservable<TrackingStatusChanged>
+            StatusChangedObservable { get; set; }
+
+        /// <summary>
+        /// These observables have setters; subscribers attached to an earlier instance receive
+        /// nothing from a replacement.
+        /// </summary>
+        IObservable<IPosition> PositionObservable { get; set; }
+
+        IObservable<KeyfigureData> KeyfigureObservable { get; set; }
+
+        /// <summary>
+        /// StartService and StopService govern the service itself, separate from the activity calls
+        /// that change Status.
+        /// </summary>
+        void StartService();
+
+        /// <summary>
+        /// Start or resume an Activity
+        /// </summary>
+        Task ResumeActivity();
+
+        /// <summary>
+        /// Pause an activity
+        /// </summary>
+        Task PauseActivity();
+
+        // Summary:
+        //     Start a new activity, so start tracking as the first step of a new activity (which
+        //     has still to be uploaded).
+        Task StartActivity(SportTypesEnum sportType);
+
+        /// <summary>
+        /// Stop an activity which means to stop tracking
+        /// </summary>
+        Task StopActivity();
+
+        void StopService();
+    }
+}

@@ -1,0 +1,12 @@
+using EvsaTra.Core.Utils;
+
+ 
+namespace EvsaTra.Core
+{
+    public class TrackingServiceManager
+    {
+        public TrackingServiceManager()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace EvsaTra.Sensors
+{
+    public interface IBluetoothStatusService
+    {
+        Task<bool> PromptEnableBluetoothAsync();
+    }
+}

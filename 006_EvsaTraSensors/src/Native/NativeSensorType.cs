@@ -1,0 +1,8 @@
+namespace EvsaTra.Sensors.Native
+{
+    public enum NativeSensorType
+    {
+        Pedometer,
+        AmbientTemperature = 2
+    }
+}

@@ -1,0 +1,16 @@
+namespace SportPortal.Core.FieldTesting
+{
+    public enum ComponentAttributeType
+    {
+        Auto,
+        NumericInt,
+        NumericDouble,
+        Rating,
+        FreeText,
+        Options,
+        Bool,
+        Date,
+        Select,
+        RichText
+    }
+}

@@ -1,0 +1,9 @@
+namespace SportPortal.Core.FieldTesting
+{
+    public enum FieldTestMediaType
+    {
+        Photo,
+        Video,
+        File
+    }
+}

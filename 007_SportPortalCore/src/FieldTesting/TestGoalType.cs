@@ -1,0 +1,10 @@
+namespace SportPortal.Core.FieldTesting
+{
+    public enum TestGoalType
+    {
+        Rating,
+        Bool,
+        Number,
+        FreeText
+    }
+}

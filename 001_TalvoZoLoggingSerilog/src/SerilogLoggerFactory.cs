@@ -25,6 +25,13 @@ namespace TalvoZo.Logging.Serilog
             _serilogLoggerProvider.Dispose();
         }
 
+        /// <summary>
+        /// Serilog's sinks are set on its logger; other providers are not taken.
+        /// </summary>
+        public void AddProvider(ILoggerProvider provider)
+        {
+        }
+
         public ILogger CreateLogger(string categoryName)
         {
             return _serilogLoggerProvider.CreateLogger(categoryName);

@@ -4,7 +4,8 @@ namespace EvsaTra.Config
 {
     public static class AppConstants
     {
-        public const string EvsaTraBaseUrl = "https://www.trainingportal.example";
+        // EVSATRA_BASE_URL points the app at another portal, such as the local replacement.
+        public static readonly string EvsaTraBaseUrl = Environment.GetEnvironmentVariable("EVSATRA_BASE_URL") ?? "https://www.trainingportal.example";
         public static Uri EvsaTraBaseUri => new Uri(EvsaTraBaseUrl);
 
         public static readonly string ClientId = Xamarin.Forms.Device.RuntimePlatform == "Android" ? "XamarinFormsAndroidApp" : "XamarinFormsiOSApp";

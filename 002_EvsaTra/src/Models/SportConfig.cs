@@ -194,51 +194,51 @@ namespace EvsaTra.Models
             {
                 switch (sportType)
                 {
-                    case SportTypesEnum.Wheelcore:
+                    case SportTypesEnum.bicycle:
                         return Icon.icon_s_bike;
-                    case SportTypesEnum.MTB:
+                    case SportTypesEnum.mountainbike:
                         return Icon.icon_mountainbike;
-                    case SportTypesEnum.Racingbike:
+                    case SportTypesEnum.racingbicycle:
                         return Icon.icon_racingbike;
-                    case SportTypesEnum.Running:
+                    case SportTypesEnum.run:
                         return Icon.icon_running;
-                    case SportTypesEnum.Hiking:
+                    case SportTypesEnum.hike:
                         return Icon.icon_hike;
-                    case SportTypesEnum.Swimming:
+                    case SportTypesEnum.swim:
                         return Icon.icon_swim;
-                    case SportTypesEnum.Spinning:
+                    case SportTypesEnum.spinning:
                         return Icon.icon_spinning;
-                    case SportTypesEnum.NordicWalking:
+                    case SportTypesEnum.nordicwalking:
                         return Icon.icon_nordicwalking;
-                    case SportTypesEnum.Walking:
+                    case SportTypesEnum.walking:
                         return Icon.icon_walking;
-                    case SportTypesEnum.ElipticalTrainer:
+                    case SportTypesEnum.elliptical:
                         return Icon.icon_s_elleptical;
-                    case SportTypesEnum.InlineSkating:
+                    case SportTypesEnum.skating:
                         return Icon.icon_skating;
-                    case SportTypesEnum.CrossCountrySkiing:
+                    case SportTypesEnum.classicskiing:
                         return Icon.icon_s_crosscountryskiing;
-                    case SportTypesEnum.DownhillSkiing:
+                    case SportTypesEnum.skialpin:
                         return Icon.icon_skialpin;
-                    case SportTypesEnum.Motorcycling:
+                    case SportTypesEnum.motorbike:
                         return Icon.icon_motorbike;
-                    case SportTypesEnum.DrivingCars:
+                    case SportTypesEnum.car:
                         return Icon.icon_s_car;
-                    case SportTypesEnum.HorseRiding:
+                    case SportTypesEnum.horseriding:
                         return Icon.icon_s_horseriding;
-                    case SportTypesEnum.RollerSkating:
+                    case SportTypesEnum.inlineskating:
                         return Icon.icon_s_inlineskating;
-                    case SportTypesEnum.Snowshoeing:
+                    case SportTypesEnum.snowshoeing:
                         return Icon.icon_s_snowshoeing;
-                    case SportTypesEnum.IceSkating:
+                    case SportTypesEnum.iceskating:
                         return Icon.icon_s_iceskating;
-                    case SportTypesEnum.KickScooting:
+                    case SportTypesEnum.kickbike:
                         return Icon.icon_s_kickbike;
-                    case SportTypesEnum.Golfing:
+                    case SportTypesEnum.golf:
                         return Icon.icon_s_golf;
-                    case SportTypesEnum.Snowboarding:
+                    case SportTypesEnum.snowboard:
                         return Icon.icon_s_snowboard;
-                    case SportTypesEnum.Other:
+                    case SportTypesEnum.other:
                         return Icon.icon_g_other;
                     default:
                         return Icon.icon_g_other;

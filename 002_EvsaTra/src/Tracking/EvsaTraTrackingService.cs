@@ -43,7 +43,7 @@ namespace EvsaTra.Tracking
         private uint? totalSteps;
         private readonly TrackCalculationParameters trackCalculationParameters;
 
-        public SportTypesEnum SportType { get; set; } = SportTypesEnum.Walk;
+        public SportTypesEnum SportType { get; set; } = SportTypesEnum.walking;
 
         [Preserve]
         public EvsaTraTrackingService(ILoggerFactory loggerFactory, IPositionService locator, IEvsaTraSensorService sensorService)

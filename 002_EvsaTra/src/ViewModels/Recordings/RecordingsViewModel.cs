@@ -17,10 +17,96 @@ using Xamarin.CommunityToolkit;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Forms;
+using System.Collections;
+using System.Threading;
+using Acr.UserDialogs;
+using GalaSoft.MvvmLight;
+using Microsoft.Extensions.Logging;
+using EvsaTra.Common.Messaging;
+using EvsaTra.Common.Persistence;
+using EvsaTra.Config;
+using EvsaTra.Core.Annotations;
+using EvsaTra.Repository;
+using EvsaTra.Resources;
+using EvsaTra.Services;
+using EvsaTra.ViewModels.Base;
+using Xamarin.Forms.Internals;
 
 namespace EvsaTra.ViewModels.Recordings
 {
-    public class RecordingsViewModel : ZiP.App.MvvmViewModel
+    public static class IListInsertIntoSortedListExtensions
+    {
+        public static void InsertIntoSortedList<T>(this IList<T> list, T value) where T : IComparable<T>
+        {
+            InsertIntoSortedList(list, value, (a, b) => a.CompareTo(b));
+        }
+
+        public static void InsertIntoSortedList<T>(this IList<T> list, T value, Comparison<T> comparison)
+        {
+            var iFirst = 0;
+            var iLast = list.Count;
+            while (iLast > iFirst)
+            {
+                var iMiddle = iFirst + (iLast - iFirst) / 2;
+                var middle = list[iMiddle];
+
+                var comparisonResult = comparison(middle, value);
+                if (comparisonResult == 0)
+                {
+                    list.Insert(iMiddle, value); // value already exists in list, inserts value before value already in list.
+                    return;
+                }
+
+                if (comparisonResult < 0)
+                {
+                    iFirst = iMiddle + 1;
+                }
+                else
+                {
+                    iLast = iMiddle;
+                }
+            }
+
+            list.Insert(iFirst, value);
+        }
+
+
+        public static void InsertIntoSortedList(this IList list, IComparable value)
+        {
+            InsertIntoSortedList(list, value, (a, b) => a.CompareTo(b));
+        }
+
+        public static void InsertIntoSortedList(this IList list, IComparable value, Comparison<IComparable> comparison)
+        {
+            int iFirst = 0;
+            int iLast = list.Count;
+            while (iLast > iFirst)
+            {
+                int iMiddle = iFirst + (iLast - iFirst) / 2;
+                IComparable middle = (IComparable) list[iMiddle];
+
+                int comparisonResult = comparison(middle, value);
+                if (comparisonResult == 0)
+                {
+                    list.Insert(iMiddle, value); // value already exists in list, inserts value before value already in list.
+                    return;
+                }
+
+                if (comparisonResult < 0)
+                {
+                    iFirst = iMiddle + 1;
+                }
+                else
+                {
+                    iLast = iMiddle;
+                }
+            }
+
+            list.Insert(iFirst, value);
+        }
+    }
+
+    public class RecordingsViewModel : EvsaTraViewModelBase
     {
         #region private Variable
 
@@ -32,7 +118,7 @@ namespace EvsaTra.ViewModels.Recordings
 
         #region constructor
 
-        public RecordingsViewModel(ServiceProvider provider)
+        public RecordingsViewModel(ServiceProvider provider, ILoggerFactory loggerFactory) : this(loggerFactory)
         {
             fileService = provider.FileService;
             this.provider = provider;
@@ -46,8 +132,6 @@ namespace EvsaTra.ViewModels.Recordings
         #region public Commands
 
         public ICommand SynchronizationCommand { get; set; }
-
-        public ICommand SyncActivitiesCommand { get; set; }
 
         public ICommand SyncSettingsCommand { get; set; }
 
@@ -66,7 +150,6 @@ namespace EvsaTra.ViewModels.Recordings
 
         public ICommand SyncToday { get; set; }
         public ICommand SyncYesterday { get; set; }
-        public ICommand SyncLastWeek { get; set; }
         public ICommand SyncOlderThanWeek { get; set; }
         public ICommand SyncCustom { get; set; }
 
@@ -75,18 +158,9 @@ namespace EvsaTra.ViewModels.Recordings
 
         #region public Properties
 
-        private ObservableCollection<RecordingItem> _items { get; set; }
-
-        public ObservableCollection<RecordingItem> Items { get => _items; set { _items = value; OnPropertyChanged(); } }
-
         private RecordingItem _selectedItem { get; set; }
 
         public RecordingItem SelectedItem { get => _selectedItem; set { _selectedItem = value; OnPropertyChanged(); } }
-
-        private bool _hasItems;
-
-        public bool HasItems { get => _hasItems; set { _hasItems = value; OnPropertyChanged(); } }
-
         #endregion public Properties
 
         #region public Methods
@@ -113,7 +187,6 @@ namespace EvsaTra.ViewModels.Recordings
         private void RefreshWithView()
         {
             Items = new(fileService.Items);
-            HasItems = Items.Any();
         }
 
         private void initCommand()
@@ -121,7 +194,6 @@ namespace EvsaTra.ViewModels.Recordings
 
             SynchronizationCommand = new AsyncCommand(() => Synchronization(false));
             SyncSettingsCommand = new AsyncCommand(SyncSettings);
-            SyncActivitiesCommand = new AsyncCommand(() => Synchronization(true));
             DeleteItemsCommand = new AsyncCommand(DeleteItems);
 
             /// Filteroptionen
@@ -135,7 +207,6 @@ namespace EvsaTra.ViewModels.Recordings
             ///Merge csv
             SyncToday = new AsyncCommand(() => mergeCSVService.mergeCSV(DateTime.Now, DateTime.Now));
             SyncYesterday = new AsyncCommand(() => mergeCSVService.mergeCSV(DateTime.Now.AddDays(-1), DateTime.Now.AddDays(-1)));
-            SyncLastWeek = new AsyncCommand(() => mergeCSVService.mergeCSV(DateTime.Now.AddDays(-7), DateTime.Now));
             SyncOlderThanWeek = new AsyncCommand(() => mergeCSVService.mergeCSV(DateTime.Now.AddDays(-49), DateTime.Now.AddDays(-8)));
             SyncCustom = new AsyncCommand(syncMergeCustom);
         }
@@ -185,7 +256,7 @@ namespace EvsaTra.ViewModels.Recordings
 
         private async Task DeleteItems()
         {
-            var confirmation = await MessagingCenter.Instance.Ask<bool>(App.Current.MainPage, Constants.MsgConfirmAllDelete);
+            var confirmation = await Xamarin.Forms.MessagingCenter.Instance.Ask<bool>(App.Current.MainPage, Constants.MsgConfirmAllDelete);
             if (confirmation)
             {
                 await fileService.DeleteAllItems();
@@ -203,5 +274,272 @@ namespace EvsaTra.ViewModels.Recordings
             await App.Current.MainPage.Navigation.PushAsync(new SettingsViewmodel(SelectedItem, provider));
         }
         #endregion public Methods
+
+        private IDisposable activityDeleteDisposable;
+
+        [Core.Annotations.Preserve]
+        public RecordingsViewModel(ILoggerFactory loggerFactory) : base(loggerFactory)
+        {
+            Items = new ObservableCollection<RecordingItem>();
+            activityDeleteDisposable = MessagingCenter.Subscribe<RecordingsDetailViewModel, string>
+                (this, RecordingsDetailViewModel.ActivityDeletedMessageDefinition, ActivityDeleted);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            
+            activityDeleteDisposable.Dispose();
+        }
+
+        private void ActivityDeleted(RecordingsDetailViewModel rdvm, string activityId)
+        {
+            var index = Items.IndexOf(x => x.Id == activityId);
+            if(index >= 0)
+                Items.RemoveAt(index);
+        }
+
+        private ObservableCollection<RecordingItem> items;
+
+        public ObservableCollection<RecordingItem> Items
+        {
+            get => items;
+            private set
+            {
+                if (Equals(Items, value))
+                    return;
+                items = value;
+                RaisePropertyChanged(nameof(HasItems));
+                RaisePropertyChanged(nameof(Items));
+            }
+        }
+
+
+        public ICommand TapRecord => CreateAsyncCommand<RecordingItem>(async x =>
+        {
+            if (x != null)
+                await Shell.Current.GoToAsync($"//recordings/details?activityId={x.Id}");
+        });
+
+        private DateTime? lastSync;
+
+        public ICommand SyncLastWeek
+        {
+            get
+            {
+                return CreateAsyncCommand(async () => { await SyncActivities(TimeSpan.FromDays(7)); },
+                    !IsBusy, nameof(SyncLastWeek));
+            }
+        }
+
+        public ICommand SyncActivitiesCommand =>
+            CreateAsyncCommand(async () =>
+                {
+                    try 
+                    {
+                        string[] options =
+                        {
+                            AppResources.TimeRangeLastWeek,
+                            AppResources.TimeRangeLastYear,
+                            AppResources.TimeRangeAll
+                        };
+                        var s = await Dialogs.ActionSheetAsync(AppResources.CommonSync, AppResources.CommonCancel, null, null, options);
+
+                        int index = Array.IndexOf(options, s);
+
+                        TimeSpan duration;
+                        switch (index)
+                        {
+                            case 0:
+                                duration = TimeSpan.FromDays(7);
+                                break;
+                            
+                            case 1:
+                                duration = TimeSpan.FromDays(365);
+                                break;
+                            
+                            case 2:
+                                duration = TimeSpan.FromDays(36500);
+                                break;
+                            default:
+                                return;
+                        }
+
+                        await SyncActivities(duration);
+                    }
+                    finally
+                    {
+                        IsBusy = false;
+                    }
+                },
+                !IsBusy, nameof(SyncActivitiesCommand));
+
+        public ICommand DeleteCommand => CreateAsyncCommand<RecordingItem>(async x =>
+        {
+            var success = x != null;
+            if (success) 
+                success = await ActivityService.DeleteActivity(x.Id);
+
+            if (success)
+            {
+                Snackbar.ShowSuccess(AppResources.RecordingsDeleteSuccess);
+                Items.Remove(x);
+                RaisePropertyChanged(nameof(Items));
+                RaisePropertyChanged(nameof(HasItems));
+            }
+            else
+                Snackbar.ShowError(AppResources.RecordingsDeleteError);
+        });
+
+        private async Task SyncActivities(TimeSpan duration, bool silent = false)
+        {
+            IsBusy = true;
+            
+            if (!NetworkStatusService.NotifyIfNoInternetConnectionAvailable())
+            {
+                IsBusy = false;
+                return;
+            }
+
+            IProgressDialog progressDialog = null;
+
+            var result = false;
+            try
+            {
+                lastSync = DateTime.Now;
+                var cts = new CancellationTokenSource();
+                if (!silent)
+                {
+                    progressDialog = Dialogs.Progress(new ProgressDialogConfig
+                    {
+                        Title = AppResources.RecordingsSyncingActivities,
+                        IsDeterministic = false,
+                        CancelText = AppResources.CommonCancel,
+                        OnCancel = () =>
+                        {
+                            IsBusy = false;
+                            cts.Cancel();
+                        }
+                    });
+
+                    progressDialog.PercentComplete = 10;
+                }
+
+                void OnProgress(SyncProgress s)
+                {
+                    if (silent)
+                        return;
+
+                    Device.InvokeOnMainThreadAsync(() =>
+                    {
+                        if (s.Direction == SyncDirection.DOWN)
+                        {
+                            var percent = 10 + (s.Index / (s.Total * 1.0)) * 50.0;
+                            if (progressDialog != null)
+                                progressDialog.PercentComplete = (int) percent;
+                        }
+                        else
+                        {
+                            if (progressDialog != null)
+                                progressDialog.PercentComplete = 80;
+                        }
+                    });
+                }
+
+                result = await ActivityService.SyncAllActivies(DateTimeOffset.Now.AddDays(1), duration.Add(TimeSpan.FromDays(1)), cts.Token, new Progress<SyncProgress>(OnProgress));
+
+                //update the Items List with the received values
+                var itemsFromDb = await LoadItemsFromDatabase(CancellationToken.None, MapperFactory());
+                var newItems = itemsFromDb.Where(x => !Items.Contains(x));
+
+                // Mark all item which already are in the sqlite db as IsSync.
+                foreach (var recordingItem in Items.Where(x => itemsFromDb.Contains(x)))
+                {
+                    recordingItem.IsSync = true;
+                }
+                // Insert the new items to the list which don't exist already.
+                foreach (var recordingItem in newItems)
+                {
+                    Items.InsertIntoSortedList(recordingItem);
+                }
+                RaisePropertyChanged(nameof(Items));
+                RaisePropertyChanged(nameof(HasItems));
+            }
+            catch (Exception e)
+            {
+                Logger.LogError(e, "Error syncing activities");
+            }
+            finally
+            {
+                if (progressDialog != null)
+                {
+                    progressDialog.PercentComplete = 100;
+                    progressDialog.Hide();
+                }
+            }
+
+
+            IsBusy = false;
+
+            if (!silent)
+            {
+                if (result)
+                    Snackbar.ShowSuccess(AppResources.RecordingsSyncActivitesSuccess);
+                else
+                    Snackbar.ShowError(AppResources.RecordingsSyncActivitiesError);
+            }
+        }
+
+
+        public bool HasItems => Items?.Count > 0;
+
+        public override async Task OnAppearingAsync(CancellationToken arg)
+        {
+            try
+            {
+                var mapper = MapperFactory();
+
+                var list = await LoadItemsFromDatabase(arg, mapper);
+
+                if (Items.Count == 0 || list.Count != Items.Count)
+                {
+                    Items = new ObservableCollection<RecordingItem>(list.OrderByDescending(x => x.StartDate));
+                }
+
+                RaisePropertyChanged(nameof(Items));
+                RaisePropertyChanged(nameof(HasItems));
+
+                if (NetworkStatusService.IsInternetConnectionAvailable && AppSettings.UseAutomaticSync && NetworkStatusService.IsWifiInternetConnectionAvailable)
+                {
+                    if (!lastSync.HasValue || (DateTime.Now - lastSync.Value) >= TimeSpan.FromMinutes(5))
+                        await SyncActivities(TimeSpan.FromDays(7), true);
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.LogError(e, "Failed to load/refresh Records");
+                Snackbar.ShowError(AppResources.RecordingsLoadRecordingsError);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+        private async Task<List<RecordingItem>> LoadItemsFromDatabase(CancellationToken arg, IMapper mapper)
+        {
+            return await Task.Run(async () =>
+            {
+                var activities = await (await DataAccess.Instance).GetActivitiesRecord();
+
+                var list = new List<RecordingItem>();
+                foreach (var activity in activities)
+                {
+                    list.Add(mapper.Map<RecordingItem>(activity));
+                }
+
+                return list;
+            }, arg);
+        }
     }
 }

@@ -29,7 +29,7 @@ namespace EvsaTra.Views.Cockpit
             MessagingCenter.Instance.Subscribe<CockpitViewModel, SportTypesEnum>(this, UpdateToolbarItemsMessage,
                  (s, x) => UpdateToolbarItem(x));
 
-            UpdateToolbarItem(ViewModel?.CurrentEquipment?.SportType ?? SportTypesEnum.Other);
+            UpdateToolbarItem(ViewModel?.CurrentEquipment?.SportType ?? SportTypesEnum.other);
         }
 
         protected override bool OnBackButtonPressed()

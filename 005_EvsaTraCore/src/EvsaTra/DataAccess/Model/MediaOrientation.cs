@@ -1,4 +1,4 @@
-namespace EvsaTra.DataAccess.Model
+namespace EvsaTra.Core.DataAccess.Model
 {
     /// <summary>
     /// Values run 1 to 8 out of declaration order; 0 has no name.

@@ -65,7 +65,7 @@ namespace EvsaTra.Views
                 ImageSource = new FontImageSource()
                 {
                     Color = Color.White,
-                    FontFamily = GetResourceValue<OnPlatform<string>>("FontMaterial"),
+                    FontFamily = GetResourceValue<string>("FontMaterial"),
                     Glyph = "\ue5c4",
                     Size = 25
                 }

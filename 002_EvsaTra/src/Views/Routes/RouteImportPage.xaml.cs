@@ -1,7 +1,5 @@
 using EvsaTra.Common.Persistence.Model;
 using EvsaTra.Core.Annotations;
-using EvsaTra.Localization;
-using EvsaTra.Utils.Mvvm;
 using EvsaTra.ViewModels.Routes;
 using System;
 using System.Threading.Tasks;
@@ -39,6 +37,7 @@ namespace EvsaTra.Views.Routes
         public RouteImportPage()
         {
             this.InitializeComponent();
+            InitializeBindings();
         }
 
         protected override void OnAppearing()
@@ -63,7 +62,7 @@ namespace EvsaTra.Views.Routes
             // the page. String paths are not checked when Route is renamed.
             this.SetBinding(TitleProperty, "Route.Name");
 
-            m_map.SetBinding(RouteMap.PositionsProperty, nameof(RouteImportViewModel.Positions));
+            m_map.SetBinding(EvsaTra.Map.GenericPreviewMap.PositionsProperty, nameof(RouteImportViewModel.Positions));
             m_map.SetBinding(IsVisibleProperty, nameof(RouteImportViewModel.IsSelection));
 
             m_entryName.SetBinding(Entry.TextProperty, "Route.Name", BindingMode.TwoWay);

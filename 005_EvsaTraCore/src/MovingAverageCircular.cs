@@ -99,7 +99,7 @@ namespace EvsaTra.Core
         {
             if (mapValues)
             {
-                return Map(AverageCircular(), 0, 360, min, max);
+                return Map((AverageCircular() + 360) % 360, 0, 360, min, max);
             }
 
             return AverageCircular();

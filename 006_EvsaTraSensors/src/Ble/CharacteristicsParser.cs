@@ -315,12 +315,12 @@ namespace EvsaTra.Sensors.Ble
 
             if (isTotalDistancePresent)
             {
-                if (!HasBits(bits, offset, 16))
+                if (!HasBits(bits, offset, 32))
                 {
                     return null;
                 }
 
-                totalDistanceMeters = BitArrayConverter.ConvertUInt16(bits, offset) / 10.0;
+                totalDistanceMeters = BitArrayConverter.ConvertUInt32(bits, offset) / 10.0;
                 offset += 32;
             }
 
@@ -448,7 +448,7 @@ namespace EvsaTra.Sensors.Ble
             }
 
             index += 32;
-
+            if (isTimesStampPresent) index += 56; // date time, 7 bytes
 
             if (isTypePresent)
             {

@@ -5,6 +5,8 @@ namespace EvsaTra.Sensors.Ble.Data
 {
     public class BleCyclingPowerMeasurementData : SensorDataBase
     {
+        public int? PowerW { get; }
+
         public double? PedalPowerBalance { get; }
 
         public double? AccumulatedTorqueNm { get; }
@@ -53,8 +55,9 @@ namespace EvsaTra.Sensors.Ble.Data
             uint? topDeadSpotAngle,
             uint? bottomDeadSpotAngle,
             uint? accumulatedEnergyKj)
-            : base(indate, SensorDataType.CyclingPower)
+            : base(indate, SensorDataType.BleCyclingPower)
         {
+            PowerW = powerW;
             PedalPowerBalance = pedalPowerBalance;
             AccumulatedTorqueNm = accumulatedTorqueNm;
             CumulativeWheelRevolutions = cumulativeWheelRevolutions;

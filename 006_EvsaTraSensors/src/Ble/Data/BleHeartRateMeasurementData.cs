@@ -5,7 +5,7 @@ namespace EvsaTra.Sensors.Ble.Data
 {
     public class BleHeartRateMeasurementData : SensorDataBase
     {
-        public uint? HeartRateBpm { get; }
+        public uint? BeatsPerMinute { get; }
         public uint? EnergyConsumptionKj { get; }
 
         public uint?[] RrIntervals { get; }
@@ -14,9 +14,9 @@ namespace EvsaTra.Sensors.Ble.Data
             DateTimeOffset indate,
             uint? heartRateBpm,
             uint? energyConsumptionKj,
-            uint?[] rrIntervals) : base(indate, SensorDataType.HeartRate)
+            uint?[] rrIntervals) : base(indate, SensorDataType.BleHeartrate)
         {
-            HeartRateBpm = heartRateBpm;
+            BeatsPerMinute = heartRateBpm;
             EnergyConsumptionKj = energyConsumptionKj;
             RrIntervals = rrIntervals;
         }

@@ -12,11 +12,11 @@ namespace EvsaTra.Sensors.Ble.Data
         /// <summary>
         /// Speed in meters per second
         /// </summary>
-        public double? SpeedMps { get; }
+        public double? SpeedMetersPerSecond { get; }
         /// <summary>
         /// Cadence in revolutions (=steps) per minute
         /// </summary>
-        public uint? CadenceRpm { get; }
+        public uint? Cadence { get; }
         public double? StrideLengthMeters { get; }
         public double? TotalDistanceMeters { get; }
 
@@ -26,10 +26,10 @@ namespace EvsaTra.Sensors.Ble.Data
             uint? cadenceRpm,
             double? strideLengthMeters,
             double? totalDistanceMeters)
-                : base(indate, SensorDataType.RunningSpeed)
+                : base(indate, SensorDataType.BleRunningSpeedAndCadence)
         {
-            SpeedMps = speedMps;
-            CadenceRpm = cadenceRpm;
+            SpeedMetersPerSecond = speedMps;
+            Cadence = cadenceRpm;
             StrideLengthMeters = strideLengthMeters;
             TotalDistanceMeters = totalDistanceMeters;
         }

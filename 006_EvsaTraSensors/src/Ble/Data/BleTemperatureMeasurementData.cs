@@ -5,9 +5,9 @@ namespace EvsaTra.Sensors.Ble.Data
 {
     public class BleTemperatureMeasurementData : SensorDataBase
     {
-        public double? TemperatureCelsius { get; }
+        public double? Celsius { get; }
 
-        public double? TemperatureFahrenheit { get; }
+        public double? Fahrenheit { get; }
 
 
         public BleTemperatureType? TemperatureType { get; }
@@ -16,10 +16,10 @@ namespace EvsaTra.Sensors.Ble.Data
             DateTimeOffset indate,
             double? temperatureCelsius,
             double? temperatureFahrenheit,
-            BleTemperatureType? temperatureType) : base(indate, SensorDataType.Temperature)
+            BleTemperatureType? temperatureType) : base(indate, SensorDataType.BleTemperature)
         {
-            TemperatureCelsius = temperatureCelsius;
-            TemperatureFahrenheit = temperatureFahrenheit;
+            Celsius = temperatureCelsius;
+            Fahrenheit = temperatureFahrenheit;
             TemperatureType = temperatureType;
         }
     }

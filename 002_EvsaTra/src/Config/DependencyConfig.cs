@@ -23,7 +23,6 @@ using Serilog;
 using Serilog.Core;
 using Serilog.Events;
 using Serilog.Extensions.Logging;
-using ZiP.App.Mvvm.ViewModel;
 using ZiP.App.Xamarin.Navigation;
 using ZiP.App.Xamarin.Services;
 using ZiP.App.Xamarin.Services.Interfaces;

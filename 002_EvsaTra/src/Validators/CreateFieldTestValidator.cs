@@ -2,7 +2,6 @@ using FluentValidation;
 using FluentValidation.Results;
 using EvsaTra.Resources;
 using EvsaTra.ViewModels.FieldTesting;
-using ZiP.App.Mvvm.Validators;
 using ZiP.Logging;
 
 namespace EvsaTra.Validators

@@ -3,7 +3,6 @@ using FluentValidation.Results;
 using EvsaTra.Common.Extensions;
 using EvsaTra.Resources;
 using EvsaTra.ViewModels.Startup;
-using ZiP.App.Mvvm.Validators;
 using ZiP.Logging;
 using EvsaTra.Core.Annotations;
 

@@ -1,3 +1,4 @@
+using ZiP.App.Mvvm.Utils.ObservableCollection;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -55,8 +56,8 @@ public class SensorsViewModel : EvsaTraViewModelBase
 
         this.SensorGroupings = new List<Grouping<SensorConnectionType, SensorBase>>
         {
-            new (SensorConnectionType.Internal, new List<SensorBase>()),
-            new (SensorConnectionType.External, new List<SensorBase>())
+            new (SensorConnectionType.Native, new List<SensorBase>()),
+            new (SensorConnectionType.BluetoothLe, new List<SensorBase>())
         };
 
         // subscribe for added or removed sensor items
@@ -308,8 +309,8 @@ public class SensorsViewModel : EvsaTraViewModelBase
 
     private void UpdateSensorGroupings()
     {
-        this.UpdateSensors(SensorConnectionType.External);
-        this.UpdateSensors(SensorConnectionType.Internal);
+        this.UpdateSensors(SensorConnectionType.BluetoothLe);
+        this.UpdateSensors(SensorConnectionType.Native);
     }
 
     private void UpdateSensors(SensorConnectionType connectionType)

@@ -1,3 +1,4 @@
+using ZiP.App.Xamarin.Views;
 using EvsaTra.Config;
 using EvsaTra.ViewModels.Base;
 using System;

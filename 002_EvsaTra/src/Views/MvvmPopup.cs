@@ -1,3 +1,4 @@
+using ZiP.App.Xamarin.Views;
 using System;
 using System.Threading;
 using EvsaTra.Config;

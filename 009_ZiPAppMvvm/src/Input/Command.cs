@@ -31,4 +31,12 @@ namespace ZiP.App.Mvvm.Input
             CanExecuteChanged?.Invoke(this, EventArgs.Empty);
         }
     }
+
+    public class Command : Command<object>
+    {
+        public Command(Action execute, Func<bool> canExecute = null)
+            : base(_ => execute(), canExecute == null ? null : _ => canExecute())
+        {
+        }
+    }
 }

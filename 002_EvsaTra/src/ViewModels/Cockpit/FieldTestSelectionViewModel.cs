@@ -120,7 +120,7 @@ namespace EvsaTra.ViewModels.Cockpit
         }
         public object CancelCommand => CreateCommand(Cancel);
 
-        [Input.CommandDependsOn(nameof(FieldTest))]
+        [ZiP.App.Mvvm.Input.CommandDependsOn(nameof(FieldTest))]
         public ICommand ConfirmCommand => CreateCommand(ConfirmSelection, () => FieldTest != null);
 
         async void Cancel() => await Shell.Current.Navigation.PopAsync();

@@ -91,7 +91,7 @@ namespace EvsaTra.ViewModels.FieldTesting
                 {
                     Dialogs.ShowLoading("Adding component ...");
 
-                    if (!(AddComponent is not null && await AddComponent(component, Model.Manufacturer, Model.ModelName,
+                    if (!(AddComponent is not null && await AddComponent(component, Model.ModelName, Model.Manufacturer,
                             Model.ModelYear)))
                     {
                         Snackbar.ShowError("Failed to add component");

@@ -160,7 +160,7 @@ namespace EvsaTra.ViewModels.Recordings
 
         private RecordingItem _selectedItem { get; set; }
 
-        public RecordingItem SelectedItem { get => _selectedItem; set { _selectedItem = value; OnPropertyChanged(); } }
+        public RecordingItem SelectedItem { get => _selectedItem; set { _selectedItem = value; RaisePropertyChanged(); } }
         #endregion public Properties
 
         #region public Methods

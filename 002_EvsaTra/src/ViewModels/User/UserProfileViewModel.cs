@@ -30,7 +30,7 @@ namespace EvsaTra.ViewModels.User
         public UserProfileViewModel(UserProfileValidator userProfileValidator, ILoggerFactory loggerFactory) : base(loggerFactory)
         {
             this.userProfileValidator = userProfileValidator;
-            RefreshCommand = new Command(async () => await ReloadProfile());
+            RefreshCommand = new Xamarin.Forms.Command(async () => await ReloadProfile());
         }
 
         public ICommand ShowMoreCommand => CreateCommand(() => MoreTapped = !MoreTapped);

@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using ZiP.App.Xamarin.Resources;
 using ZiP.App.Xamarin;
 using ZiP.App.Xamarin.Services;
-using ZiP.App.Xamarin.Utilities;
 using ZiP.App.Xamarin.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

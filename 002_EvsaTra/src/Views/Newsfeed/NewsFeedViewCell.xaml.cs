@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ZiP.Logging.Framework;
 
 namespace EvsaTra.Views.Newsfeed
 {

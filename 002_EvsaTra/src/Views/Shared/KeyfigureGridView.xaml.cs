@@ -32,7 +32,7 @@ namespace EvsaTra.Views.Shared
 
         public KeyfigureGridView()
         {
-            TapCommand = new Command<KeyfigureView>(ToggleSelectionSideBar);
+            TapCommand = new Xamarin.Forms.Command<KeyfigureView>(ToggleSelectionSideBar);
             // canToggle is false while ToggleSelectionSideBar sets SelectedKeyfigure, so that
             // programmatic selection does not run ChangeKeyfigureType. Rapid repeat selections
             // within 100 ms are debounced.
@@ -143,20 +143,16 @@ namespace EvsaTra.Views.Shared
                 return;
             foreach (var view in keyfigureViews)
             {
-                // Only these three figures depend on a sensor, and the first sensor of the
+                // Only these figures depend on a sensor, and the first sensor of the
                 // matching type decides. Every other figure is always shown as active.
                 switch (view.KeyfigureType)
                 {
-                    case KeyfigureType.VerticalVelocity:
-                        var ssvm = this.Sensors.FirstOrDefault(x => x.Type == SensorDataType.Ifly);
-                        view.IsUnderlyingSourceActive = ssvm != null && ssvm.IsConnected && ssvm.IsActivated;
-                        break;
                     case KeyfigureType.Power:
-                        var stvm = this.Sensors.FirstOrDefault(x => x.Type == SensorDataType.Iride);
+                        var stvm = this.Sensors.FirstOrDefault(x => x.Type == SensorDataType.BleCyclingPower);
                         view.IsUnderlyingSourceActive = stvm != null && stvm.IsConnected && stvm.IsActivated;
                         break;
-                    case KeyfigureType.Heartrate:
-                        var hrSensor = this.Sensors.FirstOrDefault(x => x.Type == SensorDataType.Hrm);
+                    case KeyfigureType.CurrentHeartrate:
+                        var hrSensor = this.Sensors.FirstOrDefault(x => x.Type == SensorDataType.BleHeartrate);
                         view.IsUnderlyingSourceActive = hrSensor != null && hrSensor.IsConnected && hrSensor.IsActivated;
                         break;
                     default:

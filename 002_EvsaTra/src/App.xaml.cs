@@ -1,9 +1,7 @@
 using Autofac;
 using EvsaTra.Api;
 using EvsaTra.Common;
-using EvsaTra.Common.Transfer;
 using EvsaTra.Config;
-using EvsaTra.Core.Routes;
 using EvsaTra.Map;
 using EvsaTra.Sensors;
 using EvsaTra.Views.Startup;

@@ -1,7 +1,5 @@
 using EvsaTra.Models;
 using GalaSoft.MvvmLight.Messaging;
-using EvsaTra.ViewModel;
-using Location = EvsaTra.Models.Location;
 using Xamarin.Forms.Maps;
 
 namespace EvsaTra

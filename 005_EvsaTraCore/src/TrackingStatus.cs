@@ -8,5 +8,11 @@ namespace EvsaTra.Core
         StoppedTracking,
         Tracking,
         Paused,
+
+        // The names the app reads: a stopped service is one that has not started.
+        NotStarted = StoppedTracking,
+        Stopped = StoppedTracking,
+        Running = Tracking,
+        Started = Tracking,
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Essentials' DeviceInfo: the host plays an Android phone.
+// Stand-in for Xamarin.Essentials' DeviceInfo: the host plays an Android phone (a virtual one).
 using System;
 
 namespace Xamarin.Essentials
@@ -8,6 +8,37 @@ namespace Xamarin.Essentials
         public static DevicePlatform Platform => DevicePlatform.Android;
 
         public static Version Version => new Version(10, 0);
+
+        public static string VersionString => Version.ToString();
+
+        public static string Manufacturer => "Linux";
+
+        public static string Model => "Host";
+
+        public static DeviceIdiom Idiom => DeviceIdiom.Phone;
+
+        public static DeviceType DeviceType => DeviceType.Virtual;
+    }
+
+    public enum DeviceType
+    {
+        Unknown,
+        Physical,
+        Virtual
+    }
+
+    public readonly struct DeviceIdiom : IEquatable<DeviceIdiom>
+    {
+        private readonly string _name;
+
+        private DeviceIdiom(string name) => _name = name;
+
+        public static DeviceIdiom Phone { get; } = new DeviceIdiom("Phone");
+
+        public bool Equals(DeviceIdiom other) => _name == other._name;
+        public override bool Equals(object obj) => obj is DeviceIdiom other && Equals(other);
+        public override int GetHashCode() => _name?.GetHashCode() ?? 0;
+        public override string ToString() => _name ?? string.Empty;
     }
 
     public readonly struct DevicePlatform : IEquatable<DevicePlatform>

@@ -9,13 +9,10 @@ using Microsoft.Extensions.Logging;
 using Plugin.BluetoothLE;
 using EvsaTra.Api;
 using EvsaTra.Common;
-using EvsaTra.CommonDefinitions;
-using EvsaTra.CommonDefinitions.Navigation;
 using EvsaTra.Core;
 using EvsaTra.Models;
 using EvsaTra.Sensors;
 using EvsaTra.Services;
-using EvsaTra.Services.EvsaTra.Services;
 using EvsaTra.Tracking;
 using EvsaTra.ViewModels;
 using EvsaTra.ViewModels.WebViews;
@@ -26,10 +23,9 @@ using Serilog.Extensions.Logging;
 using ZiP.App.Xamarin.Navigation;
 using ZiP.App.Xamarin.Services;
 using ZiP.App.Xamarin.Services.Interfaces;
-using ZiP.Logging.Serilog;
+using TalvoZo.Logging.Serilog;
 using Xamarin.Forms;
 using AutoMapper;
-using EvsaTra.Essentials;
 using EvsaTra.Validators;
 
 namespace EvsaTra.Config
@@ -167,7 +163,7 @@ namespace EvsaTra.Config
             }).OnRelease(x => x.Dispose());
 
             // Register Microsoft.Extensions.Logging.ILoggerFactory for Autofac
-            cb.Register(c => new ZiP.Logging.Serilog.SerilogLoggerFactory(new SerilogLoggerProvider(c.Resolve<Serilog.Core.Logger>(), false))).AsImplementedInterfaces().As<ILoggerFactory>().SingleInstance().OnRelease(x => x.Dispose());
+            cb.Register(c => new TalvoZo.Logging.Serilog.SerilogLoggerFactory(new SerilogLoggerProvider(c.Resolve<Serilog.Core.Logger>(), false))).AsImplementedInterfaces().As<ILoggerFactory>().SingleInstance().OnRelease(x => x.Dispose());
 
             cb.Register(c => c.Resolve<ILoggerFactory>().CreateLogger("AppLogger")).As<Microsoft.Extensions.Logging.ILogger>().SingleInstance();
             cb.RegisterGeneric(typeof(Logger<>)).As(typeof(ILogger<>)).As(typeof(Logger<>)).SingleInstance();

@@ -7,7 +7,6 @@ using Xamarin.Forms.Maps;
 using EvsaTra.Common;
 using EvsaTra.Common.Persistence.Model;
 using EvsaTra.Common.Simplify;
-using EvsaTra.Essentials.Map;
 
 namespace EvsaTra.Map
 {

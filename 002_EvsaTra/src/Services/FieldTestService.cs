@@ -3,7 +3,6 @@ using Microsoft.Extensions.Logging;
 using EvsaTra.Api;
 using EvsaTra.Core.Annotations;
 using EvsaTra.ViewModels.Cockpit;
-using EvsaTra.ViewModels.Extensions;
 using EvsaTra.ViewModels.FieldTesting;
 using System;
 using System.Collections.Generic;

@@ -15,7 +15,7 @@ namespace EvsaTra.Services
     {
         private readonly IUserDialogs userDialogs;
 
-        [Preserve]
+        [Core.Annotations.Preserve]
         public NetworkStatusService(IUserDialogs userDialogs) : this()
         {
             this.userDialogs = userDialogs;

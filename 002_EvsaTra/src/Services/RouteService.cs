@@ -98,7 +98,7 @@ namespace EvsaTra.Services
                     else if (Shell.Current?.Navigation?.NavigationStack.Count > 0)
                         await Shell.Current.Navigation.PopAsync();
                     else
-                        Application.Current.MainPage = new MainPage();
+                        Application.Current.MainPage = new AppShell();
                 });
             }
             catch (Exception e)

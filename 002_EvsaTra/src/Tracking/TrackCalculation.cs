@@ -227,8 +227,8 @@ namespace EvsaTra.Tracking
                 proposedPosition.Altitude = calcParameters.ElevationAveragingAlgo switch
                 {
                     ElevationAveragingAlgo.Average => altitudeMovingAverage.Average(),
-                    ElevationAveragingAlgo.AverageWeighted => altitudeMovingAverage.AverageWeighted(),
-                    ElevationAveragingAlgo.AverageWeightedByTOlerance => altitudeMovingAverage.AverageWeightedByTOlerance(),
+                    ElevationAveragingAlgo.AverageWeight => altitudeMovingAverage.AverageWeighted(),
+                    ElevationAveragingAlgo.AverageTolerance => altitudeMovingAverage.AverageWeightedByTOlerance(),
                     _ => throw new ArgumentOutOfRangeException()
                 };
             }

@@ -1,6 +1,5 @@
 using FluentValidation;
 using FluentValidation.Results;
-using EvsaTra.Common.Extensions;
 using EvsaTra.Resources;
 using EvsaTra.ViewModels.Startup;
 using ZiP.Logging;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Microsoft.Extensions.Logging;
 using EvsaTra.Config;
 using EvsaTra.Core.Annotations;
-using EvsaTra.DTOs.Com.ZiP.Sportportal;
 using EvsaTra.Services;
 using EvsaTra.ViewModels.Base;
 using Xamarin.Essentials;

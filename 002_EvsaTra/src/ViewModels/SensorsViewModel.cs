@@ -13,7 +13,6 @@ using Microsoft.Extensions.Logging;
 using EvsaTra.Config;
 using EvsaTra.Core;
 using EvsaTra.Core.Annotations;
-using EvsaTra.DTOs.Com.ZiP.Sportportal;
 using EvsaTra.Resources;
 using EvsaTra.Sensors;
 using EvsaTra.ViewModels.Base;

@@ -98,11 +98,11 @@ namespace EvsaTra.Common.Animations
         {
             switch (status)
             {
-                case TrackingStatus.Start:
+                case TrackingStatus.StoppedTracking:
                     return this.startElementInternal;
-                case TrackingStatus.Stop:
+                case TrackingStatus.Tracking:
                     return this.stopPauseElementInternal;
-                case TrackingStatus.Resume:
+                case TrackingStatus.Paused:
                     return this.resumeElementInternal;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(status), status, null);

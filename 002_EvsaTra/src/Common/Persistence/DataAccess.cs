@@ -144,7 +144,7 @@ namespace EvsaTra.Common.Persistence
             }
         }
 
-        public async Task UpsertRoute([NotNull]Route route)
+        public async Task UpsertRoute([Core.Annotations.NotNull]Route route)
         {
             if (route == null)
             {

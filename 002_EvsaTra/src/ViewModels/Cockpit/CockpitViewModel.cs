@@ -143,7 +143,7 @@ namespace EvsaTra.ViewModels.Cockpit
             private set;
         }
 
-        public Equipment CurrentEquipment
+        public Common.Persistence.Model.Equipment CurrentEquipment
         {
             get;
             set;

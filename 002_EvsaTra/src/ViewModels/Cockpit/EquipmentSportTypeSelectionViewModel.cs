@@ -12,7 +12,6 @@ using Microsoft.Extensions.Logging;
 using EvsaTra.Common.Persistence.Model;
 using EvsaTra.Core;
 using EvsaTra.Core.Annotations;
-using EvsaTra.Messages.Equipment;
 using EvsaTra.Models;
 using EvsaTra.ViewModels.Base;
 using Xamarin.Forms;
@@ -24,7 +23,7 @@ using EvsaTra.Views.Cockpit;
 
 namespace EvsaTra.ViewModels.Cockpit
 {
-    public class EquipmentSelectionModel : Equipment
+    public class EquipmentSelectionModel : Common.Persistence.Model.Equipment
     {
         private bool isSelected;
         public bool IsSelected
@@ -221,7 +220,7 @@ namespace EvsaTra.ViewModels.Cockpit
             });
         }
 
-        private async Task<IList<Equipment>> LoadEquipments()
+        private async Task<IList<Common.Persistence.Model.Equipment>> LoadEquipments()
         {
             var equipmentResult = new List<Equipment>();
 

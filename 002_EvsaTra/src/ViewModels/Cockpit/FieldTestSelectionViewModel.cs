@@ -8,14 +8,11 @@ using Microsoft.Extensions.Logging;
 using MoreLinq;
 
 using EvsaTra.Api;
-using EvsaTra.Common.Extensions;
 using EvsaTra.Common.Messaging;
 using EvsaTra.Common.Persistence.Model;
 using EvsaTra.Core.Annotations;
 using EvsaTra.ViewModels.Base;
 using EvsaTra.ViewModels.FieldTesting;
-using EvsaTra.Views.Base;
-using EvsaTra.Views.Base.Cockpit;
 using EvsaTra.Views.FieldTesting;
 
 using System;
@@ -315,7 +312,7 @@ namespace EvsaTra.ViewModels.Cockpit
             FieldTests = new ObservableCollection<FieldTestGroup>(fieldTestGroups);
         }
 
-        private async Task<(Equipment Equipment, FieldTestWithExtras details)> LoadWithDetails(FieldTestGroupItem test)
+        private async Task<(Common.Persistence.Model.Equipment Equipment, FieldTestWithExtras details)> LoadWithDetails(FieldTestGroupItem test)
         {
             await EquipmentService.GetAllEquipmentsAsync().ConfigureAwait(true);
             var equipment = await EquipmentService.GetEquipment(test.EquipmentId);
@@ -397,7 +394,7 @@ namespace EvsaTra.ViewModels.Cockpit
 
     public class FieldTestSelectionMessageData
     {
-        public Equipment Equipment { get; set; }
+        public Common.Persistence.Model.Equipment Equipment { get; set; }
         public FieldTestWithExtras FieldTest { get; set; }
     }
 

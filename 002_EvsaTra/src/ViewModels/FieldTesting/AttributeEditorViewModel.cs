@@ -1,7 +1,6 @@
 using System;
 using EvsaTra.Api;
 using SportPortal.Core.FieldTesting;
-using SportPortal.Core.Masks;
 using ZiP.App.Mvvm.Models.Base;
 
 namespace EvsaTra.ViewModels.FieldTesting

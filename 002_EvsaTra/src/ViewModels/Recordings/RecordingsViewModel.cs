@@ -26,7 +26,6 @@ using EvsaTra.Common.Messaging;
 using EvsaTra.Common.Persistence;
 using EvsaTra.Config;
 using EvsaTra.Core.Annotations;
-using EvsaTra.Repository;
 using EvsaTra.Resources;
 using EvsaTra.Services;
 using EvsaTra.ViewModels.Base;

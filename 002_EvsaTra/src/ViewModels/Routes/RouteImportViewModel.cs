@@ -9,7 +9,6 @@ using Microsoft.Extensions.Logging;
 using EvsaTra.Common.Persistence;
 using EvsaTra.Common.Persistence.Model;
 using EvsaTra.Core.Annotations;
-using EvsaTra.Models.PowerTrack;
 using EvsaTra.Services;
 using EvsaTra.Services.Interfaces;
 using EvsaTra.ViewModels.Base;

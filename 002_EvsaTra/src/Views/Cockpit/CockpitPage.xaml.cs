@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using EvsaTra.Core;
-using EvsaTra.Models.SportConfig;
+using static EvsaTra.Models.SportConfig;
 using EvsaTra.ViewModels.Cockpit;
 
 using Xamarin.Forms;

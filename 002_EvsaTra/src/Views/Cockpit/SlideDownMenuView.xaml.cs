@@ -5,7 +5,7 @@ using Xamarin.Forms.Xaml;
 
 namespace EvsaTra.Views.Cockpit
 {
-    [XamlCompilation(options: XamlCompilationOptions.Compile)]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SlideDownMenuView : ContentView, IActiveAware
     {
         public SlideDownMenuView()

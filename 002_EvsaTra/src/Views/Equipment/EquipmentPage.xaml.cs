@@ -1,7 +1,6 @@
 using EvsaTra.Core;
 using EvsaTra.Resources;
 using EvsaTra.ViewModels.Equipment;
-using EvsaTra.Views.Challenge;
 using EvsaTra.Views.Recordings;
 using Serilog;
 using System.Reactive.Linq;

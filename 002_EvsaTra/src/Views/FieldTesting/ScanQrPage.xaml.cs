@@ -8,6 +8,7 @@ using EvsaTra.Common;
 using EvsaTra.Core.Annotations;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using ZXing;
 using ZXing.Mobile;

@@ -1,0 +1,145 @@
+// Stand-in for the phone's Xamarin.Forms platform: one main thread that runs queued calls in
+// order, timers and an animation ticker that really tick, device metrics of a phone, no drawing.
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Net.Http;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace EvsaTra.Host
+{
+    public sealed class MainLoop : SynchronizationContext
+    {
+        private readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
+
+        public Thread Thread { get; private set; }
+
+        public override void Post(SendOrPostCallback d, object state) => queue.Add(() => d(state));
+
+        public override void Send(SendOrPostCallback d, object state)
+        {
+            if (Thread.CurrentThread == Thread) d(state);
+            else Invoke(() => d(state)).Wait();
+        }
+
+        public void Post(Action action) => queue.Add(action);
+
+        public Task Invoke(Action action)
+        {
+            var done = new TaskCompletionSource<bool>();
+            Post(() =>
+            {
+                try { action(); done.SetResult(true); }
+                catch (Exception e) { done.SetException(e); }
+            });
+            return done.Task;
+        }
+
+        /// <summary>Runs queued calls on the calling thread until <see cref="Stop"/>.</summary>
+        public void Run()
+        {
+            Thread = Thread.CurrentThread;
+            SetSynchronizationContext(this);
+            foreach (var action in queue.GetConsumingEnumerable())
+            {
+                try { action(); }
+                catch (Exception e) { Console.WriteLine($"[main thread] {e}"); }
+            }
+        }
+
+        public void Stop() => queue.CompleteAdding();
+    }
+
+    internal class HostTicker : Ticker
+    {
+        private readonly MainLoop loop;
+        private Timer timer;
+
+        public HostTicker(MainLoop loop) => this.loop = loop;
+
+        protected override void EnableTimer() =>
+            timer = new Timer(_ => loop.Post(() => SendSignals(16)), null, 16, 16);
+
+        protected override void DisableTimer() => timer?.Dispose();
+    }
+
+    internal class HostDeviceInfo : DeviceInfo
+    {
+        public override Size PixelScreenSize => new Size(1080, 1920);
+        public override Size ScaledScreenSize => new Size(360, 640);
+        public override double ScalingFactor => 3;
+    }
+
+    internal class HostSystemResources : ISystemResourcesProvider
+    {
+        public IResourceDictionary GetSystemResources() => new ResourceDictionary();
+    }
+
+    public class HostPlatformServices : IPlatformServices
+    {
+        private readonly MainLoop loop;
+
+        public HostPlatformServices(MainLoop loop) => this.loop = loop;
+
+        public bool IsInvokeRequired => Thread.CurrentThread != loop.Thread;
+
+        public OSAppTheme RequestedTheme => OSAppTheme.Unspecified;
+
+        public string RuntimePlatform => Device.Android;
+
+        public void BeginInvokeOnMainThread(Action action) => loop.Post(action);
+
+        public Ticker CreateTicker() => new HostTicker(loop);
+
+        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
+
+        public string GetHash(string input) => GetMD5Hash(input);
+
+        public string GetMD5Hash(string input) =>
+            Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(input))).ToLowerInvariant();
+
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
+        {
+            NamedSize.Micro => 10, NamedSize.Small => 12, NamedSize.Medium => 17, NamedSize.Large => 22,
+            NamedSize.Header => 20, NamedSize.Title => 24, NamedSize.Subtitle => 16, NamedSize.Caption => 12,
+            _ => 14
+        };
+
+        public Color GetNamedColor(string name) => Color.Default;
+
+        public async Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) =>
+            await new HttpClient().GetStreamAsync(uri, cancellationToken);
+
+        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+
+        public void OpenUriAction(Uri uri) => Console.WriteLine($"[open] {uri}");
+
+        public void StartTimer(TimeSpan interval, Func<bool> callback)
+        {
+            Timer timer = null;
+            timer = new Timer(_ => loop.Post(() =>
+            {
+                if (!callback()) timer.Dispose();
+            }), null, interval, interval);
+        }
+
+        public void QuitApplication() => loop.Stop();
+
+        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
+            new SizeRequest(new Size(100, 40));
+
+        /// <summary>Sets up Xamarin.Forms as the phone's platform does.</summary>
+        public static void Init(MainLoop loop)
+        {
+            Device.PlatformServices = new HostPlatformServices(loop);
+            Device.Info = new HostDeviceInfo();
+            DependencyService.Register<ISystemResourcesProvider, HostSystemResources>();
+        }
+    }
+}

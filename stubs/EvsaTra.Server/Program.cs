@@ -1,0 +1,2 @@
+// Stands in for the training portal: starts the in-memory replacement (see EvsaTraServer).
+EvsaTra.Server.EvsaTraServer.Create(args).Run();

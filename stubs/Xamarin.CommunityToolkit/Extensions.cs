@@ -1,0 +1,28 @@
+// Stand-in for the Xamarin.CommunityToolkit extensions: snack bars are printed to the console; a popup
+// is announced on the console and awaited until it is dismissed.
+using System;
+using System.Threading.Tasks;
+using Xamarin.CommunityToolkit.UI.Views;
+using Xamarin.CommunityToolkit.UI.Views.Options;
+using Xamarin.Forms;
+
+namespace Xamarin.CommunityToolkit.Extensions
+{
+    public static class NavigationExtensions
+    {
+        public static Task<T> ShowPopupAsync<T>(this INavigation navigation, Popup<T> popup)
+        {
+            Console.WriteLine($"[popup] {popup.GetType().Name}");
+            return popup.Result;
+        }
+    }
+
+    public static class VisualElementExtension
+    {
+        public static Task<bool> DisplaySnackBarAsync(this VisualElement visualElement, SnackBarOptions snackBarOptions)
+        {
+            Console.WriteLine($"[snackbar] {snackBarOptions.MessageOptions?.Message}");
+            return Task.FromResult(false);
+        }
+    }
+}

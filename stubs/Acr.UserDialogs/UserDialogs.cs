@@ -51,6 +51,7 @@ namespace Acr.UserDialogs
         public PromptResult(bool ok, string value) { Ok = ok; Value = value; }
         public bool Ok { get; }
         public string Value { get; }
+        public string Text => Value;
     }
 
     public class UserDialogs : IUserDialogs

@@ -209,6 +209,9 @@ namespace EvsaTra.Server
             app.MapGet("/Activities/Mobile", (HttpContext c, string acid) => Page(c, (me, list) => string.Join("<br/>", list.Where(a => acid == null || a.Acid == acid).Select(Row))));
             app.MapGet("/Activities/Shared/Mobile/{userId}/{acid}", (HttpContext c, string userId, string acid) => Page(c, (me, list) =>
                 string.Join("<br/>", store.Activities.Where(a => a.Acid == acid && a.UserId == userId && (a.IsPublic || a.UserId == me.Info.Id)).Select(Row))));
+            // Map tiles for offline maps: a plain blank tile for every z/x/y.
+            var blankTile = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAQAAAC1HAwCAAAAC0lEQVR42mP8/x8AAwMCAO+ip1sAAAAASUVORK5CYII=");
+            app.MapGet("/tiles/{z:int}/{x:int}/{y:int}.png", (int z, int x, int y) => Results.Bytes(blankTile, "image/png"));
         }
     }
 }

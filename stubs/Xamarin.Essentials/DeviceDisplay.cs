@@ -38,4 +38,8 @@ namespace Xamarin.Essentials
         {
         }
     }
+
+    public class FeatureNotSupportedException : System.NotSupportedException
+    {
+    }
 }

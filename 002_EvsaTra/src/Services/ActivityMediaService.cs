@@ -28,7 +28,7 @@ namespace EvsaTra.Services
             this.imageService = imageService ?? throw new ArgumentNullException(nameof(imageService));
         }
 
-        public async Task<int> SaveActivityMedia([NotNull] string activityId, [NotNull] IReadOnlyList<Media> promptedMedia, bool isTracking)
+        public async Task<int> SaveActivityMedia([NotNull] string activityId, [NotNull] IReadOnlyList<Media> promptedMedia, bool isTracking = false)
         {
             if (activityId == null) throw new ArgumentNullException(nameof(activityId));
             if (promptedMedia == null) throw new ArgumentNullException(nameof(promptedMedia));

@@ -301,7 +301,7 @@ namespace EvsaTra.Services
                         {
                             var deltaDistance = p.Distance - lastPoint.Distance;
                             var deltaAltitude = p.Elevation - lastPoint.Elevation;
-                            grad = (deltaAltitude ?? 0d).CalculateGradient(deltaDistance);
+                            grad = TrackCalculationExtensions.CalculateGradient(deltaAltitude ?? 0d, deltaDistance);
                             movingAverage.Add(grad);
                             grad = movingAverage.CalcMovingValue();
                         }

@@ -82,7 +82,7 @@ namespace EvsaTra.Services
                 return result;
             }
 
-            return new Result<IReadOnlyList<Media>>(new ReadOnlyCollection<Media>(new List<Media>()), false, true);
+            return new Result<IReadOnlyList<Media>>(new ReadOnlyCollection<Media>(new List<Media>()), false, true, null);
         }
 
         public async Task<Result<IReadOnlyList<Media>>> PickMultipleAsync()

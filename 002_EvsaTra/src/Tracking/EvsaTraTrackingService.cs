@@ -95,7 +95,7 @@ namespace EvsaTra.Tracking
 
                     try
                     {
-                        var processedLocation =
+                        (PositionAdvanced poss, KeyfigureData data) processedLocation =
                             trackCalculation.NewPosition(position, false, lastDataFromSensor);
                         if (processedLocation.poss != null && processedLocation.data != null)
                         {
@@ -427,7 +427,7 @@ namespace EvsaTra.Tracking
                     foreach (var trackPointPoint in list)
                     {
                         var position = trackPointPoint.ToPostion();
-                        var result = trackCalculation.NewPosition(position, true);
+                        (PositionAdvanced poss, KeyfigureData data) result = trackCalculation.NewPosition(position, true);
 
                         if (result.poss != null)
                         {
@@ -482,7 +482,7 @@ namespace EvsaTra.Tracking
                 ActivityId = Guid.NewGuid().ToString("D");
 
                 var dataAccess = await DataAccess.Instance;
-                var activity = new Activity
+                var activity = new EvsaTra.Common.Persistence.Model.Activity
                 {
                     Id = ActivityId,
                     EquipmentId = EquipmentId,
@@ -497,7 +497,7 @@ namespace EvsaTra.Tracking
 
                 await dataAccess.AddActivity(activity);
 
-                positionSubject.OnNext((null, trackCalculation.CalculateKeyFigures(null)));
+                positionSubject.OnNext((null, trackCalculation.CalculateKeyFigures(null, null)));
             }
 
             Status = TrackingStatus.Started;

@@ -18,7 +18,7 @@ namespace EvsaTra.Views
         /// through the ContentProperty attribute in XAML.
         /// </summary>
         public static readonly BindableProperty MyContentProperty = BindableProperty.Create("MyContent", typeof(View),
-            typeof(ValidateControl), null, BindingMode.OneWay, null, (o, old, newV) => ((o as ValidateControl)?.ContentPropertyChanged(old, newV)));
+            typeof(ValidateControl), null, BindingMode.OneWay, null, (o, old, newV) => (o as ValidateControl)?.ContentPropertyChanged(old, newV));
 
         public static readonly BindableProperty PathProperty = BindableProperty.Create("Path", typeof(string),
            typeof(ValidateControl), null, BindingMode.OneWay, null, null);

@@ -14,5 +14,7 @@ namespace SportPortal.Core.Equipment
         IsGhostBike = 64,
         IsFieldTestEquipment = 128,
         IsEbike=256,
+        BatteryPack = 512,
+        Invalid = 1024,
     }
 }

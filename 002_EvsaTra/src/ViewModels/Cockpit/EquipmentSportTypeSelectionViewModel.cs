@@ -33,7 +33,7 @@ namespace EvsaTra.ViewModels.Cockpit
             {
                 if (isSelected == value) return;
                 isSelected = value;
-                RaisePropertyChanged(nameof(IsSelected));
+                RaisePropertyChanged(new PropertyChangedEventArgs(nameof(IsSelected)));
             }
         }
     }
@@ -222,7 +222,7 @@ namespace EvsaTra.ViewModels.Cockpit
 
         private async Task<IList<Common.Persistence.Model.Equipment>> LoadEquipments()
         {
-            var equipmentResult = new List<Equipment>();
+            var equipmentResult = new List<Common.Persistence.Model.Equipment>();
 
             try
             {

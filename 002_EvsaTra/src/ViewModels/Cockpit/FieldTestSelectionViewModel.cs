@@ -163,7 +163,7 @@ namespace EvsaTra.ViewModels.Cockpit
                     var detailsPage = new FieldTestPage();
                     var (_, details) = await LoadWithDetails(selectedItem).ConfigureAwait(true);
 
-                    detailsPage.ViewModel.Init(details.FieldTest, details.ComponentTypes, isSelection: false);
+                    detailsPage.ViewModel.Init(details.FieldTest, details.ComponentTypes, false);
 
                     await Shell.Current.Navigation.PushAsync(detailsPage);
                 }

@@ -431,7 +431,7 @@ namespace EvsaTra.ViewModels.Recordings
 
                     Device.InvokeOnMainThreadAsync(() =>
                     {
-                        if (s.Direction == SyncDirection.DOWN)
+                        if (s.Direction == SyncDirection.Pull)
                         {
                             var percent = 10 + (s.Index / (s.Total * 1.0)) * 50.0;
                             if (progressDialog != null)

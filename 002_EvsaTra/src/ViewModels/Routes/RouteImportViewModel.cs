@@ -8,6 +8,7 @@ using GalaSoft.MvvmLight;
 using Microsoft.Extensions.Logging;
 using EvsaTra.Common.Persistence;
 using EvsaTra.Common.Persistence.Model;
+using EvsaTra.Config;
 using EvsaTra.Core.Annotations;
 using EvsaTra.Services;
 using EvsaTra.Services.Interfaces;
@@ -230,7 +231,7 @@ namespace EvsaTra.ViewModels.Routes
                 dlg?.Dispose();
             }
 
-            if (!ok) Snackbar.ShowError(Routes);
+            if (!ok) Snackbar.ShowError(EvsaTra.Resources.AppResources.Routes);
         }
         public Func<Task> OnSelection
         {

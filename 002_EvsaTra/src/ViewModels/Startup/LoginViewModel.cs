@@ -173,7 +173,7 @@ namespace EvsaTra.ViewModels.Startup
                     .ConfigureAwait(false);
                 if (success)
                 {
-                    await AppStateService.RefreshAsync(fetchUserInfo: true);
+                    await AppStateService.RefreshAsync(true);
                     Logger.LogDebug("Login succeeded");
 
                     await Device.InvokeOnMainThreadAsync(async () =>

@@ -1,5 +1,6 @@
 using AutoMapper;
 using Microsoft.Extensions.Logging;
+using EvsaTra.Api;
 using EvsaTra.Core;
 using EvsaTra.Core.Annotations;
 using EvsaTra.Models;

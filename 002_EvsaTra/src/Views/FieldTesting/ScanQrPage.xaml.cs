@@ -27,7 +27,7 @@ namespace EvsaTra.Views.FieldTesting {
             this.client = client;
             this.userDialog = userDialog;
             InitializeComponent();
-            Page.SetUseSafeArea(On<iOS>(), true);
+            Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.SetUseSafeArea(On<Xamarin.Forms.PlatformConfiguration.iOS>(), true);
             IsFlashLightOn = zxing.IsTorchOn;
             zxing.IsScanning = true;
             zxing.IsAnalyzing = true;

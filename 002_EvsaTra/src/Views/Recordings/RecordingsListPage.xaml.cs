@@ -22,6 +22,9 @@ namespace EvsaTra.Views.Recordings
         public RecordingsListPage()
         {
             InitializeComponent();
+            // The template reads app resources through the page's; app keys (added last) win over the themes'.
+            foreach (var d in Application.Current.Resources.MergedDictionaries) Resources.MergedDictionaries.Add(d);
+            Resources.MergedDictionaries.Add(Application.Current.Resources);
 
             var template = new DataTemplate(() =>
             {

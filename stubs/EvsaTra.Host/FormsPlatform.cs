@@ -30,12 +30,15 @@ namespace EvsaTra.Host
 
         public void Post(Action action) => queue.Add(action);
 
-        public Task Invoke(Action action)
+        public Task Invoke(Action action) => Invoke(() => { action(); return Task.FromResult(true); });
+
+        /// <summary>Runs an async call on the main thread, its continuations too.</summary>
+        public Task<T> Invoke<T>(Func<Task<T>> call)
         {
-            var done = new TaskCompletionSource<bool>();
-            Post(() =>
+            var done = new TaskCompletionSource<T>();
+            Post(async () =>
             {
-                try { action(); done.SetResult(true); }
+                try { done.SetResult(await call()); }
                 catch (Exception e) { done.SetException(e); }
             });
             return done.Task;
@@ -81,6 +84,35 @@ namespace EvsaTra.Host
         public IResourceDictionary GetSystemResources() => new ResourceDictionary();
     }
 
+    /// <summary>Forms' own cache (downloaded images) in the app's data folder.</summary>
+    internal class FolderStorage : IIsolatedStorageFile
+    {
+        private static string Full(string path) => Path.Combine(Xamarin.Essentials.FileSystem.CacheDirectory, path);
+
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult((DateTimeOffset)File.GetLastWriteTime(Full(path)));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+            Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
+    }
+
+    /// <summary>The map renderer's part: it keeps what the map shows and draws nothing.</summary>
+    public class MapRenderer : EvsaTra.Map.ITrackerMapManager
+    {
+        public System.Collections.Generic.List<Xamarin.Forms.Maps.Position> Positions { get; } = new System.Collections.Generic.List<Xamarin.Forms.Maps.Position>();
+        public Xamarin.Forms.Maps.Position[] TargetRoute { get; private set; }
+
+        public void AddPosition(params Xamarin.Forms.Maps.Position[] positions) => Positions.AddRange(positions);
+        public void ResetAll() { ResetPositions(); ResetTargetRoute(); }
+        public void ResetTargetRoute() => TargetRoute = null;
+        public void ResetPositions() => Positions.Clear();
+        public void SetTargetRoute(Xamarin.Forms.Maps.Position[] track) => TargetRoute = track;
+        public void SetMapType(EvsaTra.Config.TrackingMapType mapType) { }
+        public void PanCamera(double lat, double lon, float zoom, float? bearing = null, float? tilt = null) { }
+    }
+
     public class HostPlatformServices : IPlatformServices
     {
         private readonly MainLoop loop;
@@ -116,7 +148,7 @@ namespace EvsaTra.Host
         public async Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) =>
             await new HttpClient().GetStreamAsync(uri, cancellationToken);
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+        public IIsolatedStorageFile GetUserStoreForApplication() => new FolderStorage();
 
         public void OpenUriAction(Uri uri) => Console.WriteLine($"[open] {uri}");
 

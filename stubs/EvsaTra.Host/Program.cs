@@ -63,9 +63,19 @@ namespace EvsaTra.Host
             }
         }
 
+        private static Page shown;
+
+        /// <summary>Prints the page; a page newly shown gets the lifecycle calls a platform sends.</summary>
         public static void Show(Page page, bool appearing = false)
         {
-            if (appearing) page.SendAppearing();
+            if (appearing && page != shown)
+            {
+                shown?.SendDisappearing();
+                foreach (var map in Elements(page).OfType<EvsaTra.Map.TrackerMap>().Where(m => m.TrackerMapManager == null))
+                    map.TrackerMapManager = new MapRenderer();
+                page.SendAppearing();
+                shown = page;
+            }
             if (Application.Current.MainPage is Shell shell)
                 Console.WriteLine("tabs: " + string.Join(" | ", shell.Items.SelectMany(i => i.Items).Where(s => s.IsVisible).Select(s => s.Title)));
             Console.WriteLine($"== {page.Title ?? page.GetType().Name}");
@@ -124,7 +134,8 @@ namespace EvsaTra.Host
             while ((line = Console.ReadLine()) != null)
             {
                 var command = line.Trim();
-                loop.Invoke(() => Execute(command)).ContinueWith(t => Console.WriteLine(t.Exception?.GetBaseException().Message), TaskContinuationOptions.OnlyOnFaulted).Wait();
+                try { loop.Invoke(() => Execute(command)).Wait(); }
+                catch (AggregateException e) { Console.WriteLine(e.GetBaseException().Message); }
             }
             inputEnded = true;
             loop.Post(() => { while (Dialogs.TryDequeue(out var answer)) answer(null); });

@@ -102,7 +102,7 @@ public class SensorsViewModel : EvsaTraViewModelBase
 
     public ICommand OpenSensorDataCommand => this.CreateCommand(async () =>
     {
-        await Shell.Current.GoToAsync(@"settings/sensors/data");
+        await Shell.Current.GoToAsync(@"//settings/sensors/data");
     });
 
     private void SensorPropertyChanged(object sender, PropertyChangedEventArgs args)

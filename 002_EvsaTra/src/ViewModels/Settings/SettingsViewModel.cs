@@ -176,7 +176,7 @@ namespace EvsaTra.ViewModels.Settings
 
         public ICommand OpenPrivacyPolicyCommand => CreateCommand(async () => await Launcher.TryOpenAsync("https://www.evsatra.example/Privacy"));
 
-        public ICommand OpenFeedBackCommand => CreateCommand(async () => await Shell.Current.GoToAsync("settings/feedback"));
+        public ICommand OpenFeedBackCommand => CreateCommand(async () => await Shell.Current.GoToAsync("//settings/feedback"));
 
         public ICommand OpenEnergyOptions => CreateCommand(async () =>
         {

@@ -107,19 +107,32 @@ namespace EvsaTra.Host
             var subscriber = new object();
             MessagingCenter.Subscribe<Page, AlertArguments>(subscriber, Page.AlertSignalName, (p, a) =>
             {
-                Console.WriteLine($"[alert] {a.Title}: {a.Message} ({a.Accept ?? a.Cancel}{(a.Accept != null ? " / " + a.Cancel : "")})");
+                Console.WriteLine(LastDialog = $"[alert] {a.Title}: {a.Message} ({a.Accept ?? a.Cancel}{(a.Accept != null ? " / " + a.Cancel : "")})");
                 Ask(answer => a.SetResult(a.Accept != null && answer != a.Cancel));
             });
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(subscriber, Page.ActionSheetSignalName, (p, a) =>
             {
-                Console.WriteLine($"[choose] {a.Title}: {string.Join(" | ", a.Buttons)} ({a.Cancel})");
+                Console.WriteLine(LastDialog = $"[choose] {a.Title}: {string.Join(" | ", a.Buttons)} ({a.Cancel})");
                 Ask(answer => a.SetResult(answer ?? a.Buttons.FirstOrDefault()));
             });
             MessagingCenter.Subscribe<Page, PromptArguments>(subscriber, Page.PromptSignalName, (p, a) =>
             {
-                Console.WriteLine($"[prompt] {a.Title}: {a.Message}");
+                Console.WriteLine(LastDialog = $"[prompt] {a.Title}: {a.Message}");
                 Ask(answer => a.SetResult(answer ?? a.InitialValue));
             });
+        }
+
+        /// <summary>What the last alert or dialog showed.</summary>
+        public static string LastDialog { get; private set; }
+
+        public static int PendingDialogs => Dialogs.Count;
+
+        /// <summary>Answers the oldest open dialog, as the "answer" command does.</summary>
+        public static bool Answer(string text)
+        {
+            if (!Dialogs.TryDequeue(out var answer)) return false;
+            answer(text);
+            return true;
         }
 
         private static void Ask(Action<string> answer)
@@ -167,7 +180,7 @@ namespace EvsaTra.Host
                     Shell.Current.GoToAsync(arg);
                     break;
                 case "answer":
-                    if (Dialogs.TryDequeue(out var answer)) answer(arg);
+                    Answer(arg);
                     break;
                 case "quit":
                     ((MainLoop)System.Threading.SynchronizationContext.Current).Stop();

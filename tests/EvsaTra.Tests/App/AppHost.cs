@@ -3,7 +3,11 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using EvsaTra.Api;
+using EvsaTra.Api.Models.User;
+using EvsaTra.Config;
 using EvsaTra.Host;
+using EvsaTra.Services;
 using EvsaTra.Server;
 using Microsoft.AspNetCore.Builder;
 using Xunit;
@@ -35,6 +39,26 @@ namespace EvsaTra.Tests.App
         }
 
         public static Task<T> Run<T>(Func<Task<T>> call) => Loop.Invoke(call);
+
+        public static T Get<T>() => DependencyConfig.Instance.GetInstance<T>();
+
+        /// <summary>Waits (up to 10 s) for a dialog to open and answers it; null takes its first choice.</summary>
+        public static async Task<string> AnswerAsync(string answer)
+        {
+            for (var i = 0; i < 100 && EvsaTra.Host.Program.PendingDialogs == 0; i++) await Task.Delay(100);
+            var shown = EvsaTra.Host.Program.LastDialog;
+            await Loop.Invoke(() => EvsaTra.Host.Program.Answer(answer));
+            return shown;
+        }
+
+        /// <summary>Registers the user on the server (once) and signs the app in as that user.</summary>
+        public static Task<bool> SignInAsync(string user, string password = "secret1") => Run(async () =>
+        {
+            await Get<IEvsaTraClient>().RegisterAsync(new UserRegisterDto { UserName = user, Email = user + "@mail.test", Password = password, ConfirmPassword = password });
+            var ok = await Get<IAuthService>().LoginAsync(user, password);
+            await Get<IAppStateService>().RefreshAsync(true);
+            return ok;
+        });
 
         public static Task<T> Run<T>(Func<T> call) => Loop.Invoke(() => Task.FromResult(call()));
     }

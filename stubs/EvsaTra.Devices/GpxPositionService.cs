@@ -1,6 +1,6 @@
 // Stand-in for the phone's GPS: replays the track points of the GPX file that EVSATRA_GPX names,
 // one fix per EVSATRA_GPX_INTERVAL_MS (default: the interval the app asks for). Fix times keep
-// the file's spacing, counted from the start of listening.
+// the file's spacing, counted from the start of listening; a fix's speed is the track's there.
 using System;
 using System.Globalization;
 using System.IO;
@@ -41,7 +41,7 @@ namespace EvsaTra.Devices
                 ? DateTimeOffset.Parse(t.Value, CultureInfo.InvariantCulture) : null)).ToList();
             var start = DateTimeOffset.UtcNow;
             var first = times.FirstOrDefault(t => t.HasValue);
-            return points.Select((p, i) => new Position(
+            var track = points.Select((p, i) => new Position(
                 double.Parse(p.Attribute("lat").Value, CultureInfo.InvariantCulture),
                 double.Parse(p.Attribute("lon").Value, CultureInfo.InvariantCulture))
             {
@@ -51,6 +51,14 @@ namespace EvsaTra.Devices
                 AltitudeAccuracy = 5,
                 Timestamp = first.HasValue && times[i].HasValue ? start + (times[i].Value - first.Value) : start.AddSeconds(i)
             }).ToArray();
+            // A GPS fix carries its speed: here the track's, from the previous point.
+            for (var i = 1; i < track.Length; i++)
+            {
+                var seconds = (track[i].Timestamp - track[i - 1].Timestamp).TotalSeconds;
+                track[i].Speed = seconds > 0 ? GeolocatorUtils.CalculateDistance(track[i - 1], track[i]) * 1000 / seconds : 0;
+            }
+
+            return track;
         }
 
         public Task<bool> StartListeningAsync(TimeSpan interval, double minimumDistance)

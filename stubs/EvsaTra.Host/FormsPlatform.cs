@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Reflection;
 using System.Security.Cryptography;
@@ -51,7 +52,7 @@ namespace EvsaTra.Host
             SetSynchronizationContext(this);
             foreach (var action in queue.GetConsumingEnumerable())
             {
-                try { action(); }
+                try { action(); HostPlatformServices.AttachPages(); }
                 catch (Exception e) { Console.WriteLine($"[main thread] {e}"); }
             }
         }
@@ -165,6 +166,15 @@ namespace EvsaTra.Host
 
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
             new SizeRequest(new Size(100, 40));
+
+        /// <summary>The renderers' part: pages on screen are platform-enabled, so their alerts and dialogs go out.</summary>
+        public static void AttachPages()
+        {
+            var main = Application.Current?.MainPage;
+            if (main == null) return;
+            var pages = new[] { main, (main as Shell)?.CurrentPage }.Concat(main.Navigation.NavigationStack).Concat(main.Navigation.ModalStack);
+            foreach (var page in pages.Where(p => p != null && !p.IsPlatformEnabled)) page.IsPlatformEnabled = true;
+        }
 
         /// <summary>Sets up Xamarin.Forms as the phone's platform does.</summary>
         public static void Init(MainLoop loop)

@@ -1,7 +1,7 @@
 // Stand-in for the phone's host: starts the app as the Xamarin.Forms platform would, prints what
 // the current page shows and the alerts and dialogs, and takes a user's taps and typing from the
 // console:
-//   show | tap <text> | enter <n> <text> | go <route> | answer <text> | quit
+//   show | tap <text> | enter <n> <text> | pick <n> <item> | toggle <n> | slide <n> <value> | go <route> | link <uri> | answer <text> | quit
 // Dialogs wait for "answer"; once the console input ends, they take their first choice.
 using System;
 using System.Collections.Concurrent;
@@ -31,6 +31,12 @@ namespace EvsaTra.Host
 
         public static App Start(MainLoop loop)
         {
+            // As on the phone, home (documents, local application data) is the app's data folder.
+            var home = Xamarin.Essentials.FileSystem.AppDataDirectory;
+            Environment.SetEnvironmentVariable("EVSATRA_HOME", home);
+            Environment.SetEnvironmentVariable("HOME", home);
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(home, ".local", "share"));
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(home, "Documents"));
             HostPlatformServices.Init(loop);
             AppHelper.SetSynchronizationContext(loop);
             SubscribeDialogs();
@@ -72,7 +78,10 @@ namespace EvsaTra.Host
             {
                 shown?.SendDisappearing();
                 foreach (var map in Elements(page).OfType<EvsaTra.Map.TrackerMap>().Where(m => m.TrackerMapManager == null))
+                {
                     map.TrackerMapManager = new MapRenderer();
+                    map.OnMapReady();
+                }
                 page.SendAppearing();
                 shown = page;
             }
@@ -80,6 +89,7 @@ namespace EvsaTra.Host
                 Console.WriteLine("tabs: " + string.Join(" | ", shell.Items.SelectMany(i => i.Items).Where(s => s.IsVisible).Select(s => s.Title)));
             Console.WriteLine($"== {page.Title ?? page.GetType().Name}");
             foreach (var item in page.ToolbarItems) Console.WriteLine($"  [toolbar] {item.Text}");
+            if (page is TabbedPage tabbed) Console.WriteLine("  [tabs] " + string.Join(" | ", tabbed.Children.Select(c => c == tabbed.CurrentPage ? $"<{c.Title}>" : c.Title)));
             foreach (var element in Elements(page))
             {
                 switch (element)
@@ -90,21 +100,118 @@ namespace EvsaTra.Host
                     case Entry entry when entry.IsVisible:
                         Console.WriteLine($"  [entry {Entries(page).IndexOf(entry)}] {entry.Placeholder}: {(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}");
                         break;
+                    case EvsaTra.Map.TrackerMap map when map.TrackerMapManager is MapRenderer drawn:
+                        Console.WriteLine($"  [map] track: {drawn.Positions.Count} points, route: {drawn.TargetRoute?.Length ?? 0} points");
+                        break;
                     case Button button when button.IsVisible:
                         Console.WriteLine($"  [button] {button.Text}");
+                        break;
+                    case Picker picker when picker.IsVisible:
+                        Console.WriteLine($"  [picker {Elements(page).OfType<Picker>().ToList().IndexOf(picker)}] {picker.Title}: {(picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "")} ({string.Join(" | ", picker.Items)})");
+                        break;
+                    case Editor editor when editor.IsVisible:
+                        Console.WriteLine($"  [entry {Entries(page).IndexOf(editor)}] {editor.Placeholder}: {editor.Text}");
+                        break;
+                    case SwitchCell cell:
+                        Console.WriteLine($"  [switch] {cell.Text}: {(cell.On ? "on" : "off")}");
+                        break;
+                    case TextCell cell:
+                        Console.WriteLine($"  {cell.Text}: {cell.Detail}");
+                        break;
+                    case Switch toggle when toggle.IsVisible:
+                        Console.WriteLine($"  [switch {Elements(page).OfType<Switch>().ToList().IndexOf(toggle)}] {(toggle.IsToggled ? "on" : "off")}");
+                        break;
+                    case Image icon when icon.IsVisible && icon.StyleId == null && icon.Source != null && Application.Current.Resources.FirstOrDefault(r => r.Value == icon.Source).Key is string key:
+                        Console.WriteLine($"  [image] {key}");
+                        break;
+                    case Image image when image.IsVisible && image.StyleId != null:
+                    case FFImageLoading.Forms.CachedImage cached when cached.IsVisible && cached.StyleId != null:
+                        Console.WriteLine($"  [image] {((Element)element).StyleId}");
+                        break;
+                    case Slider slider when slider.IsVisible:
+                        Console.WriteLine($"  [slider {Elements(page).OfType<Slider>().ToList().IndexOf(slider)}] {slider.Minimum}..{slider.Maximum}: {slider.Value}");
+                        break;
+                    case SwipeItem swipe when swipe.IsVisible:
+                        Console.WriteLine($"  [swipe] {swipe.Text}");
+                        break;
+                    case WebView web when web.IsVisible && web.Source is UrlWebViewSource source:
+                        Console.WriteLine($"  [web] {source.Url}: {Browse(source.Url, web.Cookies)}");
                         break;
                 }
             }
         }
 
-        private static IEnumerable<Element> Elements(Element root) =>
-            ((IElementController)root).LogicalChildren.SelectMany(c => new[] { c }.Concat(Elements(c)));
+        /// <summary>The web view's part: loads the page with the view's cookies and gives its text.</summary>
+        private static string Browse(string url, System.Net.CookieContainer cookies)
+        {
+            using var client = new System.Net.Http.HttpClient(new System.Net.Http.HttpClientHandler { CookieContainer = cookies ?? new System.Net.CookieContainer() });
+            try { return System.Text.RegularExpressions.Regex.Replace(client.GetStringAsync(url).Result, "<[^>]+>", " ").Trim(); }
+            catch (AggregateException e) { return e.GetBaseException().Message; }
+        }
 
-        private static List<Entry> Entries(Page page) => Elements(page).OfType<Entry>().ToList();
+        private static IEnumerable<Element> Elements(Element root) =>
+            // An open popup shows over the page; a tabbed page shows its current tab.
+            (root is Page && root.Parent is not TabbedPage && Xamarin.CommunityToolkit.Extensions.NavigationExtensions.Shown.LastOrDefault() is View popup ? new Element[] { popup }
+                : root is TabbedPage tabs ? new Element[] { tabs.CurrentPage }.Where(c => c != null)
+                : root is TableView table ? table.Root.SelectMany(s => s).Cast<Element>()
+                : root is ItemsView items ? Items(items)
+                : root is SwipeView swipe ? ((IElementController)root).LogicalChildren.Concat(swipe.LeftItems.Concat(swipe.RightItems).OfType<Element>()).Distinct()
+                : ((IElementController)root).LogicalChildren)
+                .SelectMany(c => new[] { c }.Concat(Elements(c)));
+
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, Element> Realized = new();
+
+        /// <summary>The collection view's part: its items made from the item template (its empty view when none).</summary>
+        private static IEnumerable<Element> Items(ItemsView view)
+        {
+            if (view is GroupableItemsView { IsGrouped: true } grouped)
+                return (grouped.ItemsSource?.Cast<System.Collections.IEnumerable>() ?? new System.Collections.IEnumerable[0])
+                    .SelectMany(g => new[] { Realize(g, grouped.GroupHeaderTemplate, view) }.Concat(g.Cast<object>().Select(item => Realize(item, view.ItemTemplate, view))));
+            var items = view.ItemsSource?.Cast<object>().ToList();
+            if (items == null || items.Count == 0)
+                return view.EmptyView is View empty ? new[] { Realized.GetValue(empty, _ => { empty.BindingContext ??= view.BindingContext; return empty; }) } : new Element[0];
+            return items.Select(item => Realize(item, view.ItemTemplate, view));
+        }
+
+        private static Element Realize(object item, DataTemplate itemTemplate, ItemsView view) => Realized.GetValue(item, _ =>
+        {
+            var template = itemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, view) : itemTemplate;
+            var content = template?.CreateContent() as View ?? new Label { Text = item.ToString() };
+            content.BindingContext = item;
+            content.Parent = view;
+            return content;
+        });
+
+        /// <summary>A touch on an element: the first touch command, tap gesture or item selection on its way up.</summary>
+        private static void Touch(Element element)
+        {
+            for (; element != null; element = element.Parent)
+            {
+                if (Xamarin.CommunityToolkit.Effects.TouchEffect.GetCommand(element) is System.Windows.Input.ICommand command)
+                {
+                    command.Execute(Xamarin.CommunityToolkit.Effects.TouchEffect.GetCommandParameter(element));
+                    return;
+                }
+                if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is TapGestureRecognizer tap)
+                {
+                    tap.Command?.Execute(tap.CommandParameter);
+                    return;
+                }
+                if (element.Parent is SelectableItemsView list && list.SelectionMode != SelectionMode.None)
+                {
+                    list.SelectedItem = element.BindingContext;
+                    return;
+                }
+            }
+        }
+
+        private static List<InputView> Entries(Page page) => Elements(page).OfType<InputView>().Where(v => v is Entry || v is Editor).ToList();
+
+        // MessagingCenter holds its subscribers weakly: kept here, the dialogs outlive a garbage collection.
+        private static readonly object subscriber = new object();
 
         private static void SubscribeDialogs()
         {
-            var subscriber = new object();
             MessagingCenter.Subscribe<Page, AlertArguments>(subscriber, Page.AlertSignalName, (p, a) =>
             {
                 Console.WriteLine(LastDialog = $"[alert] {a.Title}: {a.Message} ({a.Accept ?? a.Cancel}{(a.Accept != null ? " / " + a.Cancel : "")})");
@@ -165,19 +272,46 @@ namespace EvsaTra.Host
                     Show(page);
                     break;
                 case "tap":
-                    var button = Elements(page).OfType<Button>().FirstOrDefault(b => b.Text == arg);
+                    var button = Elements(page).OfType<Button>().FirstOrDefault(b => b.Text?.Trim() == arg && b.IsVisible);
                     if (button != null) ((IButtonController)button).SendClicked();
                     else if (page.ToolbarItems.FirstOrDefault(t => t.Text == arg) is ToolbarItem item) ((IMenuItemController)item).Activate();
+                    else if (page is TabbedPage tabbed && tabbed.Children.FirstOrDefault(c => c.Title == arg) is Page child) tabbed.CurrentPage = child;
                     else if (Application.Current.MainPage is Shell shell && shell.Items.SelectMany(i => i.Items).FirstOrDefault(s => s.Title == arg) is ShellSection tab)
                         shell.CurrentItem = tab;
+                    else if (Elements(page).OfType<Label>().SelectMany(l => l.FormattedText?.Spans ?? new List<Span>()).FirstOrDefault(s => s.Text == arg) is Span link)
+                        foreach (var g in link.GestureRecognizers.OfType<TapGestureRecognizer>()) g.Command?.Execute(g.CommandParameter);
+                    else if (Elements(page).OfType<SwipeItem>().FirstOrDefault(i => i.Text == arg) is SwipeItem swipeItem)
+                        ((IMenuItemController)swipeItem).Activate();
+                    else if (Elements(page).OfType<Label>().FirstOrDefault(l => l.Text == arg) is Label label)
+                        Touch(label);
+                    else if (Elements(page).OfType<SwitchCell>().FirstOrDefault(c => c.Text == arg) is SwitchCell switchCell)
+                        switchCell.On = !switchCell.On;
+                    else if (Elements(page).FirstOrDefault(e => e.StyleId == arg) is Element named)
+                        Touch(named);
                     else Console.WriteLine($"nothing to tap: {arg}");
                     break;
                 case "enter":
                     var n = arg.Split(' ', 2);
                     Entries(page)[int.Parse(n[0])].Text = n.Length > 1 ? n[1] : string.Empty;
                     break;
+                case "pick":
+                    var choice = arg.Split(' ', 2);
+                    var pick = Elements(page).OfType<Picker>().ElementAt(int.Parse(choice[0]));
+                    pick.SelectedIndex = pick.Items.IndexOf(choice[1]);
+                    break;
+                case "toggle":
+                    var toggle = Elements(page).OfType<Switch>().ElementAt(int.Parse(arg));
+                    toggle.IsToggled = !toggle.IsToggled;
+                    break;
+                case "slide":
+                    var v = arg.Split(' ', 2);
+                    Elements(page).OfType<Slider>().ElementAt(int.Parse(v[0])).Value = double.Parse(v[1], System.Globalization.CultureInfo.InvariantCulture);
+                    break;
                 case "go":
                     Shell.Current.GoToAsync(arg);
+                    break;
+                case "link":
+                    Application.Current.SendOnAppLinkRequestReceived(new Uri(arg));
                     break;
                 case "answer":
                     Answer(arg);

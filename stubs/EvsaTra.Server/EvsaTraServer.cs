@@ -39,8 +39,9 @@ namespace EvsaTra.Server
                 builder.WebHost.UseUrls("http://127.0.0.1:5080");
             }
 
-            var app = builder.Build();
             var store = new Store();
+            builder.Services.AddSingleton(store);
+            var app = builder.Build();
             var gate = new SemaphoreSlim(1, 1);
             var fieldTesters = (app.Configuration["EVSATRA_FIELD_TESTERS"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
             var tokenSeconds = int.TryParse(app.Configuration["EVSATRA_TOKEN_SECONDS"], out var s) ? s : 3600;
@@ -197,7 +198,7 @@ namespace EvsaTra.Server
             IResult Page(HttpContext c, Func<User, IEnumerable<ActivityDto>, string> body)
             {
                 var me = store.UserFor(c.Request.Cookies[SessionCookie]);
-                var html = me == null ? "Not signed in." : body(me, store.Activities.Where(a => a.UserId == me.Info.Id).OrderByDescending(a => a.StartDate));
+                var html = me == null ? "Not signed in." : WebUtility.HtmlEncode(me.Info.UserName) + "<br/>" + body(me, store.Activities.Where(a => a.UserId == me.Info.Id).OrderByDescending(a => a.StartDate));
                 return Results.Content($"<html><body>{html}</body></html>", "text/html", null, me == null ? 401 : 200);
             }
 

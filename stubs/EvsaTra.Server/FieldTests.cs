@@ -23,7 +23,7 @@ namespace EvsaTra.Server
                 var f = new FieldTestDto
                 {
                     Id = Guid.NewGuid(), Name = d.Name, UserId = me, EquipmentId = Store.NewKey(), Manufacturer = d.Manufacturer, Model = d.Model,
-                    ModelYear = d.ModelYear, Start = d.Start, IsEbike = d.IsEbike, ShortId = Store.NewKey()[..6].ToUpperInvariant()
+                    ModelYear = d.ModelYear, Start = d.Start, IsEbike = d.IsEbike, ShortId = Store.NewKey()[..4].ToUpperInvariant()
                 };
                 store.FieldTests.Add(f);
                 store.Equipments.Add((me, new EquipmentDto
@@ -93,7 +93,7 @@ namespace EvsaTra.Server
 
             app.MapPost("/api/componenttestcomment", (HttpContext c, ComponentTestCommentCreateDto d) =>
             {
-                var x = new ComponentTestCommentDto { Id = Guid.NewGuid(), TestId = d.TestId, ComponentTestId = d.ComponentTestId, UserId = Me(c).Info.Id, Text = d.Text, Indate = DateTimeOffset.Now };
+                var x = new ComponentTestCommentDto { Id = Guid.NewGuid(), TestId = d.TestId, ComponentTestId = d.ComponentTestId, UserId = Me(c).Info.Id, FirstName = Me(c).Info.FirstName, LastName = Me(c).Info.LastName, Text = d.Text, Indate = DateTimeOffset.Now };
                 store.Comments.Add(x);
                 return x;
             });

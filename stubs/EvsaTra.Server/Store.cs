@@ -36,7 +36,7 @@ namespace EvsaTra.Server
 
         public Store()
         {
-            foreach (var (name, type) in new[] { ("Manufacturer", ComponentAttributeType.String), ("Model", ComponentAttributeType.String), ("ModelYear", ComponentAttributeType.Integer), ("Weight", ComponentAttributeType.Type_Float) })
+            foreach (var (name, type) in new[] { ("Manufacturer", ComponentAttributeType.FreeText), ("Model", ComponentAttributeType.FreeText), ("ModelYear", ComponentAttributeType.Integer), ("Weight", ComponentAttributeType.Type_Float) })
             {
                 Attributes.Add(new ComponentAttributeDto { Id = Guid.NewGuid(), Name = name, ShortName = name, Type = type, Unit = name == "Weight" ? "g" : "" });
             }

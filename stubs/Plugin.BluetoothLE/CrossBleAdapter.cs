@@ -1,7 +1,7 @@
 // Stand-in for Plugin.BluetoothLE's CrossBleAdapter: the BLE radio. Its sensors come from the JSON file named
 // by the setting EVSATRA_BLE: {"adapterOn": true, "intervalMs": 1000, "devices": [{"id": "<guid>", "name": "...",
 // "serviceUuids": ["<guid>"], "characteristics": {"<guid>": ["<hex payload>", ...]}}]}; each characteristic
-// replays its payloads as notifications, one per interval.
+// replays its payloads as notifications, one per interval. The file is read again once it (or the setting) changes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,7 +14,7 @@ namespace Plugin.BluetoothLE
 {
     public static class CrossBleAdapter
     {
-        private static readonly Lazy<IAdapter> Implementation = new Lazy<IAdapter>(() => new FileAdapter(Environment.GetEnvironmentVariable("EVSATRA_BLE")));
+        private static readonly Lazy<IAdapter> Implementation = new Lazy<IAdapter>(() => new FileAdapter());
 
         public static IAdapter Current => Implementation.Value;
     }
@@ -36,18 +36,32 @@ namespace Plugin.BluetoothLE
 
     internal class FileAdapter : IAdapter
     {
-        private readonly List<FileDevice> devices;
+        private List<FileDevice> devices = new List<FileDevice>();
+        private AdapterStatus status;
+        private (string, DateTime)? loaded;
 
-        public FileAdapter(string path)
+        /// <summary>What the radio sees now: the file as it stands; connected devices stay.</summary>
+        private void Load()
         {
-            var file = string.IsNullOrEmpty(path)
-                ? new BleFile()
-                : JsonSerializer.Deserialize<BleFile>(File.ReadAllText(path), new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
-            Status = file.AdapterOn ? AdapterStatus.PoweredOn : AdapterStatus.PoweredOff;
-            devices = file.Devices.Select(d => new FileDevice(this, d, TimeSpan.FromMilliseconds(file.IntervalMs))).ToList();
+            lock (this)
+            {
+                var path = Environment.GetEnvironmentVariable("EVSATRA_BLE");
+                var stamp = (path, string.IsNullOrEmpty(path) ? default : File.GetLastWriteTimeUtc(path));
+                if (loaded == stamp) return;
+                loaded = stamp;
+                var file = string.IsNullOrEmpty(path)
+                    ? new BleFile()
+                    : JsonSerializer.Deserialize<BleFile>(File.ReadAllText(path), new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
+                devices = file.Devices.Select(d => devices.FirstOrDefault(o => o.Uuid == d.Id && o.Status == ConnectionStatus.Connected)
+                    ?? new FileDevice(this, d, TimeSpan.FromMilliseconds(file.IntervalMs))).ToList();
+                SetAdapterState(file.AdapterOn);
+            }
         }
 
-        public AdapterStatus Status { get; private set; }
+        public AdapterStatus Status
+        {
+            get { Load(); return status; }
+        }
 
         public bool CanControlAdapterState() => true;
 
@@ -55,16 +69,20 @@ namespace Plugin.BluetoothLE
 
         public void SetAdapterState(bool enable)
         {
-            Status = enable ? AdapterStatus.PoweredOn : AdapterStatus.PoweredOff;
+            status = enable ? AdapterStatus.PoweredOn : AdapterStatus.PoweredOff;
             if (!enable) devices.ForEach(d => d.CancelConnection());
         }
 
         public void OpenSettings() => Console.WriteLine("Bluetooth: settings opened");
 
         public IObservable<IScanResult> Scan()
-            => (Status == AdapterStatus.PoweredOn ? devices : new List<FileDevice>()).ToObservable<IScanResult>().Concat(Observable.Never<IScanResult>());
+            => Observable.Defer(() => (Status == AdapterStatus.PoweredOn ? devices : new List<FileDevice>()).ToObservable<IScanResult>()).Concat(Observable.Never<IScanResult>());
 
-        public IDevice GetKnownDevice(Guid deviceId) => devices.FirstOrDefault(d => d.Uuid == deviceId);
+        public IDevice GetKnownDevice(Guid deviceId)
+        {
+            Load();
+            return devices.FirstOrDefault(d => d.Uuid == deviceId);
+        }
     }
 
     internal class FileDevice : IDevice, IScanResult, IAdvertisementData

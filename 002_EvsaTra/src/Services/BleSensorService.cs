@@ -27,7 +27,8 @@ namespace EvsaTra.Services
             [ServiceTypes.HeartRate] = SensorDataType.BleHeartrate,
             [ServiceTypes.CyclingSpeedAndCadence] = SensorDataType.BleCyclingSpeedAndCadence,
             [ServiceTypes.RunningSpeedAndCadence] = SensorDataType.BleRunningSpeedAndCadence,
-            [ServiceTypes.CyclingPower] = SensorDataType.BleCyclingPower
+            [ServiceTypes.CyclingPower] = SensorDataType.BleCyclingPower,
+            [new Guid("00001809-0000-1000-8000-00805f9b34fb")] = SensorDataType.BleTemperature // health thermometer
         };
 
         private static readonly CharacteristicType[] Measurements =

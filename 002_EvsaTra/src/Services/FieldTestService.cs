@@ -67,6 +67,22 @@ public class FieldTestService
 
         return null;
     }
+    public async Task<bool> DeleteNotePromptAsync(ComponentTestCommentDto note)
+    {
+        if (!await dialogs.ConfirmAsync($"Delete note \"{note.Text}\"?", okText: "Yes", cancelText: "No"))
+        {
+            return false;
+        }
+
+        if (await client.DeleteCommentAsync(note.TestId, note.Id))
+        {
+            Snackbar.ShowSuccess("Comment successfully deleted");
+            return true;
+        }
+
+        Snackbar.ShowError("Failed to delete comment");
+        return false;
+    }
     public async Task<List<FieldTestMediaDto>> AddMedia(Guid fieldTestId, Guid componentId, IEnumerable<Media> mediaItems)
     {
         var progress = dialogs.Progress("Uploading Images");

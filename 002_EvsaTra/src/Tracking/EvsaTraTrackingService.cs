@@ -527,6 +527,7 @@ namespace EvsaTra.Tracking
                 CumulativeSteps = filteredLocation.CumulativeSteps,
                 DistanceToPrevious = filteredLocation.DistanceToPrevious,
                 AbsoluteDistance = filteredLocation.AbsoluteDistance,
+                Distance = filteredLocation.AbsoluteDistance,
             };
 
             var dataAccess = await DataAccess.Instance;

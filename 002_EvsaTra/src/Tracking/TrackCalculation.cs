@@ -277,6 +277,7 @@ namespace EvsaTra.Tracking
                 {
                     filteredLocation = positionAdvanced;
                     filteredLocation.Counter = counter;
+                    sumDistance = positionAdvanced.AbsoluteDistance;
                 }
             }
             else

@@ -128,6 +128,7 @@ namespace EvsaTra.ViewModels.Cockpit
             {
                 var da = await DataAccess.Instance;
 
+                (Activity.Comment, Activity.Condition) = (Comment, Condition);
                 await da.UpdateActivity(Activity);
                 var progressHandler = new Progress<int>(async x =>
                 {

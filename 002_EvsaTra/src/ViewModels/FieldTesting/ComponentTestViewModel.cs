@@ -52,6 +52,7 @@ namespace EvsaTra.ViewModels.FieldTesting
             AddProCommand = new Command(AddPro);
             AddConCommand = new Command(AddCon);
             AddNoteCommand = new Command(AddNote);
+            DeleteNoteCommand = new Command<ComponentTestCommentDto>(DeleteNote);
             AddTestCaseCommand = new Command(AddTestCase);
             AddMediaCommand = new Command(AddMedia);
             // Runs last because it reads appStateService, and the ShowGallery command it builds
@@ -177,6 +178,8 @@ namespace EvsaTra.ViewModels.FieldTesting
         public ICommand AddNewCustomizationCommand { get; }
 
         public ICommand AddNoteCommand { get; }
+
+        public ICommand DeleteNoteCommand { get; }
 
         public ICommand AddMediaCommand { get; }
 
@@ -339,6 +342,15 @@ namespace EvsaTra.ViewModels.FieldTesting
             {
                 Comments.Add(note);
                 ComponentTest.Comments.Add(note);
+            }
+        }
+
+        public async void DeleteNote(ComponentTestCommentDto note)
+        {
+            if(await fieldTestService.DeleteNotePromptAsync(note))
+            {
+                Comments.Remove(note);
+                ComponentTest.Comments.Remove(note);
             }
         }
 

@@ -130,7 +130,7 @@ namespace EvsaTra.ViewModels.FieldTesting
             if (test != null)
             {
                 test.IsDefault = false;
-                var result = await Client.UpdateComponentTest(new ComponentTestUpdateDto { Id = component.Id, IsDefault = false });
+                var result = await Client.UpdateComponentTest(new ComponentTestUpdateDto { Id = test.Id, IsDefault = false });
                 if (result)
                 {
                     Init(FieldTest, ComponentTypes, true);

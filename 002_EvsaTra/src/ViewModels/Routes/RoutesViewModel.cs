@@ -182,9 +182,9 @@ namespace EvsaTra.ViewModels.Routes
             try
             {
                 IsBusy = true;
-                Routes.Clear();
 
                 var routes = await (await DataAccess.Instance).GetRoutes();
+                var wrappers = new System.Collections.Generic.List<RoutePreviewWrapper>();
 
                 foreach (var route in routes)
                 {
@@ -195,8 +195,12 @@ namespace EvsaTra.ViewModels.Routes
                     var positions = routePoints?.Select(x => new Position(x.Lat, x.Lng)).ToArray();
 
                     var wrapper = new RoutePreviewWrapper(route, positions);
-                    Routes.Add(wrapper);
+                    wrappers.Add(wrapper);
                 }
+
+                // Filled at once, so refreshes that overlap (appearing after an import) don't add twice.
+                Routes.Clear();
+                wrappers.ForEach(Routes.Add);
             }
             catch (Exception e)
             {

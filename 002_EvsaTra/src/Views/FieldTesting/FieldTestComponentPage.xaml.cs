@@ -18,6 +18,19 @@ namespace EvsaTra.Views.FieldTesting
         public FieldTestComponentPage(ComponentTestGroupingViewModel vm)
         {
             InitializeComponent();
+            BindableLayout.SetItemTemplate(TechnicalList, CreateAttributeSummaryTemplate());
+            BindableLayout.SetItemTemplate(CustomizationList, CreateAttributeEditorTemplate());
+            BindableLayout.SetItemTemplate(GoalList, CreateTestResultTemplate());
+            BindableLayout.SetItemTemplate(ProList, CreateProConTemplate());
+            BindableLayout.SetItemTemplate(ConList, CreateProConTemplate());
+            BindableLayout.SetItemTemplate(NoteList, new DataTemplate(() =>
+            {
+                var delete = new SwipeItem { Text = "Delete" };
+                delete.SetBinding(MenuItem.CommandProperty, new Binding("BindingContext.SelectedItem.DeleteNoteCommand", source: this));
+                delete.SetBinding(MenuItem.CommandParameterProperty, ".");
+                return new SwipeView { RightItems = { delete }, Content = (View)new CommentTemplate { parentValues = new object[] { this } }.LoadDataTemplate() };
+            }));
+            BindableLayout.SetEmptyViewTemplate(MediaList, new DataTemplate(() => new EmptyMediaTemplate { root = this }.LoadDataTemplate()));
 
             BindingContext = vm;
         }

@@ -63,10 +63,9 @@ namespace EvsaTra.Views.Routes
             this.SetBinding(TitleProperty, "Route.Name");
 
             m_map.SetBinding(EvsaTra.Map.GenericPreviewMap.PositionsProperty, nameof(RouteImportViewModel.Positions));
-            m_map.SetBinding(IsVisibleProperty, nameof(RouteImportViewModel.IsSelection));
 
             m_entryName.SetBinding(Entry.TextProperty, "Route.Name", BindingMode.TwoWay);
-            m_entryName.SetBinding(IsEnabledProperty, nameof(RouteImportViewModel.IsSelection));
+            m_entryName.SetBinding(IsEnabledProperty, nameof(RouteImportViewModel.IsSelection), converter: new InvertedBoolConverter());
 
             m_entryDescription.SetBinding(Entry.TextProperty, "Route.Description", BindingMode.TwoWay);
 
@@ -77,12 +76,12 @@ namespace EvsaTra.Views.Routes
 
             m_labelDownload.SetBinding(Button.CommandProperty, nameof(RouteImportViewModel.DownloadMap));
 
-            // Select shows only while IsSelection is false and Import only while it is true, so
+            // Select shows only while IsSelection is true and Import only while it is false, so
             // exactly one of them is offered.
-            m_labelSelect.SetBinding(IsVisibleProperty, nameof(RouteImportViewModel.IsSelection), converter: new InvertedBoolConverter());
+            m_labelSelect.SetBinding(IsVisibleProperty, nameof(RouteImportViewModel.IsSelection));
             m_labelSelect.SetBinding(Button.CommandProperty, nameof(RouteImportViewModel.SelectCommand));
 
-            m_labelImport.SetBinding(IsVisibleProperty, nameof(RouteImportViewModel.IsSelection));
+            m_labelImport.SetBinding(IsVisibleProperty, nameof(RouteImportViewModel.IsSelection), converter: new InvertedBoolConverter());
             m_labelImport.SetBinding(Button.CommandProperty, nameof(RouteImportViewModel.ImportCommand));
         }
     }

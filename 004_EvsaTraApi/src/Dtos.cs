@@ -111,6 +111,7 @@ namespace EvsaTra.Api
         public string PreviewImage { get; set; }
         public bool IsDefaultData { get; set; }
         public bool IsFieldTestEquipment { get; set; }
+        public bool IsDeleted { get; set; }
         public ICollection<string> Flags { get; set; }
     }
 

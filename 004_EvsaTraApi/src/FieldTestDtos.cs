@@ -131,6 +131,8 @@ namespace EvsaTra.Api
         public Guid TestId { get; set; }
         public Guid ComponentTestId { get; set; }
         public string UserId { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
         public string Text { get; set; }
         public DateTimeOffset? Indate { get; set; }
     }

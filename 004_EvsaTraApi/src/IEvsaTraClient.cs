@@ -25,6 +25,7 @@ namespace EvsaTra.Api
         Task<FieldTestMediaDto> UploadFieldTestMedia(Guid fieldTestId, Guid componentId, byte[] bytes, string filename, string contentType);
         Task<List<ComponentTestCommentDto>> GetCommentListAsync(Guid fieldTestId);
         Task<ComponentTestCommentDto> AddCommentAsync(Guid fieldTestId, ComponentTestCommentCreateDto comment);
+        Task<bool> DeleteCommentAsync(Guid fieldTestId, Guid itemId);
         Task<bool> UpdateTestCaseResult(Guid fieldTestId, Guid componentId, TestGoalResultUpdateDto testcaseUpdate);
         Task<TestGoalResultDto> CreateTestCaseResult(Guid fieldTestId, Guid componentTestId, TestGoalResultCreateDto testCaseCreateDto);
         Task<Guid?> AddProCon(ProConCreateDto proConItem);

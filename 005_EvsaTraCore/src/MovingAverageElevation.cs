@@ -12,6 +12,9 @@ namespace EvsaTra.Core
         {
         }
 
+        /// <summary>Keeps the position as it is when added: its altitude is smoothed afterwards.</summary>
+        public override void Add(Position value) => base.Add(new Position(value));
+
         public double Average() => values.Any() ? values.Average(p => p.Altitude) : 0;
 
         /// <summary>Newer positions weigh more: the i-th oldest weighs i.</summary>

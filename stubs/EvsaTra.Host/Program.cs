@@ -90,7 +90,7 @@ namespace EvsaTra.Host
             Console.WriteLine($"== {page.Title ?? page.GetType().Name}");
             foreach (var item in page.ToolbarItems) Console.WriteLine($"  [toolbar] {item.Text}");
             if (page is TabbedPage tabbed) Console.WriteLine("  [tabs] " + string.Join(" | ", tabbed.Children.Select(c => c == tabbed.CurrentPage ? $"<{c.Title}>" : c.Title)));
-            foreach (var element in Elements(page))
+            foreach (var element in Elements(page).Where(e => !Ancestors(e).OfType<VisualElement>().Any(a => !a.IsVisible)))
             {
                 switch (element)
                 {
@@ -102,6 +102,9 @@ namespace EvsaTra.Host
                         break;
                     case EvsaTra.Map.TrackerMap map when map.TrackerMapManager is MapRenderer drawn:
                         Console.WriteLine($"  [map] track: {drawn.Positions.Count} points, route: {drawn.TargetRoute?.Length ?? 0} points");
+                        break;
+                    case EvsaTra.Map.ActivityPreviewMap preview when preview.IsVisible:
+                        Console.WriteLine($"  [map] track: {preview.MapElements.OfType<Xamarin.Forms.Maps.Polyline>().Sum(l => l.Geopath.Count)} points");
                         break;
                     case Button button when button.IsVisible:
                         Console.WriteLine($"  [button] {button.Text}");
@@ -128,6 +131,12 @@ namespace EvsaTra.Host
                     case FFImageLoading.Forms.CachedImage cached when cached.IsVisible && cached.StyleId != null:
                         Console.WriteLine($"  [image] {((Element)element).StyleId}");
                         break;
+                    case FFImageLoading.Forms.CachedImage picture when picture.IsVisible && picture.Source is UriImageSource uri:
+                        Console.WriteLine($"  [image] {uri.Uri}");
+                        break;
+                    case FFImageLoading.Forms.CachedImage picture when picture.IsVisible && picture.Source is FileImageSource file:
+                        Console.WriteLine($"  [image] {file.File}");
+                        break;
                     case Slider slider when slider.IsVisible:
                         Console.WriteLine($"  [slider {Elements(page).OfType<Slider>().ToList().IndexOf(slider)}] {slider.Minimum}..{slider.Maximum}: {slider.Value}");
                         break;
@@ -149,11 +158,14 @@ namespace EvsaTra.Host
             catch (AggregateException e) { return e.GetBaseException().Message; }
         }
 
+        private static IEnumerable<Element> Ancestors(Element e) { for (e = e.Parent; e != null && e is not Page; e = e.Parent) yield return e; }
+
         private static IEnumerable<Element> Elements(Element root) =>
             // An open popup shows over the page; a tabbed page shows its current tab.
             (root is Page && root.Parent is not TabbedPage && Xamarin.CommunityToolkit.Extensions.NavigationExtensions.Shown.LastOrDefault() is View popup ? new Element[] { popup }
                 : root is TabbedPage tabs ? new Element[] { tabs.CurrentPage }.Where(c => c != null)
                 : root is TableView table ? table.Root.SelectMany(s => s).Cast<Element>()
+                : root is ListView list ? ((ITemplatedItemsView<Cell>)list).TemplatedItems.Cast<Element>()
                 : root is ItemsView items ? Items(items)
                 : root is SwipeView swipe ? ((IElementController)root).LogicalChildren.Concat(swipe.LeftItems.Concat(swipe.RightItems).OfType<Element>()).Distinct()
                 : ((IElementController)root).LogicalChildren)
@@ -282,7 +294,7 @@ namespace EvsaTra.Host
                         foreach (var g in link.GestureRecognizers.OfType<TapGestureRecognizer>()) g.Command?.Execute(g.CommandParameter);
                     else if (Elements(page).OfType<SwipeItem>().FirstOrDefault(i => i.Text == arg) is SwipeItem swipeItem)
                         ((IMenuItemController)swipeItem).Activate();
-                    else if (Elements(page).OfType<Label>().FirstOrDefault(l => l.Text == arg) is Label label)
+                    else if (Elements(page).OfType<Label>().FirstOrDefault(l => (l.Text ?? l.FormattedText?.ToString()) == arg) is Label label)
                         Touch(label);
                     else if (Elements(page).OfType<SwitchCell>().FirstOrDefault(c => c.Text == arg) is SwitchCell switchCell)
                         switchCell.On = !switchCell.On;

@@ -20,6 +20,8 @@ namespace EvsaTra.Server
     {
         const string SessionCookie = "EvsaTra.Session";
 
+        static readonly byte[] BlankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAQAAAC1HAwCAAAAC0lEQVR42mP8/x8AAwMCAO+ip1sAAAAASUVORK5CYII=");
+
         static bool Same(string a, string b) => a != null && string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
 
         static User Me(HttpContext c) => (User)c.Items["user"];
@@ -110,6 +112,10 @@ namespace EvsaTra.Server
                 };
                 store.Users.Add(new User { Info = info, Password = d.Password });
                 store.Equipments.Add((info.Id, new EquipmentDto { Id = Store.NewKey(), EquipmentName = "Bike", EquipmentSportType = 1, IsDefaultData = true, Flags = new List<string> { "Active", "DefaultData", "DefaultEquipment" } }));
+                // The client has no call that creates equipment, so each user starts with a few of every kind.
+                store.Equipments.Add((info.Id, new EquipmentDto { Id = Store.NewKey(), EquipmentName = "Trekking", Manufacturer = "Velo", EquipmentSportType = 1, PreviewImage = store.SaveMedia(BlankPng, "image/png"), Flags = new List<string> { "Active" } }));
+                store.Equipments.Add((info.Id, new EquipmentDto { Id = Store.NewKey(), EquipmentName = "Battery pack", EquipmentSportType = 1, Flags = new List<string> { "Active", "BatteryPack" } }));
+                store.Equipments.Add((info.Id, new EquipmentDto { Id = Store.NewKey(), EquipmentName = "Old bike", EquipmentSportType = 1, IsDeleted = true, Flags = new List<string>() }));
                 return Results.Ok();
             });
 
@@ -178,6 +184,7 @@ namespace EvsaTra.Server
             app.MapGet("/api/newsfeed", (HttpContext c, int startIndex, int counter) => store.Activities
                 .Where(a => a.IsPublic || a.UserId == Me(c).Info.Id).OrderByDescending(a => a.StartDate)
                 .Skip(startIndex).Take(counter).Select(a => store.ToFeed(a, Me(c))).ToArray());
+            app.MapGet("/Activities/PreviewImage", (string acid) => store.ActivityMedia.Where(m => m.Acid == acid).Select(m => Results.Redirect(m.RelUrl)).FirstOrDefault() ?? Results.NotFound());
             app.MapGet("/media/{id}", (string id) => store.Media.TryGetValue(id, out var m) ? Results.File(m.Bytes, m.Type) : Results.NotFound());
 
             app.MapGet("/api/equipment", (HttpContext c) => store.Equipments.Where(e => e.UserId == Me(c).Info.Id && !e.Dto.IsFieldTestEquipment).Select(e => e.Dto).ToList());
@@ -211,7 +218,7 @@ namespace EvsaTra.Server
             app.MapGet("/Activities/Shared/Mobile/{userId}/{acid}", (HttpContext c, string userId, string acid) => Page(c, (me, list) =>
                 string.Join("<br/>", store.Activities.Where(a => a.Acid == acid && a.UserId == userId && (a.IsPublic || a.UserId == me.Info.Id)).Select(Row))));
             // Map tiles for offline maps: a plain blank tile for every z/x/y.
-            var blankTile = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAQAAAC1HAwCAAAAC0lEQVR42mP8/x8AAwMCAO+ip1sAAAAASUVORK5CYII=");
+            var blankTile = BlankPng;
             app.MapGet("/tiles/{z:int}/{x:int}/{y:int}.png", (int z, int x, int y) => Results.Bytes(blankTile, "image/png"));
         }
     }

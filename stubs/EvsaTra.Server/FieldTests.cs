@@ -33,7 +33,7 @@ namespace EvsaTra.Server
                 }));
                 foreach (var type in store.Types)
                 {
-                    store.AddComponentTest(f.Id, type.Id, me, true);
+                    store.AddComponentTest(f.Id, type.Id, me, true, ("Manufacturer", d.Manufacturer), ("Model", d.Model), ("ModelYear", d.ModelYear));
                 }
 
                 return f.Id;

@@ -99,7 +99,8 @@ namespace EvsaTra.Server
                 ProfilePictureRelUrl = owner?.ProfilePictureRelUrl, Name = a.Name, Comment = a.Comment,
                 SportType = a.SportType == SportTypesEnum.Other ? 99 : (int)a.SportType + 1, StartTimeEpoch = a.StartDate.ToUnixTimeSeconds(),
                 EquipmentName = Equipments.FirstOrDefault(e => e.Dto.Id == a.EquipmentId).Dto?.EquipmentName,
-                DistanceKm = a.Distance ?? 0, Duration = a.Timetotal ?? 0, PreviewAscElevation = a.AscElevation ?? 0,
+                // The feed page shows DistanceKm through the distance key figure, which takes metres.
+                DistanceKm = (a.Distance ?? 0) * 1000, Duration = TimeSpan.FromSeconds(a.Timetotal ?? 0), PreviewAscElevation = a.AscElevation ?? 0,
                 ResultActivity3 = ActivityMedia.Where(m => m.Acid == a.Acid).Select(m => new FeedMediaItem { RelUrl = m.RelUrl }).ToList()
             };
         }

@@ -50,6 +50,8 @@ namespace EvsaTra.Config
                 cfg.CreateMap<Activity, RecordingItem>()
                     .ForMember(x => x.Duration, exp => exp.MapFrom(x => x.FinishTime - x.StartTime))
                     .ForMember(x => x.StartDate, exp => exp.MapFrom(x => x.StartTime.ToLocalTime().DateTime))
+                    .ForMember(x => x.Start, exp => exp.MapFrom(x => x.StartTime.ToLocalTime().DateTime))
+                    .ForMember(x => x.Stop, exp => exp.MapFrom(x => x.FinishTime.ToLocalTime().DateTime))
                     .ForMember(x => x.Distance, exp => exp.MapFrom(x => x.Distance));
 
                 cfg.CreateMap<ActivityMedia, RestPicture>();

@@ -249,6 +249,8 @@ namespace EvsaTra.Config
             cb.RegisterType<EquipmentService>().SingleInstance();
             cb.Register(c => UserDialogs.Instance).As<IUserDialogs>().SingleInstance();
             cb.RegisterType<ActivityService>().SingleInstance();
+            cb.RegisterType<FileService>().As<Interfaces.IFileService>().SingleInstance();
+            cb.RegisterType<Helper.ServiceProvider>().SingleInstance();
             cb.RegisterType<ActivityMediaService>().SingleInstance();
             cb.RegisterType<RouteService>().SingleInstance();
             cb.RegisterType<FieldTestService>().SingleInstance();

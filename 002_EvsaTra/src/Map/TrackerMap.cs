@@ -296,7 +296,7 @@ namespace EvsaTra.Map
             }
             if (e.Action == NotifyCollectionChangedAction.Reset)
             {
-                TrackerMapManager.ResetPositions();
+                TrackerMapManager?.ResetPositions();
             }
         }
 

@@ -46,7 +46,7 @@ namespace EvsaTra.Api.Models.Feed
         public long StartTimeEpoch { get; set; }
         public string EquipmentName { get; set; }
         public double DistanceKm { get; set; }
-        public double Duration { get; set; }
+        public System.TimeSpan Duration { get; set; }
         public double PreviewAscElevation { get; set; }
         public List<FeedMediaItem> ResultActivity3 { get; set; }
     }

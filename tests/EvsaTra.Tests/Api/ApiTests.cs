@@ -126,7 +126,7 @@ namespace EvsaTra.Tests.Api
 
             Assert.Equal(new[] { "Ride 2", "Ride 1" }, firstPage.Select(f => f.Name));
             var last = Assert.Single(secondPage);
-            Assert.Equal(("Ride 0", true, 2, 5.0, 600.0, 30.0), (last.Name, last.ActivityOwner, last.SportType, last.DistanceKm, last.Duration, last.PreviewAscElevation));
+            Assert.Equal(("Ride 0", true, 2, 5000.0, TimeSpan.FromSeconds(600), 30.0), (last.Name, last.ActivityOwner, last.SportType, last.DistanceKm, last.Duration, last.PreviewAscElevation));
         }
 
         [Fact]

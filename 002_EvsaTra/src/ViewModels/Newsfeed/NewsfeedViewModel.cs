@@ -160,6 +160,7 @@ namespace EvsaTra.ViewModels.Newsfeed
             }
 
             IsBusy = false;
+            RaisePropertyChanged(nameof(ShowEmptyMessage));
         }
     }
 }

@@ -58,7 +58,7 @@ namespace EvsaTra.Views.FieldTesting
             for (var i = 1; i <= NumberOfItems; i++)
             {
                 var position = i;
-                var image = new Image();
+                var image = new Image { StyleId = "rating " + position };
                 image.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => SelectedPosition = position) });
                 items.Children.Add(image);
             }

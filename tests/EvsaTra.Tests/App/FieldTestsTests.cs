@@ -118,6 +118,28 @@ namespace EvsaTra.Tests.App
         }
 
         [Fact]
+        public async Task ShortIdJoinsFieldTest()
+        {
+            await SignInAsTester();
+            var name = "FT " + Guid.NewGuid().ToString("N")[..8];
+            await AppHost.Run(() => AppHost.Get<IEvsaTraClient>().CreateFieldTest(new FieldTestCreateDto { Name = name, Manufacturer = "Acme", Model = "Trail 3", ModelYear = 2024 }));
+            var shortId = (await ServerTest(name)).ShortId;
+            Assert.True(await AppHost.SignInAsync("fieldtests-joiner"));
+            Assert.Null(await ServerTest(name));
+
+            var join = AppHost.Run(async () =>
+            {
+                var page = new ScanQrPage(AppHost.Get<IEvsaTraClient>(), AppHost.Get<Acr.UserDialogs.IUserDialogs>());
+                await Shell.Current.Navigation.PushModalAsync(page);
+                await page.HandleResult("https://join.test/" + shortId);
+                return true;
+            });
+            Assert.Contains(name, await AppHost.AnswerAsync("Yes"));
+            await join;
+            Assert.NotNull(await ServerTest(name));
+        }
+
+        [Fact]
         public async Task EmptyCreateIsRefused()
         {
             await SignInAsTester();

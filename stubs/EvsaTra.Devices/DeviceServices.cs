@@ -1,6 +1,6 @@
 // Stand-ins for the phone's own services that the app resolves: GPS status, battery options,
-// keyboard, camera and gallery (pictures taken from the folder that EVSATRA_PICTURES names) and
-// the native sensors (this host has none).
+// keyboard, camera and gallery (pictures taken from the folder that EVSATRA_PICTURES names, with their
+// EXIF orientation) and the native sensors (this host has none).
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;
@@ -13,6 +13,7 @@ using EvsaTra.Core;
 using EvsaTra.Sensors;
 using EvsaTra.Services;
 using EvsaTra.Services.Interfaces;
+using SkiaSharp;
 
 namespace EvsaTra.Devices
 {
@@ -41,8 +42,15 @@ namespace EvsaTra.Devices
 
         private static List<Media> Pictures() => Directory.Exists(Folder ?? string.Empty)
             ? Directory.GetFiles(Folder).Where(f => new[] { ".jpg", ".jpeg", ".png" }.Contains(Path.GetExtension(f).ToLowerInvariant()))
-                .OrderBy(f => f).Select(f => new Media { FilePath = f, OriginalFilePath = f, Metadata = new MediaMetadata { OriginalTimestamp = File.GetLastWriteTime(f) } }).ToList()
+                .OrderBy(f => f).Select(f => new Media { FilePath = f, OriginalFilePath = f, Metadata = new MediaMetadata { OriginalTimestamp = File.GetLastWriteTime(f), Orientation = Orientation(f) } }).ToList()
             : new List<Media>();
+
+        /// <summary>The picture's EXIF orientation (1 to 8), as the phone's media library hands it on.</summary>
+        private static ushort Orientation(string file)
+        {
+            using var codec = SKCodec.Create(file);
+            return (ushort)(codec?.EncodedOrigin ?? SKEncodedOrigin.TopLeft);
+        }
 
         public bool IsAvailable => Pictures().Count > 0;
 

@@ -111,7 +111,9 @@ namespace EvsaTra.Server
                     BirthDate = d.BirthDate, Gender = (int)d.Gender, Weight = d.Weight, HasRegistered = true
                 };
                 store.Users.Add(new User { Info = info, Password = d.Password });
-                store.Equipments.Add((info.Id, new EquipmentDto { Id = Store.NewKey(), EquipmentName = "Bike", EquipmentSportType = 1, IsDefaultData = true, Flags = new List<string> { "Active", "DefaultData", "DefaultEquipment" } }));
+                // The portal's default data: one fallback equipment for every sport type that the app offers.
+                foreach (var sportType in Enum.GetValues<Core.SportTypesEnum>())
+                    store.Equipments.Add((info.Id, new EquipmentDto { Id = Store.NewKey(), EquipmentName = sportType == Core.SportTypesEnum.bicycle ? "Bike" : sportType.ToString(), EquipmentSportType = (int)sportType, IsDefaultData = true, Flags = new List<string> { "Active", "DefaultData", "DefaultEquipment" } }));
                 // The client has no call that creates equipment, so each user starts with a few of every kind.
                 store.Equipments.Add((info.Id, new EquipmentDto { Id = Store.NewKey(), EquipmentName = "Trekking", Manufacturer = "Velo", EquipmentSportType = 1, PreviewImage = store.SaveMedia(BlankPng, "image/png"), Flags = new List<string> { "Active" } }));
                 store.Equipments.Add((info.Id, new EquipmentDto { Id = Store.NewKey(), EquipmentName = "Battery pack", EquipmentSportType = 1, Flags = new List<string> { "Active", "BatteryPack" } }));

@@ -60,7 +60,8 @@ namespace EvsaTra.Map
 
                 if (elements?.Count > 2)
                 {
-                    foreach (var item in elements.Simplify((position, activityPosition) => position.Counter == activityPosition.Counter, x => x.Lat, x => x.Lon))
+                    // The tolerance is in degrees: 0.00003 is about 3 m, so corners stay.
+                    foreach (var item in elements.Simplify((position, activityPosition) => position.Counter == activityPosition.Counter, x => x.Lat, x => x.Lon, 0.00003))
                     {
                         var position = new Position(item.Lat, item.Lon);
                         route.Geopath.Add(position);

@@ -135,6 +135,7 @@ namespace EvsaTra.Services
             }
 
             await (await DataAccess.Instance).UpsertActivityMedia(activityMedia);
+            activity.Media?.Add(activityMedia);
             imageService.LoadFile(activityMedia.MediaFilePath);
         }
     }

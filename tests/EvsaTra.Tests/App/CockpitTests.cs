@@ -9,6 +9,7 @@ using EvsaTra.Api;
 using EvsaTra.Common.Persistence;
 using EvsaTra.Core;
 using EvsaTra.Devices;
+using EvsaTra.Resources;
 using EvsaTra.Sensors;
 using EvsaTra.Services.Interfaces;
 using EvsaTra.Tracking;
@@ -17,6 +18,8 @@ using EvsaTra.Views.Cockpit;
 using Microsoft.Extensions.Logging;
 using SkiaSharp;
 using Xamarin.Forms;
+using Xamarin.Forms.Maps;
+using SportTypesEnum = EvsaTra.Core.SportTypesEnum;
 using Xunit;
 using Phone = EvsaTra.Host.Program;
 
@@ -65,8 +68,8 @@ namespace EvsaTra.Tests.App
 
         private static double Distance(KeyfigureData data) => data.Get(Keyfigures.Distance) ?? 0;
 
-        /// <summary>Signs in, shows the cockpit and chooses the bicycle and an equipment the server holds.</summary>
-        private static async Task<CockpitViewModel> OpenCockpit()
+        /// <summary>Signs in, shows the cockpit and chooses the sport type and an equipment the server holds for it.</summary>
+        private static async Task<CockpitViewModel> OpenCockpit(SportTypesEnum sportType = SportTypesEnum.bicycle)
         {
             await AppHost.SignInAsync("cockpit-rider");
             while (await AppHost.Run(() => Phone.Answer(null))) { } // dialogs other tests left open
@@ -80,9 +83,8 @@ namespace EvsaTra.Tests.App
             var selection = await AppHost.Run(() => AppHost.Get<EquipmentSportTypeSelectionViewModel>());
             await AppHost.Run(() => { selection.RefreshCommand.Execute(null); return true; });
             await Until(() => !selection.IsRefreshing);
-            var bicycle = EvsaTra.Core.SportTypesEnum.bicycle;
-            await AppHost.Run(() => selection.SelectedSportType = selection.SportTypes.First(s => s.Type == bicycle));
-            await Until(() => (selection.Equipments.FirstOrDefault() ?? selection.Selected)?.SportType == bicycle);
+            await AppHost.Run(() => selection.SelectedSportType = selection.SportTypes.First(s => s.Type == sportType));
+            await Until(() => (selection.Equipments.FirstOrDefault() ?? selection.Selected)?.SportType == sportType);
             var equipment = await AppHost.Run(() =>
             {
                 selection.SelectedEquipmentCommand.Execute(selection.Equipments.FirstOrDefault() ?? selection.Selected);
@@ -93,18 +95,24 @@ namespace EvsaTra.Tests.App
             return vm;
         }
 
-        [Fact]
-        public async Task RecordingIsUploadedWithTheGpxDistanceAndPicture()
+        /// <summary>A 160 x 120 JPEG whose EXIF orientation 6 says it is seen turned by 90 degrees.</summary>
+        private static byte[] SidewaysJpeg()
         {
-            var vm = await OpenCockpit();
+            using var bitmap = new SKBitmap(160, 120);
+            bitmap.Erase(SKColors.Red);
+            var jpeg = bitmap.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray();
+            var exif = new byte[] { 0xFF, 0xE1, 0, 34, 0x45, 0x78, 0x69, 0x66, 0, 0, 0x49, 0x49, 0x2A, 0, 8, 0, 0, 0, 1, 0, 0x12, 1, 3, 0, 1, 0, 0, 0, 6, 0, 0, 0, 0, 0, 0, 0 };
+            return jpeg.Take(2).Concat(exif).Concat(jpeg.Skip(2)).ToArray();
+        }
+
+        [Fact]
+        public async Task RunningIsUploadedWithTheGpxDistanceAndTenTurnedPictures()
+        {
+            var vm = await OpenCockpit(SportTypesEnum.run); // the server's fallback equipment for running
             UseGpx(Walk((0, 0, 2), (1, 0, 24)));
             var pictures = Path.Combine(dir, "pictures");
             Directory.CreateDirectory(pictures);
-            using (var bitmap = new SKBitmap(1600, 1200))
-            {
-                bitmap.Erase(SKColors.Red);
-                File.WriteAllBytes(Path.Combine(pictures, "red.png"), bitmap.Encode(SKEncodedImageFormat.Png, 100).ToArray());
-            }
+            for (var i = 0; i < 12; i++) File.WriteAllBytes(Path.Combine(pictures, $"p{i:D2}.jpg"), SidewaysJpeg());
 
             Environment.SetEnvironmentVariable("EVSATRA_PICTURES", pictures);
             var fixes = 0;
@@ -123,9 +131,14 @@ namespace EvsaTra.Tests.App
                 var stored = await AppHost.Run(async () => (await (await DataAccess.Instance).GetActivityPositions(id)).Count);
                 await Until(() => (Phone.CurrentPage(Application.Current) as ActivityFinishedPage)?.ViewModel.Activity?.Id == id);
                 var finished = await AppHost.Run(() => ((ActivityFinishedPage)Phone.CurrentPage(Application.Current)).ViewModel);
-                await AppHost.Run(() => { finished.AddMediaCommand.Execute(null); return true; });
-                await AppHost.AnswerAsync("Choose from gallery");
-                await Until(() => finished.Media.Count == 1);
+                var printed = await SignInTests.Printed(async () =>
+                {
+                    await AppHost.Run(() => { finished.AddMediaCommand.Execute(null); return true; });
+                    await AppHost.AnswerAsync("Choose from gallery");
+                    await Until(() => finished.Media.Count == 10);
+                    return true;
+                });
+                Assert.Contains(string.Format(AppResources.MediaAddWarningMaxCountExceeded, 10), printed);
                 await AppHost.Run(() => { (finished.Comment, finished.Condition) = ("Windy", 2); finished.SaveCommand.Execute(null); return true; });
 
                 string acid = null; // the activity's id on the server, once it and its picture are uploaded
@@ -135,15 +148,30 @@ namespace EvsaTra.Tests.App
                 var client = AppHost.Get<IEvsaTraClient>();
                 var remote = await AppHost.Run(() => client.GetActivityAsync(acid));
                 Assert.Equal(24 * StepMeters, remote.Distance.Value * 1000, 0);
-                Assert.Equal(("Windy", 2), (remote.Comment, remote.Condition));
+                Assert.Equal(("Windy", 2, EvsaTra.Api.SportTypesEnum.Run), (remote.Comment, remote.Condition, remote.SportType));
                 Assert.Equal(stored, remote.Points.Count);
                 var feed = await AppHost.Run(() => client.GetNewsFeedAsync(0, 50));
-                Assert.Single(feed.Single(f => f.ActivityId == acid).ResultActivity3);
+                var uploaded = feed.Single(f => f.ActivityId == acid).ResultActivity3;
+                Assert.Equal(10, uploaded.Count);
+                using var http = new System.Net.Http.HttpClient();
+                using var picture = SKBitmap.Decode(await http.GetByteArrayAsync(AppHost.Server.Urls.First() + uploaded.First().RelUrl));
+                Assert.True(picture.Width < picture.Height);
             }
             finally
             {
                 await AppHost.Run(async () => { await AppHost.Get<IEvsaTraTrackingService>().StopActivity(); return true; });
             }
+        }
+
+        [Fact]
+        public async Task PreviewMapKeepsTheCornersOfTheTrack()
+        {
+            // 46 points, 11 m and 7.6 m apart, in three legs at right angles
+            var track = Walk((1, 0, 15), (0, 1, 15), (-1, 0, 15)).Select((p, i) => new EvsaTra.Common.Persistence.Model.ActivityPosition { Counter = i, Lat = 47 + p.n * 5 * Step, Lon = 8 + p.e * 5 * Step }).ToList();
+            var drawn = await AppHost.Run(() => new EvsaTra.Map.ActivityPreviewMap { Activity = new EvsaTra.Common.Persistence.Model.Activity { Positions = track } }
+                .MapElements.OfType<Polyline>().Single().Geopath.Select(p => (p.Latitude, p.Longitude)).ToList());
+
+            Assert.Equal(new[] { 0, 15, 30, 45 }.Select(i => (track[i].Lat, track[i].Lon)), drawn);
         }
 
         [Fact]

@@ -16,7 +16,9 @@ namespace EvsaTra.Tests.App
             await AppHost.SignInAsync("equip-stats");
             var vm = await AppHost.Run(() => AppHost.Get<EquipmentListViewModel>());
             await AppHost.Run(async () => { await vm.OnAppearingAsync(CancellationToken.None); return true; });
-            Assert.Equal(new[] { " Bike", "Velo Trekking" }, vm.Equipments.Select(e => e.Name).OrderBy(n => n));
+            // a default equipment for every sport type and the trekking bike; no battery pack, nothing deleted
+            Assert.Equal(Enum.GetValues<EvsaTra.Core.SportTypesEnum>().Length + 1, vm.Equipments.Count);
+            Assert.Contains("Velo Trekking", vm.Equipments.Select(e => e.Name));
 
             var trekking = vm.Equipments.Single(e => e.Name == "Velo Trekking");
             Assert.NotNull(await NewsFeedTests.PostAsync(NewsFeedTests.Ride("Gear ride", new DateTimeOffset(2030, 5, 1, 8, 0, 0, TimeSpan.Zero), trekking.Id)));

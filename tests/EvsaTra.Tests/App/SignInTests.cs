@@ -14,7 +14,7 @@ namespace EvsaTra.Tests.App
     public class SignInTests
     {
         /// <summary>What the app prints (snackbars, progress) while the call runs.</summary>
-        private static async Task<string> Printed(Func<Task<bool>> call)
+        internal static async Task<string> Printed(Func<Task<bool>> call)
         {
             var old = Console.Out;
             var text = new StringWriter();

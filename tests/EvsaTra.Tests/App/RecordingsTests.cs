@@ -103,6 +103,14 @@ namespace EvsaTra.Tests.App
             Assert.Equal((1000d, SportTypesEnum.run), (local.Distance, local.SportType));
             var pulled = vm.Items.Single(x => x.Name == "Remote " + key);
             Assert.Equal((true, 300d, SportTypesEnum.mountainbike), (pulled.IsSync, pulled.Distance, pulled.SportType));
+
+            // deleted on the phone, it stays deleted after the next synchronise
+            await AppHost.Run(() => { vm.DeleteCommand.Execute(vm.Items.Single(x => x.Id == localId)); return true; });
+            await Until(() => !vm.Items.Any(x => x.Id == localId));
+            var resync = AppHost.Run(async () => { await ((IAsyncCommand)vm.SyncActivitiesCommand).ExecuteAsync(null); return true; });
+            await AppHost.AnswerAsync("Last week");
+            await resync;
+            Assert.Equal(new[] { "Remote " + key }, vm.Items.Where(x => x.Name.EndsWith(key)).Select(x => x.Name));
         }
 
         [Fact]

@@ -235,9 +235,9 @@ namespace EvsaTra.Common.Persistence
             if (synced)
             {
                 // A synced activity must also have a RemoteId. IsSync set to true without one is
-                // not listed.
+                // not listed. Deleted ones are listed, so that the portal does not send them again.
                 return await Database.Table<Activity>()
-                    .Where(x => x.IsCompleted && !x.IsDeleted && x.RemoteId != null && x.IsSync == true)
+                    .Where(x => x.IsCompleted && x.RemoteId != null && x.IsSync == true)
                     .ToListAsync()
                     .ConfigureAwait(false);
             }

@@ -1,9 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using EvsaTra.Api;
-using EvsaTra.Config;
 using EvsaTra.Core.Annotations;
-using EvsaTra.ViewModels.Startup;
 using EvsaTra.Views.Startup;
 using Xamarin.Forms;
 
@@ -20,10 +18,9 @@ namespace EvsaTra.Services
         {
             await Device.InvokeOnMainThreadAsync(async () =>
             {
-                var dependencyConfig = DependencyConfig.Instance;
-                var loginViewModel = dependencyConfig.GetInstance<LoginViewModel>();
-                loginViewModel.IsModalPrompt = true;
-                await Application.Current.NavigationProxy.PushModalAsync(new LoginPage());
+                var loginPage = new LoginPage();
+                loginPage.ViewModel.IsModalPrompt = true;
+                await Application.Current.NavigationProxy.PushModalAsync(loginPage);
             });
 
             var tcs = new TaskCompletionSource<bool>();

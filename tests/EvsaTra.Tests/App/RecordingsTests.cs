@@ -43,7 +43,7 @@ namespace EvsaTra.Tests.App
             return activity.Id;
         });
 
-        private static System.Collections.Generic.IEnumerable<Element> Tree(Element e) =>
+        internal static System.Collections.Generic.IEnumerable<Element> Tree(Element e) =>
             ((IElementController)e).LogicalChildren.SelectMany(c => new[] { c }.Concat(Tree(c)));
 
         private static async Task<T> OpenAsync<T>(string route) where T : Page

@@ -1,11 +1,14 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using EvsaTra.Api;
 using EvsaTra.Api.Models.User;
 using EvsaTra.Resources;
 using EvsaTra.Services;
 using EvsaTra.ViewModels.Startup;
+using EvsaTra.Views;
+using EvsaTra.Views.Startup;
 using Xamarin.Forms;
 using Xunit;
 
@@ -80,6 +83,51 @@ namespace EvsaTra.Tests.App
 
             Assert.Equal(("Regina", "Register"), (user?.FirstName, user?.LastName));
             Assert.IsType<AppShell>(await AppHost.Run(() => Application.Current.MainPage));
+        }
+
+        [Fact]
+        public async Task RefusedSignInPromptsAndTheWaitingRequestCompletesAfterLogin()
+        {
+            await AppHost.SignInAsync("signin-prompt");
+            var store = AppHost.Get<ILoginTokenStore>();
+            await AppHost.Run(async () =>
+            {
+                var token = await store.GetAsyncOrNull();
+                token.AccessToken = "unknown-to-the-server"; // as after a restart of the portal
+                await store.SaveAsync(token);
+                return true;
+            });
+
+            var request = AppHost.Run(() => AppHost.Get<IEvsaTraClient>().GetUserInfoAsync());
+            LoginPage prompt = null;
+            for (var i = 0; i < 100 && prompt == null; i++, await Task.Delay(100))
+                prompt = await AppHost.Run(() => Application.Current.MainPage.Navigation.ModalStack.OfType<LoginPage>().LastOrDefault());
+            await AppHost.Run(async () =>
+            {
+                await prompt.ViewModel.OnAppearingAsync(default);
+                (prompt.ViewModel.Login.UserNameOrEmail, prompt.ViewModel.Login.Password) = ("signin-prompt", "secret1");
+                await prompt.ViewModel.LoginCommand.ExecuteAsync(null);
+                return true;
+            });
+
+            Assert.Equal("signin-prompt", (await request.WaitAsync(TimeSpan.FromSeconds(10))).UserName);
+            Assert.Empty(await AppHost.Run(() => Application.Current.MainPage.Navigation.ModalStack));
+        }
+
+        [Fact]
+        public async Task RegisterPageShowsTheEmailError()
+        {
+            var error = await AppHost.Run(async () =>
+            {
+                var page = new RegisterPage();
+                await page.ViewModel.OnAppearingAsync(default);
+                (page.ViewModel.UserRegister.Email, page.ViewModel.UserRegister.Password) = ("dora-at-example", "secret1");
+                ((IButtonController)RecordingsTests.Tree(page).OfType<Button>().Last()).SendClicked();
+                return RecordingsTests.Tree(page).OfType<ValidateControl>().First().FindByName<Label>("ErrorLabel");
+            });
+
+            Assert.True(error.IsVisible);
+            Assert.Contains(AppResources.UserEmail, error.Text);
         }
 
         [Fact]

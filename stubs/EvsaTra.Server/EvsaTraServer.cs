@@ -113,7 +113,7 @@ namespace EvsaTra.Server
                 store.Users.Add(new User { Info = info, Password = d.Password });
                 // The portal's default data: one fallback equipment for every sport type that the app offers.
                 foreach (var sportType in Enum.GetValues<Core.SportTypesEnum>())
-                    store.Equipments.Add((info.Id, new EquipmentDto { Id = Store.NewKey(), EquipmentName = sportType == Core.SportTypesEnum.bicycle ? "Bike" : sportType.ToString(), EquipmentSportType = (int)sportType, IsDefaultData = true, Flags = new List<string> { "Active", "DefaultData", "DefaultEquipment" } }));
+                    store.Equipments.Add((info.Id, new EquipmentDto { Id = Store.NewKey(), EquipmentName = sportType.ToString(), EquipmentSportType = (int)sportType, IsDefaultData = true, Flags = new List<string> { "Active", "DefaultData", "DefaultEquipment" } }));
                 // The client has no call that creates equipment, so each user starts with a few of every kind.
                 store.Equipments.Add((info.Id, new EquipmentDto { Id = Store.NewKey(), EquipmentName = "Trekking", Manufacturer = "Velo", EquipmentSportType = 1, PreviewImage = store.SaveMedia(BlankPng, "image/png"), Flags = new List<string> { "Active" } }));
                 store.Equipments.Add((info.Id, new EquipmentDto { Id = Store.NewKey(), EquipmentName = "Battery pack", EquipmentSportType = 1, Flags = new List<string> { "Active", "BatteryPack" } }));

@@ -3,7 +3,7 @@ namespace EvsaTra.Core
 {
     public sealed class Icon
     {
-        public static Icon Default { get; } = new Icon('\uE601', "sport.ttf#sport");
+        public static Icon Default { get; } = new Icon('\uE601', SportFontFamily);
         public static string SportFontFamily => DeviceInfo.Platform == DevicePlatform.Android ? "sport.ttf#sport" : "sport";
 
         public static Icon icon_walking { get; } = new Icon(58888, SportFontFamily);

@@ -43,6 +43,7 @@ namespace EvsaTra.Core
             Value = value;
             IsOk = isOk;
             IsCanceled = isCanceled;
+            Exception = exception;
         }
 
         public Result([NotNull]Exception exception)

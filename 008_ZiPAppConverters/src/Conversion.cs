@@ -61,8 +61,8 @@ namespace ZiP.App.Converters {
 				fieldInfosCache.Add(key, field);
 			}
 
-			var descriptionAttribute = field.GetCustomAttribute<ComponentModel.DescriptionAttribute>();
-			var displayNameAttribute = field.GetCustomAttribute<ComponentModel.DisplayNameAttribute>();
+			var descriptionAttribute = field?.GetCustomAttribute<ComponentModel.DescriptionAttribute>();
+			var displayNameAttribute = field?.GetCustomAttribute<ComponentModel.DisplayNameAttribute>();
 
 			if (descriptionAttribute?.Description != null) {
 				return descriptionAttribute.Description;
@@ -72,7 +72,7 @@ namespace ZiP.App.Converters {
 				return displayNameAttribute.DisplayName;
 			}
 
-			return Enum.GetName(enumType, enumValue);
+			return Enum.GetName(enumType, enumValue) ?? enumString;
 		}
 
 		public static object ConvertBackEnumDescriptionOrDisplayName(

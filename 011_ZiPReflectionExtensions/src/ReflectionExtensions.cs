@@ -27,8 +27,8 @@ namespace ZiP.Reflection.Extensions
             GenericMethodCache =
                 new ConcurrentDictionary<Tuple<MethodInfo, Type[]>, MethodInfo>();
 
-        private static readonly ConcurrentDictionary<Type, PropertyInfo[]> PropertyInfosCache =
-            new ConcurrentDictionary<Type, PropertyInfo[]>();
+        private static readonly ConcurrentDictionary<Tuple<Type, BindingFlags>, PropertyInfo[]> PropertyInfosCache =
+            new ConcurrentDictionary<Tuple<Type, BindingFlags>, PropertyInfo[]>();
 
         private static readonly ConcurrentDictionary<Tuple<Type, string>, PropertyInfo>
             PropertyInfoByTypeAndNameCache =
@@ -79,7 +79,7 @@ namespace ZiP.Reflection.Extensions
                 throw new ArgumentNullException("type");
             }
 
-            if (PropertyInfosCache.TryGetValue(type, out propertyInfos))
+            if (PropertyInfosCache.TryGetValue(Tuple.Create(type, bindingFlags), out propertyInfos))
             {
                 return propertyInfos;
             }
@@ -87,7 +87,7 @@ namespace ZiP.Reflection.Extensions
             propertyInfos = type.GetProperties(bindingFlags);
 
             PropertyInfosCache.AddOrUpdate(
-                type,
+                Tuple.Create(type, bindingFlags),
                 propertyInfos,
                 (type1, infos) => propertyInfos);
 

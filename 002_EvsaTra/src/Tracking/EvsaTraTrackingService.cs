@@ -67,7 +67,12 @@ namespace EvsaTra.Tracking
             
             Observable.Interval(TimeSpan.FromSeconds(10))
                       .Where(x => Status == TrackingStatus.Started)
-                      .SelectMany(x => ConnectOrKeepAliveSensorsAsync().ToObservable())
+                      .SelectMany(x => ConnectOrKeepAliveSensorsAsync().ToObservable()
+                          .Catch((Exception e) =>
+                          {
+                              logger.LogError(e, "Error keeping Sensors alive");
+                              return Observable.Empty<Unit>();
+                          }))
                       .Subscribe()
                       .DisposeWith(toDispose);
 

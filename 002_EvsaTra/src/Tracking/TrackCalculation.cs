@@ -42,7 +42,7 @@ namespace EvsaTra.Tracking
         /// </summary>
         private Position AddBadLocation(Position location)
         {
-            var result = location;
+            Position result = null;
             if (!badLocations.Contains(location))
                 badLocations.Enqueue(location);
             if (badLocations.Count >= 3)

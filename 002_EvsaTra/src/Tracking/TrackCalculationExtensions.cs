@@ -11,11 +11,13 @@ namespace EvsaTra.Tracking
         {
             var distance = distanceToPrevious ?? GeolocatorUtils.CalculateDistance(proposedPosition, previousPosition, GeolocatorUtils.DistanceUnits.Kilometers) * 1000;
             
+            if (proposedPosition.Altitude == previousPosition.Altitude) return 0;
             return Math.Atan(Math.Abs(proposedPosition.Altitude - previousPosition.Altitude) / distance) * 180 / Math.PI;
         }
 
         public static double CalculateGradient(double elevationDiff, double distanceToPrevious)
         {
+            if (elevationDiff == 0) return 0;
             return Math.Atan(elevationDiff / distanceToPrevious) * 180 / Math.PI;
         }
     }

@@ -485,7 +485,7 @@ namespace EvsaTra.Sensors.Ble
 
             if (isWheelRevolutionDataPresent || isCrankRevolutionDataPresent)
             {
-                var indate = DateTimeOffset.Now;
+                var indate = now;
                 if (isWheelRevolutionDataPresent)
                 {
                     if (!HasBits(bits, offset, 48))

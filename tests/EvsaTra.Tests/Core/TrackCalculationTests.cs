@@ -33,5 +33,24 @@ namespace EvsaTra.Tests.Core
             Assert.InRange(data.Get(Keyfigures.Ascend), 22, 27);
             Assert.Equal(0, data.Get(Keyfigures.Descend));
         }
+
+        [Theory]
+        [InlineData(47.0101, 400)] // 1.1 km within 2 s: 556 m/s
+        [InlineData(47.00015, 460)] // 60 m climb over 5.6 m: 85°
+        public void SpikeWithGoodAccuracyIsRejected(double spikeLatitude, double spikeAltitude)
+        {
+            var calc = new TrackCalculation(new TrackCalculationParameters { ElevationAveragingAlgo = ElevationAveragingAlgo.Average }, NullLogger.Instance);
+            var start = DateTimeOffset.Now;
+            calc.StartDate = start;
+            Position At(int i, double latitude, double altitude = 400) =>
+                new Position(latitude, 8) { Altitude = altitude, Accuracy = 5, Timestamp = start.AddSeconds(2 * i) };
+
+            calc.NewPosition(At(0, 47));
+            calc.NewPosition(At(1, 47.0001));
+            Assert.Null(calc.NewPosition(At(2, spikeLatitude, spikeAltitude)).newLocation);
+            var data = calc.NewPosition(At(3, 47.0002)).keyfigures;
+
+            Assert.Equal(2 * 0.0001 * Math.PI / 180 * 6371000, data.Get(Keyfigures.Distance).Value, 1);
+        }
     }
 }

@@ -7,7 +7,7 @@ namespace EvsaTra.Common
     {
         public static readonly BindableProperty ColumnsProperty =
             BindableProperty.Create("Columns", typeof(int), typeof(ColumnLayout), 2, BindingMode.TwoWay,
-                validateValue: (bindable, value) => (int) value >= 0,
+                validateValue: (bindable, value) => (int) value > 0,
                 propertyChanged: (bindable, oldvalue, newvalue) =>
                 {
                     // Any change to the column count triggers a fresh measure and arrange.

@@ -91,7 +91,7 @@ namespace EvsaTra.Map
         /// </summary>
         private void CenterMap()
         {
-            if (route != null)
+            if (route?.Geopath.Count > 0)
             {
                 var bounds = route.Geopath.GetBounds();
 

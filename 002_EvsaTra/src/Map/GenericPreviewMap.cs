@@ -27,7 +27,7 @@ namespace EvsaTra.Map
             typeof(GenericPreviewMap),
             AppColors.AccentBlue,
             BindingMode.OneWay,
-            propertyChanged: (bindable, oldValue, newValue) => (bindable as GenericPreviewMap)?.Changed(oldValue as Position[], newValue as Position[]));
+            propertyChanged: (bindable, oldValue, newValue) => (bindable as GenericPreviewMap)?.Changed(((GenericPreviewMap)bindable).Positions, ((GenericPreviewMap)bindable).Positions));
 
         public Color StrokeColor
         {

@@ -12,7 +12,7 @@ namespace EvsaTra.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MapView : ContentView
     {
-        public static readonly BindableProperty TargetRouteProperty = BindableProperty.Create(nameof(TargetRoute), typeof(Position[]), typeof(TrackerMap), null, BindingMode.TwoWay);
+        public static readonly BindableProperty TargetRouteProperty = BindableProperty.Create(nameof(TargetRoute), typeof(Position[]), typeof(MapView), null, BindingMode.TwoWay);
 
         public static readonly BindableProperty SelectRouteCommandProperty = BindableProperty.Create(nameof(SelectRouteCommand), typeof(ICommand), typeof(MapView), null, BindingMode.TwoWay);
 

@@ -82,11 +82,9 @@ namespace EvsaTra.Views
 
         private static void OnViewModelChanged(BindableObject bindableObject, object oldValue, object newValue)
         {
+            // The subclass hook is told by the ViewModel setter, not here.
             // Assigns only on change, to avoid re-entering OnBindingContextChanged.
             if (bindableObject.BindingContext != newValue) bindableObject.BindingContext = newValue;
-
-            if (bindableObject is MvvmContentPage<TViewModel> page)
-                page.OnViewModelChanged(oldValue as TViewModel, newValue as TViewModel);
         }
 
         /// <summary>
@@ -101,7 +99,7 @@ namespace EvsaTra.Views
     public class MvvmContentView<TViewModel> : ContentView, IViewFor<TViewModel>
     where TViewModel : EvsaTraViewModelBase
     {
-        public static readonly BindableProperty ViewModelProperty = BindableProperty.Create(nameof(ViewModel), typeof(TViewModel), typeof(MvvmContentPage<TViewModel>), default(TViewModel), BindingMode.TwoWay, propertyChanged: OnViewModelChanged);
+        public static readonly BindableProperty ViewModelProperty = BindableProperty.Create(nameof(ViewModel), typeof(TViewModel), typeof(MvvmContentView<TViewModel>), default(TViewModel), BindingMode.TwoWay, propertyChanged: OnViewModelChanged);
 
         protected MvvmContentView()
         {

@@ -12,7 +12,7 @@ namespace EvsaTra.Views
     public class MvvmPopup<TViewModel, TResult> : Popup<TResult>, IViewFor<TViewModel>
         where TViewModel : EvsaTraViewModelBase
     {
-        public static readonly BindableProperty ViewModelProperty = BindableProperty.Create(nameof(ViewModel), typeof(TViewModel), typeof(MvvmContentPage<TViewModel>), default(TViewModel), BindingMode.TwoWay, propertyChanged: OnViewModelChanged);
+        public static readonly BindableProperty ViewModelProperty = BindableProperty.Create(nameof(ViewModel), typeof(TViewModel), typeof(MvvmPopup<TViewModel, TResult>), default(TViewModel), BindingMode.TwoWay, propertyChanged: OnViewModelChanged);
 
         protected MvvmPopup()
         {

@@ -11,7 +11,7 @@ namespace EvsaTra.Views
     public class MvvmTabbedPage<TViewModel> : TabbedPage, IViewFor<TViewModel>
         where TViewModel : EvsaTraViewModelBase
     {
-        public static readonly BindableProperty ViewModelProperty = BindableProperty.Create(nameof(ViewModel), typeof(TViewModel), typeof(MvvmContentPage<TViewModel>), default(TViewModel), BindingMode.TwoWay, propertyChanged: OnViewModelChanged);
+        public static readonly BindableProperty ViewModelProperty = BindableProperty.Create(nameof(ViewModel), typeof(TViewModel), typeof(MvvmTabbedPage<TViewModel>), default(TViewModel), BindingMode.TwoWay, propertyChanged: OnViewModelChanged);
 
         protected MvvmTabbedPage()
         {

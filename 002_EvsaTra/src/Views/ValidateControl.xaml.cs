@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -12,6 +13,7 @@ namespace EvsaTra.Views
     public partial class ValidateControl
     {
         string path;
+        INotifyDataErrorInfo errorSource;
 
         /// <summary>
         /// The callback extracts the binding path whenever the hosted field is set, including
@@ -33,7 +35,7 @@ namespace EvsaTra.Views
             get => (string)GetValue(PathProperty);
             set
             {
-                if (string.Equals(path, value, StringComparison.Ordinal))
+                if (string.Equals(Path, value, StringComparison.Ordinal))
                     return;
 
                 SetValue(PathProperty, value);
@@ -86,6 +88,10 @@ namespace EvsaTra.Views
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
+            // The previous context no longer updates this control.
+            if (errorSource != null)
+                errorSource.ErrorsChanged -= ErrorsChanged;
+            errorSource = BindingContext as INotifyDataErrorInfo;
             // A context without INotifyDataErrorInfo gets no subscription, so the label stays
             // hidden.
             if (!(BindingContext is INotifyDataErrorInfo notifyDataErrorInfo))
@@ -100,7 +106,8 @@ namespace EvsaTra.Views
             // Path.
             if (e.PropertyName == path || e.PropertyName == Path)
             {
-                if (BindingContext is INotifyDataErrorInfo notifyDataErrorInfo && notifyDataErrorInfo.HasErrors)
+                if (BindingContext is INotifyDataErrorInfo notifyDataErrorInfo && notifyDataErrorInfo.HasErrors
+                    && notifyDataErrorInfo.GetErrors(e.PropertyName)?.Cast<object>().Any() == true)
                 {
                     // Shows only the first error for this property.
                     foreach (var error in notifyDataErrorInfo.GetErrors(e.PropertyName))

@@ -43,7 +43,7 @@ namespace EvsaTra.Views.FieldTesting {
                 double aspectRatio = DeviceDisplay.MainDisplayInfo.Orientation == DisplayOrientation.Landscape
                     ? DeviceDisplay.MainDisplayInfo.Width
                     : DeviceDisplay.MainDisplayInfo.Height;
-                double targetRatio = targetHeight / aspectRatio;
+                double targetRatio = aspectRatio / targetHeight;
                 return availableResolutions.Select(r => new {
                         r,
                         aspectRatio = r.Width / (double)r.Height

@@ -29,6 +29,7 @@ namespace EvsaTra.Views.Shared
         private bool canToggle;
         private KeyfigureView lastTapped;
         private Keyfigure selectedKeyfigure;
+        private readonly List<INotifyPropertyChanged> watchedSensors = new List<INotifyPropertyChanged>();
 
         public KeyfigureGridView()
         {
@@ -112,19 +113,27 @@ namespace EvsaTra.Views.Shared
                 oldCollection.CollectionChanged -= SennsorsOnCollectionChange;
             if (newValue is INotifyCollectionChanged newCollection)
                 newCollection.CollectionChanged += SennsorsOnCollectionChange;
-            UpdateKeyfigureSensorStatus();
+            // The sensors already in the new list are watched as well.
+            SennsorsOnCollectionChange(newValue, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
         private void SennsorsOnCollectionChange(object sender, NotifyCollectionChangedEventArgs e)
         {
-            if (e.OldItems != null)
-                foreach (var item in e.OldItems)
-                    if (item is INotifyPropertyChanged oldItem)
+            // A reset names no items: every sensor watched so far is let go and the current list watched.
+            var reset = e.Action == NotifyCollectionChangedAction.Reset;
+            var oldItems = reset ? watchedSensors.ToList() : e.OldItems;
+            var newItems = reset ? Sensors?.ToList() : e.NewItems;
+            if (oldItems != null)
+                foreach (var item in oldItems)
+                    if (item is INotifyPropertyChanged oldItem && watchedSensors.Remove(oldItem))
                         oldItem.PropertyChanged -= Ntf_PropertyChanged;
-            if (e.NewItems != null)
-                foreach (var item in e.NewItems)
+            if (newItems != null)
+                foreach (var item in newItems)
                     if (item is INotifyPropertyChanged newItem)
+                    {
                         newItem.PropertyChanged += Ntf_PropertyChanged;
+                        watchedSensors.Add(newItem);
+                    }
             UpdateKeyfigureSensorStatus();
         }
         
@@ -198,7 +207,7 @@ namespace EvsaTra.Views.Shared
         {
             // If another tile already shows the chosen figure, it takes over the tapped tile's old
             // figure. This swap keeps each figure on at most one tile.
-            var target = keyfigureViews.FirstOrDefault(x => x.KeyfigureType.HasValue && x.KeyfigureType == item.Type);
+            var target = keyfigureViews.FirstOrDefault(x => x.KeyfigureType.HasValue && x.KeyfigureType == item?.Type);
             // Picking the figure the tapped tile already shows changes and saves nothing, but the
             // sidebar still closes.
             if (item != null && lastTapped != null && lastTapped != target)

@@ -164,6 +164,77 @@ namespace EvsaTra.Tests.App
         }
 
         [Fact]
+        public async Task EquipmentSelectionIsNotBusyOnceLoaded()
+        {
+            await AppHost.SignInAsync("cockpit-rider");
+            var selection = await AppHost.Run(() => AppHost.Get<EquipmentSportTypeSelectionViewModel>());
+            await AppHost.Run(() => { selection.RefreshCommand.Execute(null); return true; });
+            await Until(() => !selection.IsRefreshing);
+
+            Assert.False(await AppHost.Run(() => selection.IsBusy));
+        }
+
+        private static Task<FieldTestDto> NewFieldTest(string name) => AppHost.Run(async () =>
+        {
+            var client = AppHost.Get<IEvsaTraClient>();
+            var id = await client.CreateFieldTest(new FieldTestCreateDto { Name = name, Manufacturer = "Acme", Model = "Trail", ModelYear = 2024 });
+            return await client.GetFieldTestAsync(id.Value);
+        });
+
+        [Fact]
+        public async Task SecondFieldTestChosenInTheCockpitTakesTheNotes()
+        {
+            await AppHost.SignInAsync("tester");
+            var cockpit = await AppHost.Run(() => AppHost.Get<CockpitViewModel>());
+            var list = await AppHost.Run(() => AppHost.Get<FieldTestSelectionViewModel>());
+            try
+            {
+                foreach (var name in new[] { "First ", "Second " }.Select(n => n + Guid.NewGuid().ToString("N")[..8]))
+                {
+                    var test = await NewFieldTest(name);
+                    await AppHost.Run(async () =>
+                    {
+                        // what the selection list sends once the user confirms the test and its bike is loaded
+                        var details = await AppHost.Get<EvsaTra.Services.FieldTestService>().LoadFieldTestWithDetailsAsync(test.Id);
+                        var bike = new EvsaTra.Common.Persistence.Model.Equipment { Id = test.EquipmentId, Name = name, SportType = SportTypesEnum.bicycle };
+                        MessagingCenter.Send(list, FieldTestSelectionViewModel.FieldTestSelectedMessage, new FieldTestSelectionMessageData { Equipment = bike, FieldTest = details });
+                        return true;
+                    });
+
+                    Assert.Equal(test.Id, await AppHost.Run(() => cockpit.CurrentFieldTest?.Id));
+                    Assert.Equal(test.Id, await AppHost.Run(() => AppHost.Get<EvsaTra.ViewModels.FieldTesting.FieldTestingViewModel>().FieldTest.Id));
+                }
+            }
+            finally
+            {
+                await AppHost.Run(() => { AppHost.Get<EvsaTra.Services.IAppStateService>().SetFieldTest(null); return true; });
+            }
+        }
+
+        [Fact]
+        public async Task QrScannedBeforeTheFieldTestsAreLoadedChoosesTheTest()
+        {
+            await AppHost.SignInAsync("tester");
+            var test = await NewFieldTest("Scanned " + Guid.NewGuid().ToString("N")[..8]);
+            await AppHost.SignInAsync("cockpit-scanner");
+            var vm = await AppHost.Run(() => new FieldTestSelectionViewModel(AppHost.Get<ILoggerFactory>(), AppHost.Get<IMapper>(), AppHost.Get<EvsaTra.Services.IAppStateService>()));
+            try
+            {
+                await AppHost.Run(() => { vm.ScanFieldTestQr.Execute(null); return true; });
+                await Until(() => Shell.Current.Navigation.ModalStack.LastOrDefault() is EvsaTra.Views.FieldTesting.ScanQrPage);
+                var join = AppHost.Run(async () => { await ((EvsaTra.Views.FieldTesting.ScanQrPage)Shell.Current.Navigation.ModalStack.Last()).HandleResult("https://join.test/" + test.ShortId); return true; });
+                Assert.Contains(test.Name, await AppHost.AnswerAsync("Yes"));
+                await join;
+
+                Assert.Equal(test.Id, vm.FieldTest?.Id);
+            }
+            finally
+            {
+                vm.Dispose();
+            }
+        }
+
+        [Fact]
         public async Task PreviewMapKeepsTheCornersOfTheTrack()
         {
             // 46 points, 11 m and 7.6 m apart, in three legs at right angles

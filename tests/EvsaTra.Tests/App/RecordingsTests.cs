@@ -114,6 +114,15 @@ namespace EvsaTra.Tests.App
         }
 
         [Fact]
+        public async Task PullToRefreshBeforeTheRecordingIsLoadedEndsTheSpinner()
+        {
+            var vm = await AppHost.Run(() => AppHost.Get<RecordingsDetailViewModel>());
+            await AppHost.Run(() => { vm.RefreshCommand.Execute(null); return true; });
+
+            await Until(() => !vm.IsRefreshing);
+        }
+
+        [Fact]
         public async Task DetailShowsKeyFiguresTrackAndElevationOfStoredRecording()
         {
             var id = await StoreAsync("Detail " + Guid.NewGuid().ToString("N"), DateTimeOffset.Now.AddDays(-1));

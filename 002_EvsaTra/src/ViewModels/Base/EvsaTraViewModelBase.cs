@@ -64,7 +64,7 @@ namespace EvsaTra.ViewModels.Base
 
     public string PreviousPage => Shell.Current.Navigation.
         NavigationStack.Count >= 1
-          ? Shell.Current.Navigation.NavigationStack[Shell.Current.Navigation.NavigationStack.Count - 1].Title
+          ? Shell.Current.Navigation.NavigationStack[Shell.Current.Navigation.NavigationStack.Count - 1]?.Title ?? AppResources.Navigation_Back
           : AppResources.Navigation_Back;
 
     /// <summary>
@@ -332,13 +332,24 @@ namespace EvsaTra.ViewModels.Base
     public virtual async Task OnAppearingAsync(CancellationToken arg)
     {
       IsBusy = true;
-      if (!_isInitialized)
+      try
       {
-        _isInitialized = true;
-        await InitializeOnceAsync(arg);
-        await OnFirstAppearance();
+        if (!_isInitialized)
+        {
+          _isInitialized = true;
+          await InitializeOnceAsync(arg);
+          await OnFirstAppearance();
+        }
       }
-      IsBusy = false;
+      catch
+      {
+        _isInitialized = false;
+        throw;
+      }
+      finally
+      {
+        IsBusy = false;
+      }
     }
 
     /// <summary>

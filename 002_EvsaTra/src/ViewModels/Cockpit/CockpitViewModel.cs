@@ -126,7 +126,7 @@ namespace EvsaTra.ViewModels.Cockpit
                 throw new ArgumentNullException(nameof(componentTypes));
             }
 
-            var createNew = fieldTestViewModel == null;
+            var createNew = fieldTestViewModel == null || !ReferenceEquals(fieldTestViewModel.FieldTest, fieldtest);
             var vm = GetRequiredService(ref fieldTestViewModel);
             if (createNew)
             {

@@ -222,8 +222,6 @@ namespace EvsaTra.ViewModels.Cockpit
 
         private async Task<IList<Common.Persistence.Model.Equipment>> LoadEquipments()
         {
-            var equipmentResult = new List<Common.Persistence.Model.Equipment>();
-
             try
             {
                 IsBusy = true;
@@ -233,11 +231,12 @@ namespace EvsaTra.ViewModels.Cockpit
             catch (Exception ex)
             {
                 Logger.LogError(ex, "Error loading equipments");
+                throw;
             }
-
-            IsBusy = false;
-
-            return equipmentResult;
+            finally
+            {
+                IsBusy = false;
+            }
         }
     }
 }

@@ -219,7 +219,7 @@ namespace EvsaTra.ViewModels.Cockpit
             if (e.Result == null)
                 return;
 
-            tests.Add(e.Result);
+            (tests ??= new List<FieldTestDto>()).Add(e.Result);
             CreateOrUpdateGrouping();
             FieldTest = FieldTests.SelectMany(x => x).FirstOrDefault(x => x.Id == e.Result.Id);
 

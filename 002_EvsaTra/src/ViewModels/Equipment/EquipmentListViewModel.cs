@@ -55,8 +55,10 @@ namespace EvsaTra.ViewModels.Equipment
             async () => { await LoadEquipments(); },
             () => !IsBusy);
 
+        [CommandDependsOn(nameof(IsBusy))]
         public ICommand ShowDeletedEquipmentCommand => CreateAsyncCommand(
-            async () => { await LoadEquipments(true); });
+            async () => { await LoadEquipments(true); },
+            () => !IsBusy);
 
         public ICommand EditOrAddCommand => CreateCommand<EquipmentListItem>(
             equipment => { });
@@ -87,38 +89,44 @@ namespace EvsaTra.ViewModels.Equipment
         private async Task LoadEquipments(bool showDeleted = false)
         {
             IsBusy = true;
-            Equipments.Clear();
-
-            var mapper = this.mapperFactory.Invoke();
-
-            var equipments = (await EquipmentService.GetAllEquipmentsAsync()).Where(x => !x.EquipmentFlags.HasFlag(EquipmentFlags.BatteryPack) && x.IsDeleted == showDeleted);
-            var equipmentResult = new List<EquipmentListItem>();
-            foreach (var equipment in equipments)
+            try
             {
-                var equipmentItem = mapper.Map<EquipmentListItem>(equipment);
-                equipmentItem.Weight = equipment.Weight;
-                equipmentItem.Name = equipment.Manufacturer + " " + equipment.Name;
-                equipmentResult.Add(equipmentItem);
+                Equipments.Clear();
+
+                var mapper = this.mapperFactory.Invoke();
+
+                var equipments = (await EquipmentService.GetAllEquipmentsAsync()).Where(x => !x.EquipmentFlags.HasFlag(EquipmentFlags.BatteryPack) && x.IsDeleted == showDeleted);
+                var equipmentResult = new List<EquipmentListItem>();
+                foreach (var equipment in equipments)
+                {
+                    var equipmentItem = mapper.Map<EquipmentListItem>(equipment);
+                    equipmentItem.Weight = equipment.Weight;
+                    equipmentItem.Name = equipment.Manufacturer + " " + equipment.Name;
+                    equipmentResult.Add(equipmentItem);
+                }
+
+                var stats = await Client.GetEquipmentsStatisticsAsync();
+                if (stats != null)
+                {
+                    foreach (var stat in stats)
+                    {
+                        var equipmentItem = equipmentResult.FirstOrDefault(x => x.Id == stat.EquipmentId);
+                        if (equipmentItem != null)
+                        {
+                            equipmentItem.AscElevation = stat.AscElevation;
+                            equipmentItem.Duration = TimeSpan.FromSeconds(stat.Duration);
+                            equipmentItem.Distance = stat.Distance * 1000;
+                            equipmentItem.DscElevation = stat.DscElevation;
+                        }
+                    }
+                }
+
+                Equipments.AddRange(equipmentResult.OrderByDescending(x => x.Distance));
             }
-
-             var stats = await Client.GetEquipmentsStatisticsAsync();
-             if (stats != null)
-             {
-                 foreach (var stat in stats)
-                 {
-                     var equipmentItem = equipmentResult.FirstOrDefault(x => x.Id == stat.EquipmentId);
-                     if (equipmentItem != null)
-                     {
-                         equipmentItem.AscElevation = stat.AscElevation;
-                         equipmentItem.Duration = TimeSpan.FromSeconds(stat.Duration);
-                         equipmentItem.Distance = stat.Distance * 1000;
-                         equipmentItem.DscElevation = stat.DscElevation;
-                     }
-                 }
-             }
-
-             Equipments.AddRange(equipmentResult.OrderByDescending(x => x.Distance));
-             IsBusy = false;
+            finally
+            {
+                IsBusy = false;
+            }
         }
     }
 }

@@ -76,6 +76,7 @@ namespace EvsaTra.ViewModels.Recordings
             catch (Exception e)
             {
                 Logger.LogError(e, "Error Synching Media");
+                Snackbar.ShowError(AppResources.Image_Sync_Failure);
             }
 
             Dialogs.HideLoading();
@@ -351,18 +352,28 @@ namespace EvsaTra.ViewModels.Recordings
         private async Task Sync()
         {
             IsRefreshing = true;
-            Snackbar.ShowInfo(AppResources.RecordingsSyncingActivities);
-            if (await ActivityService.SyncActivity(Activity.Id))
+            try
             {
-                Snackbar.ShowSuccess(AppResources.RecordingsSyncActivitesSuccess);
-                await LoadActivity(Activity.Id);
+                Snackbar.ShowInfo(AppResources.RecordingsSyncingActivities);
+                if (Activity != null && await ActivityService.SyncActivity(Activity.Id))
+                {
+                    Snackbar.ShowSuccess(AppResources.RecordingsSyncActivitesSuccess);
+                    await LoadActivity(Activity.Id);
+                }
+                else
+                {
+                    Snackbar.ShowError(AppResources.RecordingsSyncActivitiesError);
+                }
             }
-            else
+            catch (Exception e)
             {
+                Logger.LogError(e, "Error syncing activity");
                 Snackbar.ShowError(AppResources.RecordingsSyncActivitiesError);
             }
-
-            IsRefreshing = false;
+            finally
+            {
+                IsRefreshing = false;
+            }
         }
 
         public async Task LoadActivity(string activityId)

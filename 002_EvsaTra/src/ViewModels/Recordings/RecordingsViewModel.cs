@@ -177,10 +177,20 @@ namespace EvsaTra.ViewModels.Recordings
         private async Task Synchronization(bool isSwipe = false)
         {
             IsBusy = true;
-            await fileService.Synchronization();
-            RefreshWithView();
-            IsBusy = false;
-
+            try
+            {
+                await fileService.Synchronization();
+                RefreshWithView();
+            }
+            catch (Exception e)
+            {
+                Logger.LogError(e, "Error synchronizing recordings");
+                Snackbar.ShowError(AppResources.RecordingsSyncActivitiesError);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         private void RefreshWithView()

@@ -162,8 +162,8 @@ namespace EvsaTra.Api
             await renewSemaphoreSlim.WaitAsync();
             try
             {
-                var tokenInfo = await loginTokenStore.GetAsyncOrNull() ?? throw new Exception("Failed to load Token");
-                if (tokenInfo.IsTokenExpired())
+                var tokenInfo = await loginTokenStore.GetAsyncOrNull();
+                if (tokenInfo?.IsTokenExpired() == true)
                 {
                     if (networkStatus.IsInternetConnectionAvailable)
                     {

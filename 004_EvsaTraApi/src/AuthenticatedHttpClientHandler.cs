@@ -44,7 +44,8 @@ namespace EvsaTra.Api
                 var response = await base.SendAsync(request, cancellationToken);
                 if (response.StatusCode == HttpStatusCode.Unauthorized)
                 {
-                    if (await loginFunc().ConfigureAwait(false) && !request.Properties.ContainsKey("zip_Has_Retried"))
+                    response.Dispose();
+                    if (!request.Properties.ContainsKey("zip_Has_Retried") && await loginFunc().ConfigureAwait(false))
                     {
                         request.Properties.Add("zip_Has_Retried", true);
                         return await SendAsync(request, cancellationToken).ConfigureAwait(false);

@@ -106,7 +106,7 @@ namespace EvsaTra.Api {
                     wrapper.PictureFileName,
                     "image/jpeg");
 
-                await api.PostActivityImage(
+                var response = await api.PostActivityImage(
                     wrapper.Acid,
                     wrapper.DateTimeOriginal,
                     wrapper.Longitude,
@@ -115,6 +115,7 @@ namespace EvsaTra.Api {
                     fileItem,
                     ct).ConfigureAwait(false);
 
+                response.EnsureSuccessStatusCode();
                 result = true;
 
                 return result;
@@ -720,7 +721,7 @@ namespace EvsaTra.Api {
                 var success = false;
                 try {
                     if (networkStatusService.NotifyIfNoInternetConnectionAvailable()) {
-                        var aggregatedSource = $"{platform}{(brand != null ? ": " + brand + (model != null ? " " + model : string.Empty) + ")" : string.Empty)}";
+                        var aggregatedSource = $"{platform}{(brand != null ? " (" + brand + (model != null ? " " + model : string.Empty) + ")" : string.Empty)}";
                         userRegister.UserSource = aggregatedSource;
                         await api.PostRegisterAsync(userRegister, cancellationToken);
                         success = true;
@@ -742,7 +743,7 @@ namespace EvsaTra.Api {
                 var success = false;
                 try {
                     if (networkStatusService.NotifyIfNoInternetConnectionAvailable()) {
-                        var aggregatedSource = $"{platform}{(brand != null ? ": " + brand + (model != null ? " " + model : string.Empty) + ")" : string.Empty)}";
+                        var aggregatedSource = $"{platform}{(brand != null ? " (" + brand + (model != null ? " " + model : string.Empty) + ")" : string.Empty)}";
 
                         await api.PostRegisterAsync(userName, firstName, lastName, email, password, confirmPassword, aggregatedSource, cancellationToken).ConfigureAwait(false);
                         success = true;

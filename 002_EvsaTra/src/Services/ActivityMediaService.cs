@@ -60,6 +60,7 @@ namespace EvsaTra.Services
                     if ((activity.Media?.Count() ?? 0) >= 10)
                     {
                         Snackbar.ShowWarning(string.Format(AppResources.MediaAddWarningMaxCountExceeded, 10));
+                        i++;
                         break;
                     }
                 }
@@ -69,8 +70,8 @@ namespace EvsaTra.Services
                 }
             }
 
-            // This counts examined items, duplicates included. When the loop breaks, the item that
-            // caused the break is not counted.
+            // This counts examined items, duplicates included; the item that reached the limit is
+            // counted too.
             return i;
         }
 

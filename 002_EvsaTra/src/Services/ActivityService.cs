@@ -68,7 +68,7 @@ namespace EvsaTra.Services
                         var pair = pictures[i];
                         logger.LogTrace($"Image upload started: {pair.restPic.PictureFileName} Size:{pair.restPic.PictureBytes.Length / 1024}kB");
                         var pushed = await client.PushActivityMediaAsync(pair.restPic).ConfigureAwait(true);
-                        pair.activityMedia.IsSynced = true;
+                        pair.activityMedia.IsSynced = pushed;
                         await db.UpdateActivityMedia(pair.activityMedia);
 
                         ok = pushed;
@@ -78,6 +78,7 @@ namespace EvsaTra.Services
                     catch (Exception ex)
                     {
                         logger.LogError(ex, "Error PushActivityMedia");
+                        ok = false;
                     }
                 }
 

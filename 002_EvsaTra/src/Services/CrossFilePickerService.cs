@@ -41,6 +41,11 @@ namespace EvsaTra.Services
             {
                 var result = await FilePicker.PickMultipleAsync(pickOptions);
 
+                if (result == null)
+                {
+                    return Result<IReadOnlyList<string>>.CancelledResult;
+                }
+
                 resultValue = result.ToList();
             }
 

@@ -68,7 +68,7 @@ public class EquipmentService
 
         try
         {
-            var source = new CancellationTokenSource(TimeSpan.FromSeconds(3));
+            using var source = new CancellationTokenSource(TimeSpan.FromSeconds(3));
 
             var equipments = await _client.GetEquipmentsAsync(source.Token).ConfigureAwait(true) ?? new List<EquipmentDto>();
 
@@ -151,6 +151,7 @@ public class EquipmentService
         catch (Exception e)
         {
             _logger.LogError(e, "Error in GetAllEquipmentsAsync");
+            throw;
         }
 
         return default;

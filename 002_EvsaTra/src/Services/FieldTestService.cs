@@ -171,6 +171,7 @@ public class FieldTestService
             catch (Exception e)
             {
                 logger.LogError(e, "Failed to add pro/con");
+                Snackbar.ShowError("Adding Pro/Con failed!");
             }
             finally
             {

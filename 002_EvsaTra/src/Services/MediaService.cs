@@ -117,6 +117,8 @@ namespace EvsaTra.Services
                     AppResources.MediaCapture, AppResources.MediaPick);
             else if (IsPickAvailable)
                 method = pickMethod;
+            else if (IsTakeAvailable)
+                method = AppResources.MediaCapture;
             return method;
         }
     }

@@ -107,8 +107,8 @@ namespace EvsaTra.Services
             }
             finally
             {
-                importSemaphore.Release();
                 importTaskCompletionSource = null;
+                importSemaphore.Release();
             }
 
             return ok;

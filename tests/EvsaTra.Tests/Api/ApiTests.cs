@@ -20,6 +20,7 @@ namespace EvsaTra.Tests.Api
         public AuthService Auth { get; private set; }
         public EvsaTraClient Client { get; private set; }
         public TokenInfo LastToken { get; private set; }
+        public Func<Task<bool>> Prompt { get; set; } = () => Task.FromResult(false);
 
         public static async Task<ApiSession> StartAsync(params string[] settings)
         {
@@ -45,7 +46,7 @@ namespace EvsaTra.Tests.Api
         public bool IsWifiInternetConnectionAvailable => true;
         public bool NotifyIfNoInternetConnectionAvailable() => true;
         public event PropertyChangedEventHandler PropertyChanged;
-        public Task<bool> PromptLoginAsync() => Task.FromResult(false);
+        public Task<bool> PromptLoginAsync() => Prompt();
         public void Dispose() { }
 
         public async ValueTask DisposeAsync()
@@ -77,6 +78,16 @@ namespace EvsaTra.Tests.Api
             Assert.False(await s.Auth.LoginAsync("ben", "wrong"));
             Assert.False(await s.Auth.IsLoggedIn());
             Assert.Null(await s.Client.GetUserInfoAsync());
+        }
+
+        [Fact]
+        public async Task RequestWithoutTokenPromptsForLoginAndGoesThrough()
+        {
+            await using var s = await ApiSession.StartAsync();
+            await s.Client.RegisterAsync(new UserRegisterDto { UserName = "gus", Password = "secret", ConfirmPassword = "secret" });
+            s.Prompt = () => s.Auth.LoginAsync("gus", "secret");
+
+            Assert.Equal("gus", (await s.Client.GetUserInfoAsync())?.UserName);
         }
 
         [Fact]

@@ -95,12 +95,12 @@ namespace EvsaTra.Common.Persistence
         {
             try
             {
-                // A missing key and any exception both give null.
+                // A missing key gives null; a failed read throws.
                 return await Database.FindAsync<Activity>(activityId);
             }
             catch (Exception)
             {
-                return null;
+                throw;
             }
         }
 

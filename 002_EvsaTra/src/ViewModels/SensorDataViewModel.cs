@@ -79,7 +79,7 @@ public class SensorDataViewModel : EvsaTraViewModelBase
         this.Data = null;
 
         this.evsaTraSensorDataSubscription = this.evsaTraSensorService.WhenSensorDataReceived
-            .SubscribeOn(UIThreadScheduler)
+            .ObserveOn(UIThreadScheduler)
             .Subscribe(this.OnSensorDataReceived2);
     }
 

@@ -279,12 +279,15 @@ public class SensorsViewModel : EvsaTraViewModelBase
 
         try
         {
+            // Clear raises Reset without the old items, so their handlers are removed here.
+            this.RemoveHandlers(this.sensors);
             this.sensors.Clear();
             this.scanCts = new CancellationTokenSource();
 
             (await this.evsaTraSensorService.RefreshSensors(this.scanCts.Token))
                 .Subscribe(x =>
                 {
+                    this.RemoveHandlers(this.sensors);
                     this.sensors.Clear();
 
                     foreach (var s in x)

@@ -1,12 +1,15 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using EvsaTra.Api;
+using EvsaTra.Resources;
 using EvsaTra.Services;
 using EvsaTra.ViewModels.Cockpit;
 using EvsaTra.ViewModels.FieldTesting;
 using EvsaTra.Views.FieldTesting;
 using Xamarin.CommunityToolkit.Extensions;
+using SkiaSharp;
 using Xamarin.Forms;
 using Xunit;
 
@@ -79,6 +82,9 @@ namespace EvsaTra.Tests.App
                 var types = await AppHost.Run(() => AppHost.Get<IEvsaTraClient>().GetComponentsListAsync());
                 var frame = types.Single(t => t.Name == "Frame").Id;
                 Assert.Contains((await ServerTest(name)).ComponentTests, c => c.ComponentTypeId == frame && !c.IsDefault);
+                var model = types.Single(t => t.Name == "Frame").Attributes.Single(a => a.ShortName == "Model").Id;
+                Assert.Equal("Frame 1", (await ServerTest(name)).ComponentTests.Single(c => c.ComponentTypeId == frame).Technical.Single(v => v.Key == model).Value?.ToString());
+                Assert.Equal("1. Acme - Frame 1", await AppHost.Run(() => testPage.ViewModel.ComponentTests.Single(c => c.ComponentType.Name == "Frame").DisplayName));
             }
             finally
             {
@@ -115,6 +121,50 @@ namespace EvsaTra.Tests.App
             var saved = (await ServerTest(name)).ComponentTests.Single(c => c.Id == overview.ComponentTest.Id);
             Assert.Equal("4", saved.Goals.Single().Value?.ToString());
             Assert.Equal(("Light", "Very light"), (saved.Pros.Single().Header, saved.Pros.Single().Text));
+        }
+
+        [Fact]
+        public async Task ComponentTestWithoutListsTakesProConNoteAndMedia()
+        {
+            await SignInAsTester();
+            var name = "FT " + Guid.NewGuid().ToString("N")[..8];
+            var pictures = Path.Combine(AppHost.Home, "ft-pictures-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(pictures);
+            using (var bitmap = new SKBitmap(40, 30)) File.WriteAllBytes(Path.Combine(pictures, "p.jpg"), bitmap.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray());
+            Environment.SetEnvironmentVariable("EVSATRA_PICTURES", pictures);
+            try
+            {
+                var overview = await AppHost.Run(async () =>
+                {
+                    var id = await AppHost.Get<IEvsaTraClient>().CreateFieldTest(new FieldTestCreateDto { Name = name, Manufacturer = "Acme", Model = "Trail 4", ModelYear = 2024 });
+                    var details = await AppHost.Get<FieldTestService>().LoadFieldTestWithDetailsAsync(id.Value);
+                    foreach (var c in details.FieldTest.ComponentTests) (c.Pros, c.Cons, c.Comments, c.Media) = (null, null, null, null); // as a portal may answer
+                    var testing = AppHost.Get<FieldTestingViewModel>();
+                    testing.Init(details.FieldTest, details.ComponentTypes);
+                    return testing.ComponentTests.Single();
+                });
+
+                await AppHost.Run(() => { overview.AddProCommand.Execute(null); return true; });
+                await AppHost.AnswerAsync("Light");
+                await AppHost.AnswerAsync("Very light");
+                await AppHost.Run(() => { overview.AddConCommand.Execute(null); return true; });
+                await AppHost.AnswerAsync("Loud");
+                await AppHost.AnswerAsync("Rattles");
+                await AppHost.Run(() => { overview.AddNoteCommand.Execute(null); return true; });
+                await AppHost.AnswerAsync("Dry trail");
+                await Until(() => overview.Pros.Count == 1 && overview.Cons.Count == 1 && overview.Comments.Count == 1);
+                await AppHost.Run(() => { overview.AddMediaCommand.Execute(null); return true; });
+                await AppHost.AnswerAsync(AppResources.MediaPick);
+                await Until(() => overview.Media.Count == 1);
+
+                var dto = overview.ComponentTest;
+                Assert.Equal(("Light", "Loud", "Dry trail", 1), await AppHost.Run(() =>
+                    (dto.Pros?.Single().Header, dto.Cons?.Single().Header, dto.Comments?.Single().Text, dto.Media?.Count ?? 0)));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("EVSATRA_PICTURES", null);
+            }
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvsaTra.Api;
 using EvsaTra.Models;
 using EvsaTra.Server;
+using EvsaTra.Services;
 using EvsaTra.ViewModels.Settings;
 using EvsaTra.ViewModels.User;
 using Microsoft.Extensions.DependencyInjection;
@@ -44,6 +45,30 @@ namespace EvsaTra.Tests.App
             await AppHost.Run(() => { vm.RefreshCommand.Execute(null); return true; });
             await Until(() => vm.Profile != saved);
             Assert.Equal(("Paula", 70), (vm.Profile.FirstName, vm.Profile.Weight));
+        }
+
+        [Fact]
+        public async Task RefreshWithoutUserInfoEnds()
+        {
+            Assert.True(await AppHost.SignInAsync("ps-signed-out"));
+            try
+            {
+                var vm = await AppHost.Run(async () =>
+                {
+                    await AppHost.Get<IAuthService>().LogoutAsync();
+                    AppHost.Get<IAppStateService>().SetUserInfo(null);
+                    var m = AppHost.Get<UserProfileViewModel>();
+                    m.Profile = null; // as on a page that never had a profile
+                    m.RefreshCommand.Execute(null);
+                    return m;
+                });
+                await Until(() => !vm.IsRefreshing);
+                Assert.Null(vm.Profile);
+            }
+            finally
+            {
+                Assert.True(await AppHost.SignInAsync("ps-signed-out"));
+            }
         }
 
         [Fact]

@@ -40,16 +40,49 @@ namespace EvsaTra.Tests.App
             var start = DateTimeOffset.Now;
             var beats = service.WhenSensorDataReceived.Select(d => d.BleHeartRate).Where(h => h?.Timestamp >= start)
                 .Select(h => h.BeatsPerMinute).Take(2).ToList().Timeout(TimeSpan.FromSeconds(10)).ToTask();
+            var page = AppHost.Get<SensorDataViewModel>();
+            var shownOn = new System.Collections.Concurrent.ConcurrentQueue<Thread>();
+            page.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(SensorDataViewModel.SensorValueGroupings)) shownOn.Enqueue(Thread.CurrentThread); };
             var connected = await AppHost.Run(async () =>
             {
+                await page.OnAppearingAsync(CancellationToken.None);
                 await service.ConnectAsync(sensor);
                 return (await service.ConnectedSensors.FirstAsync()).Contains(sensor);
             });
             Assert.True(connected);
             Assert.Equal(new uint?[] { 72, 154 }, await beats);
+            await AppHost.Run(async () => { await page.OnDisappearingAsync(CancellationToken.None); return true; });
+            Assert.NotEmpty(shownOn);
+            Assert.All(shownOn, t => Assert.Same(AppHost.Loop.Thread, t));
 
             await AppHost.Run(async () => { await service.DisconnectAsync(sensor); return true; });
             Assert.False(service.GetIsConnected(sensor));
+        }
+
+        [Fact]
+        public async Task SensorFoundAgainByRefreshIsWatchedOnce()
+        {
+            var id = WriteBleFile(true).ToString();
+            var viewModel = AppHost.Get<SensorsViewModel>();
+            SensorBase belt = null;
+            for (var round = 0; round < 2; round++)
+            {
+                await AppHost.Run(async () => { await viewModel.OnAppearingAsync(CancellationToken.None); return true; });
+                for (var i = 0; i < 100 && (belt = await AppHost.Run(() => viewModel.SensorGroupings.SelectMany(g => g).FirstOrDefault(s => s.Id == id))) == null; i++) await Task.Delay(100);
+                await AppHost.Run(async () => { await viewModel.OnDisappearingAsync(CancellationToken.None); return true; });
+            }
+
+            var raised = await AppHost.Run(() =>
+            {
+                var count = 0;
+                System.ComponentModel.PropertyChangedEventHandler counter = (_, e) => count += e.PropertyName == nameof(SensorsViewModel.SensorGroupings) ? 1 : 0;
+                viewModel.PropertyChanged += counter;
+                belt.IsAvailable = !belt.IsAvailable;
+                viewModel.PropertyChanged -= counter;
+                belt.IsAvailable = !belt.IsAvailable;
+                return count;
+            });
+            Assert.Equal(1, raised);
         }
 
         [Fact]

@@ -32,6 +32,8 @@ namespace EvsaTra.Tests.App
         {
             await AppHost.Run(() => AppHost.Get<IEvsaTraClient>().RegisterAsync(new UserRegisterDto { UserName = "signin-login", Email = "signin-login@mail.test", Password = "secret1", ConfirmPassword = "secret1" }));
             var vm = await AppHost.Run(() => AppHost.Get<LoginViewModel>());
+            var offMainThread = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            vm.PropertyChanged += (_, e) => { if (System.Threading.Thread.CurrentThread != AppHost.Loop.Thread) offMainThread.Enqueue(e.PropertyName); };
             var printed = await Printed(() => AppHost.Run(async () =>
             {
                 await vm.OnAppearingAsync(default);
@@ -54,6 +56,7 @@ namespace EvsaTra.Tests.App
             Assert.False(string.IsNullOrEmpty((await new SecureLoginTokenStore().GetAsyncOrNull())?.AccessToken));
             Assert.Equal("signin-login", AppHost.Get<IAppStateService>().AppState.UserInfo.UserName);
             Assert.IsType<AppShell>(await AppHost.Run(() => Application.Current.MainPage));
+            Assert.Empty(offMainThread);
         }
 
         [Fact]

@@ -305,14 +305,14 @@ namespace EvsaTra.ViewModels.FieldTesting
                                                                                                 return vm;
                                                                                             }));
 
-            // A null Pros or Cons list on the DTO yields an empty collection rather than an
-            // exception.
-            Pros = new ObservableCollection<ProConViewModel>((test.Pros ?? new List<ProConDto>()).Where(x => x.UserId == userId)
+            // A null Pros, Cons, Media or Comments list on the DTO is replaced by an empty list, so
+            // that AddPro, AddCon, AddMedia and AddNote can add to the DTO as well.
+            Pros = new ObservableCollection<ProConViewModel>((test.Pros ??= new List<ProConDto>()).Where(x => x.UserId == userId)
                                                                                                              .Select(x => ProConViewModel.Create(x)));
-            Cons = new ObservableCollection<ProConViewModel>((test.Cons ?? new List<ProConDto>()).Where(x => x.UserId == userId)
+            Cons = new ObservableCollection<ProConViewModel>((test.Cons ??= new List<ProConDto>()).Where(x => x.UserId == userId)
                                                                                                              .Select(x => ProConViewModel.Create(x)));
-            Media = new ObservableCollection<FieldTestMediaDto>(test.Media ?? new List<FieldTestMediaDto>());
-            Comments = new ObservableCollection<ComponentTestCommentDto>(test.Comments ?? new List<ComponentTestCommentDto>());
+            Media = new ObservableCollection<FieldTestMediaDto>(test.Media ??= new List<FieldTestMediaDto>());
+            Comments = new ObservableCollection<ComponentTestCommentDto>(test.Comments ??= new List<ComponentTestCommentDto>());
             // userId is captured once here, but Media is read each time the command runs. Items
             // added later by AddMedia therefore appear if their UserId matches.
             ShowGallery = new Command(async () =>
@@ -368,8 +368,8 @@ namespace EvsaTra.ViewModels.FieldTesting
                     var dtos = uploaded.Where(x => x is FieldTestMediaDto)
                                        .ToArray();
                     Media.AddRange(dtos);
-                    // ComponentTest.Media gets a new list instead of being added to in place.
-                    // Concat needs the current list to be non-null.
+                    // ComponentTest.Media gets a new list instead of being added to in place;
+                    // Init has made the current list non-null.
                     ComponentTest.Media = ComponentTest.Media.Concat(dtos).ToList();
                 }
             }

@@ -133,6 +133,13 @@ namespace EvsaTra.ViewModels.FieldTesting
                 var result = await Client.UpdateComponentTest(new ComponentTestUpdateDto { Id = test.Id, IsDefault = false });
                 if (result)
                 {
+                    // The default test holds the field test's details; the entered ones replace them.
+                    foreach (var (name, value) in new (string, object)[] { ("Manufacturer", manufacturer), ("Model", model), ("ModelYear", modelYear) })
+                    {
+                        var detail = test.Technical.FirstOrDefault(x => x.Key == component.Attributes.FirstOrDefault(a => string.Equals(a.ShortName, name, StringComparison.OrdinalIgnoreCase))?.Id);
+                        if (detail != null && await Client.UpdateDetailOrCustomization(FieldTest.Id, test.Id, new AttributeValueUpdateDto { Id = detail.Id, Value = value }))
+                            detail.Value = value;
+                    }
                     Init(FieldTest, ComponentTypes, true);
                     return true;
 

@@ -251,7 +251,7 @@ namespace EvsaTra.ViewModels.Routes
                 OnCancel();
             if (IsSelection && !DidSelectRoute)
                 OnCancel();
-            route = null;
+            Route = null;
         }
 
         public bool DidSelectRoute

@@ -169,8 +169,7 @@ namespace EvsaTra.ViewModels.Startup
             {
                 IsBusy = true;
                 dlg = Dialogs.Loading(AppResources.LoginLoading);
-                success = await AuthService.LoginAsync(Login.UserNameOrEmail.Trim(), Login.Password, ct)
-                    .ConfigureAwait(false);
+                success = await AuthService.LoginAsync(Login.UserNameOrEmail.Trim(), Login.Password, ct);
                 if (success)
                 {
                     await AppStateService.RefreshAsync(true);

@@ -81,13 +81,13 @@ namespace EvsaTra.ViewModels.Startup
             Launcher.TryOpenAsync("https://www.fitness-portal.example/Privacy");
         });
 
-        [CommandDependsOn(nameof(UserRegister))]
+        [CommandDependsOn(nameof(UserRegister), nameof(IsBusy))]
         public ICommand CompleteCommand => CreateCommand(async () =>
         {
             await OnCompleteAsync();
         }, () =>
         {
-            return (UserRegister?.IsChanged == true);
+            return (UserRegister?.IsChanged == true && !IsBusy);
         });
 
         public ICommand ToggleMoreCommand => CreateCommand(() => MoreToggled = !MoreToggled);

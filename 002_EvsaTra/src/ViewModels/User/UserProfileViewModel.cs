@@ -184,6 +184,7 @@ namespace EvsaTra.ViewModels.User
             {
                 Snackbar.ShowError(AppResources.ProfileLoadError);
                 await Shell.Current.Navigation.PopAsync(false);
+                return;
             }
             IsRefreshing = true;
         }
@@ -193,7 +194,7 @@ namespace EvsaTra.ViewModels.User
             IsRefreshing = true;
             await AppStateService.RefreshAsync(true);
             MapProfile();
-            Profile.Edit();
+            Profile?.Edit();
             IsRefreshing = false;
         }
 

@@ -27,7 +27,7 @@ namespace EvsaTra.Map
             typeof(GenericPreviewMap),
             AppColors.AccentBlue,
             BindingMode.OneWay,
-            propertyChanged: (bindable, oldValue, newValue) => (bindable as GenericPreviewMap)?.Changed(((GenericPreviewMap)bindable).Positions, ((GenericPreviewMap)bindable).Positions));
+            propertyChanged: (bindable, oldValue, newValue) => { if (bindable is GenericPreviewMap map) map.Changed(map.Positions, map.Positions); });
 
         public Color StrokeColor
         {

@@ -61,5 +61,12 @@ namespace EvsaTra.Tests.App
         });
 
         public static Task<T> Run<T>(Func<T> call) => Loop.Invoke(() => Task.FromResult(call()));
+
+        /// <summary>Waits (up to 20 s) until the condition holds on the main loop, and asserts it.</summary>
+        public static async Task Until(Func<bool> condition)
+        {
+            for (var i = 0; i < 200 && !await Run(condition); i++) await Task.Delay(100);
+            Assert.True(await Run(condition));
+        }
     }
 }

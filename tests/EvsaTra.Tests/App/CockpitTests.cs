@@ -60,12 +60,6 @@ namespace EvsaTra.Tests.App
             Environment.SetEnvironmentVariable("EVSATRA_GPX", file);
         }
 
-        private static async Task Until(Func<bool> condition)
-        {
-            for (var i = 0; i < 400 && !await AppHost.Run(condition); i++) await Task.Delay(50);
-            Assert.True(await AppHost.Run(condition));
-        }
-
         private static double Distance(KeyfigureData data) => data.Get(Keyfigures.Distance) ?? 0;
 
         /// <summary>Signs in, shows the cockpit and chooses the sport type and an equipment the server holds for it.</summary>
@@ -82,9 +76,9 @@ namespace EvsaTra.Tests.App
             });
             var selection = await AppHost.Run(() => AppHost.Get<EquipmentSportTypeSelectionViewModel>());
             await AppHost.Run(() => { selection.RefreshCommand.Execute(null); return true; });
-            await Until(() => !selection.IsRefreshing);
+            await AppHost.Until(() => !selection.IsRefreshing);
             await AppHost.Run(() => selection.SelectedSportType = selection.SportTypes.First(s => s.Type == sportType));
-            await Until(() => (selection.Equipments.FirstOrDefault() ?? selection.Selected)?.SportType == sportType);
+            await AppHost.Until(() => (selection.Equipments.FirstOrDefault() ?? selection.Selected)?.SportType == sportType);
             var equipment = await AppHost.Run(() =>
             {
                 selection.SelectedEquipmentCommand.Execute(selection.Equipments.FirstOrDefault() ?? selection.Selected);
@@ -120,8 +114,8 @@ namespace EvsaTra.Tests.App
             try
             {
                 await AppHost.Run(() => { vm.StartCommand.Execute(null); return true; });
-                await Until(() => fixes == 27);
-                await Until(() => Math.Abs(Distance(vm.LastKeyFigure) - 24 * StepMeters) < 0.1);
+                await AppHost.Until(() => fixes == 27);
+                await AppHost.Until(() => Math.Abs(Distance(vm.LastKeyFigure) - 24 * StepMeters) < 0.1);
                 Assert.InRange(vm.LastKeyFigure.Get(Keyfigures.CurrentSpeed), 10, 12.5);
                 Assert.True(vm.LastKeyFigure.Get(Keyfigures.Ascend) > 0);
                 var id = await AppHost.Run(() => AppHost.Get<IEvsaTraTrackingService>().ActivityId);
@@ -129,13 +123,13 @@ namespace EvsaTra.Tests.App
                 await AppHost.Run(() => { vm.StopCommand.Execute(null); return true; });
                 Assert.Contains("finish the activity", await AppHost.AnswerAsync("Yes"));
                 var stored = await AppHost.Run(async () => (await (await DataAccess.Instance).GetActivityPositions(id)).Count);
-                await Until(() => (Phone.CurrentPage(Application.Current) as ActivityFinishedPage)?.ViewModel.Activity?.Id == id);
+                await AppHost.Until(() => (Phone.CurrentPage(Application.Current) as ActivityFinishedPage)?.ViewModel.Activity?.Id == id);
                 var finished = await AppHost.Run(() => ((ActivityFinishedPage)Phone.CurrentPage(Application.Current)).ViewModel);
                 var printed = await SignInTests.Printed(async () =>
                 {
                     await AppHost.Run(() => { finished.AddMediaCommand.Execute(null); return true; });
                     await AppHost.AnswerAsync("Choose from gallery");
-                    await Until(() => finished.Media.Count == 10);
+                    await AppHost.Until(() => finished.Media.Count == 10);
                     return true;
                 });
                 Assert.Contains(string.Format(AppResources.MediaAddWarningMaxCountExceeded, 10), printed);
@@ -169,7 +163,7 @@ namespace EvsaTra.Tests.App
             await AppHost.SignInAsync("cockpit-rider");
             var selection = await AppHost.Run(() => AppHost.Get<EquipmentSportTypeSelectionViewModel>());
             await AppHost.Run(() => { selection.RefreshCommand.Execute(null); return true; });
-            await Until(() => !selection.IsRefreshing);
+            await AppHost.Until(() => !selection.IsRefreshing);
 
             Assert.False(await AppHost.Run(() => selection.IsBusy));
         }
@@ -221,7 +215,7 @@ namespace EvsaTra.Tests.App
             try
             {
                 await AppHost.Run(() => { vm.ScanFieldTestQr.Execute(null); return true; });
-                await Until(() => Shell.Current.Navigation.ModalStack.LastOrDefault() is EvsaTra.Views.FieldTesting.ScanQrPage);
+                await AppHost.Until(() => Shell.Current.Navigation.ModalStack.LastOrDefault() is EvsaTra.Views.FieldTesting.ScanQrPage);
                 var join = AppHost.Run(async () => { await ((EvsaTra.Views.FieldTesting.ScanQrPage)Shell.Current.Navigation.ModalStack.Last()).HandleResult("https://join.test/" + test.ShortId); return true; });
                 Assert.Contains(test.Name, await AppHost.AnswerAsync("Yes"));
                 await join;
@@ -256,17 +250,17 @@ namespace EvsaTra.Tests.App
             try
             {
                 await AppHost.Run(() => { vm.StartCommand.Execute(null); return true; });
-                await Until(() => fixes >= 15);
+                await AppHost.Until(() => fixes >= 15);
                 await AppHost.Run(() => { vm.PauseCommand.Execute(null); return true; });
-                await Until(() => vm.Status == TrackingStatus.Paused);
-                await Until(() => fixes >= 31);
+                await AppHost.Until(() => vm.Status == TrackingStatus.Paused);
+                await AppHost.Until(() => fixes >= 31);
                 var paused = Distance(vm.LastKeyFigure);
                 await AppHost.Run(() => { vm.ResumeCommand.Execute(null); return true; });
-                await Until(() => vm.Status == TrackingStatus.Running);
-                await Until(() => fixes == 47);
+                await AppHost.Until(() => vm.Status == TrackingStatus.Running);
+                await AppHost.Until(() => fixes == 47);
 
                 Assert.Equal(10 * StepMeters, paused, 1);
-                await Until(() => Math.Abs(Distance(vm.LastKeyFigure) - 22 * StepMeters) < 0.1);
+                await AppHost.Until(() => Math.Abs(Distance(vm.LastKeyFigure) - 22 * StepMeters) < 0.1);
             }
             finally
             {
@@ -287,7 +281,7 @@ namespace EvsaTra.Tests.App
             using (gps.PositionChanges.Subscribe(_ => Interlocked.Increment(ref fixes)))
             {
                 await AppHost.Run(async () => { await before.StartActivity(); return true; });
-                await Until(() => fixes == 13);
+                await AppHost.Until(() => fixes == 13);
                 await Task.Delay(300);
             }
 
@@ -300,8 +294,8 @@ namespace EvsaTra.Tests.App
                 Assert.IsType<CockpitPage>(page);
                 var vm = await AppHost.Run(() => new CockpitViewModel(AppHost.Get<ILoggerFactory>(), AppHost.Get<IBatteryService>(), AppHost.Get<IMapper>()));
 
-                await Until(() => vm.Status == TrackingStatus.Running && tracking.ActivityId == before.ActivityId);
-                await Until(() => Math.Abs(Distance(vm.LastKeyFigure) - 20 * StepMeters) < 0.1);
+                await AppHost.Until(() => vm.Status == TrackingStatus.Running && tracking.ActivityId == before.ActivityId);
+                await AppHost.Until(() => Math.Abs(Distance(vm.LastKeyFigure) - 20 * StepMeters) < 0.1);
                 await AppHost.Run(async () => { await tracking.StopActivity(); return true; });
                 var activity = await AppHost.Run(async () => await (await DataAccess.Instance).GetActivityByIdAsync(before.ActivityId));
                 Assert.Equal(20 * StepMeters, activity.Distance, 1);

@@ -18,12 +18,6 @@ namespace EvsaTra.Tests.App
     /// <summary>The test host's server gives the field-tester role to "tester" only.</summary>
     public class FieldTestsTests
     {
-        private static async Task Until(Func<bool> condition)
-        {
-            for (var i = 0; i < 100 && !await AppHost.Run(condition); i++) await Task.Delay(100);
-            Assert.True(await AppHost.Run(condition));
-        }
-
         private static async Task SignInAsTester()
         {
             Assert.True(await AppHost.SignInAsync("tester"));
@@ -52,7 +46,7 @@ namespace EvsaTra.Tests.App
                     EvsaTra.Host.Program.Show(page, true);
                     return page.ViewModel;
                 });
-                await Until(() => create.Manufacturer != null);
+                await AppHost.Until(() => create.Manufacturer != null);
                 await AppHost.Run(() =>
                 {
                     (create.Model.TestName, create.Model.ModelName, create.Manufacturer.Value) = (name, "Trail 1", "Acme");
@@ -64,12 +58,12 @@ namespace EvsaTra.Tests.App
 
                 var list = await AppHost.Run(() => AppHost.Get<FieldTestSelectionViewModel>());
                 await AppHost.Run(() => { list.IsSelection = false; list.RefreshCommand.Execute(null); return true; });
-                await Until(() => list.FieldTests.SelectMany(g => g).Any(x => x.Name == name));
+                await AppHost.Until(() => list.FieldTests.SelectMany(g => g).Any(x => x.Name == name));
                 await AppHost.Run(() => { list.OpenDetails.Execute(list.FieldTests.SelectMany(g => g).First(x => x.Name == name)); return true; });
-                await Until(() => EvsaTra.Host.Program.CurrentPage(Application.Current) is FieldTestPage p && p.ViewModel.FieldTest.Name == name);
+                await AppHost.Until(() => EvsaTra.Host.Program.CurrentPage(Application.Current) is FieldTestPage p && p.ViewModel.FieldTest.Name == name);
                 var testPage = await AppHost.Run(() => (FieldTestPage)EvsaTra.Host.Program.CurrentPage(Application.Current));
                 await AppHost.Run(() => { EvsaTra.Host.Program.Show(testPage, true); testPage.ViewModel.AddComponentCommand.Execute(null); return true; });
-                await Until(() => NavigationExtensions.Shown.LastOrDefault()?.Parent is AddComponentTestPopup { ViewModel.Manufacturer: not null });
+                await AppHost.Until(() => NavigationExtensions.Shown.LastOrDefault()?.Parent is AddComponentTestPopup { ViewModel.Manufacturer: not null });
                 var add = await AppHost.Run(() => ((AddComponentTestPopup)NavigationExtensions.Shown.Last().Parent).ViewModel);
                 await AppHost.Run(() =>
                 {
@@ -78,7 +72,7 @@ namespace EvsaTra.Tests.App
                     return true;
                 });
 
-                await Until(() => testPage.ViewModel.Groupings.Any(g => g.ComponentType.Name == "Frame") && testPage.Children.Any(c => c.Title == "Frame"));
+                await AppHost.Until(() => testPage.ViewModel.Groupings.Any(g => g.ComponentType.Name == "Frame") && testPage.Children.Any(c => c.Title == "Frame"));
                 var types = await AppHost.Run(() => AppHost.Get<IEvsaTraClient>().GetComponentsListAsync());
                 var frame = types.Single(t => t.Name == "Frame").Id;
                 Assert.Contains((await ServerTest(name)).ComponentTests, c => c.ComponentTypeId == frame && !c.IsDefault);
@@ -109,14 +103,14 @@ namespace EvsaTra.Tests.App
 
             await AppHost.Run(() => { overview.AddTestCaseCommand.Execute(null); return true; });
             Assert.Contains("Overall impression", await AppHost.AnswerAsync("Overall impression"));
-            await Until(() => overview.Goals.Count == 1);
+            await AppHost.Until(() => overview.Goals.Count == 1);
             await AppHost.Run(() => overview.Goals[0].Rating = 4);
             await AppHost.Run(() => { overview.AddProCommand.Execute(null); return true; });
             await AppHost.AnswerAsync("Light");
             await AppHost.AnswerAsync("Very light");
-            await Until(() => overview.Pros.Count == 1);
+            await AppHost.Until(() => overview.Pros.Count == 1);
             await AppHost.Run(() => { vm.Save.Execute(null); return true; });
-            await Until(() => overview.Goals[0].Id != Guid.Empty);
+            await AppHost.Until(() => overview.Goals[0].Id != Guid.Empty);
 
             var saved = (await ServerTest(name)).ComponentTests.Single(c => c.Id == overview.ComponentTest.Id);
             Assert.Equal("4", saved.Goals.Single().Value?.ToString());
@@ -152,10 +146,10 @@ namespace EvsaTra.Tests.App
                 await AppHost.AnswerAsync("Rattles");
                 await AppHost.Run(() => { overview.AddNoteCommand.Execute(null); return true; });
                 await AppHost.AnswerAsync("Dry trail");
-                await Until(() => overview.Pros.Count == 1 && overview.Cons.Count == 1 && overview.Comments.Count == 1);
+                await AppHost.Until(() => overview.Pros.Count == 1 && overview.Cons.Count == 1 && overview.Comments.Count == 1);
                 await AppHost.Run(() => { overview.AddMediaCommand.Execute(null); return true; });
                 await AppHost.AnswerAsync(AppResources.MediaPick);
-                await Until(() => overview.Media.Count == 1);
+                await AppHost.Until(() => overview.Media.Count == 1);
 
                 var dto = overview.ComponentTest;
                 Assert.Equal(("Light", "Loud", "Dry trail", 1), await AppHost.Run(() =>

@@ -18,12 +18,6 @@ namespace EvsaTra.Tests.App
 
         static UserInfoDto ServerUser(string name) => Store.Users.Single(u => u.Info.UserName == name).Info;
 
-        static async Task Until(Func<bool> check)
-        {
-            for (var i = 0; i < 100 && !await AppHost.Run(check); i++) await Task.Delay(100);
-            Assert.True(await AppHost.Run(check));
-        }
-
         [Fact]
         public async Task ProfileSaveIsSentAndReloadedRefusedFieldIsNot()
         {
@@ -36,14 +30,14 @@ namespace EvsaTra.Tests.App
                 m.SaveCommand.Execute(null);
                 return m;
             });
-            await Until(() => vm.Profile.GetErrors(nameof(UserProfileModel.Weight)).Cast<string>().Any());
+            await AppHost.Until(() => vm.Profile.GetErrors(nameof(UserProfileModel.Weight)).Cast<string>().Any());
             Assert.Null(ServerUser("ps-profile").FirstName);
 
             await AppHost.Run(() => { vm.Profile.Weight = 70; vm.SaveCommand.Execute(null); return true; });
-            await Until(() => ServerUser("ps-profile").Weight == 70);
+            await AppHost.Until(() => ServerUser("ps-profile").Weight == 70);
             var saved = vm.Profile;
             await AppHost.Run(() => { vm.RefreshCommand.Execute(null); return true; });
-            await Until(() => vm.Profile != saved);
+            await AppHost.Until(() => vm.Profile != saved);
             Assert.Equal(("Paula", 70), (vm.Profile.FirstName, vm.Profile.Weight));
         }
 
@@ -62,7 +56,7 @@ namespace EvsaTra.Tests.App
                     m.RefreshCommand.Execute(null);
                     return m;
                 });
-                await Until(() => !vm.IsRefreshing);
+                await AppHost.Until(() => !vm.IsRefreshing);
                 Assert.Null(vm.Profile);
             }
             finally
@@ -98,7 +92,7 @@ namespace EvsaTra.Tests.App
         public async Task EmptyFeedbackIsRefused()
         {
             var vm = await FeedbackAsync("");
-            await Until(() => vm.Feedback.HasErrors);
+            await AppHost.Until(() => vm.Feedback.HasErrors);
             Assert.Contains("must not be empty", vm.Feedback.GetErrors(nameof(FeedBackModel.Feedback)).Cast<string>().Single());
             Assert.False(await AppHost.Run(() => vm.SendCommand.CanExecute(null)));
         }
@@ -108,9 +102,9 @@ namespace EvsaTra.Tests.App
         {
             Assert.True(await AppHost.SignInAsync("ps-feedback"));
             var vm = await FeedbackAsync("ps-feedback: works");
-            await Until(() => vm.SendCommand.CanExecute(null));
+            await AppHost.Until(() => vm.SendCommand.CanExecute(null));
             await AppHost.Run(() => { vm.SendCommand.Execute(null); return true; });
-            await Until(() => Store.Feedback.Contains((ServerUser("ps-feedback").Id, "ps-feedback: works")));
+            await AppHost.Until(() => Store.Feedback.Contains((ServerUser("ps-feedback").Id, "ps-feedback: works")));
         }
     }
 }

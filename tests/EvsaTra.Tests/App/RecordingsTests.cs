@@ -18,12 +18,6 @@ namespace EvsaTra.Tests.App
 {
     public class RecordingsTests
     {
-        private static async Task Until(Func<bool> condition)
-        {
-            for (var i = 0; i < 100 && !await AppHost.Run(condition); i++) await Task.Delay(100);
-            Assert.True(await AppHost.Run(condition));
-        }
-
         /// <summary>Stores a finished recording as the tracking service leaves it: 11 fixes 100 m and 1 min apart, 2 m up each.</summary>
         private static Task<string> StoreAsync(string name, DateTimeOffset start) => AppHost.Run(async () =>
         {
@@ -67,7 +61,7 @@ namespace EvsaTra.Tests.App
             await StoreAsync("Older " + key, DateTimeOffset.Now.AddDays(-3));
 
             var vm = (await OpenAsync<RecordingsListPage>("//recordings")).ViewModel;
-            await Until(() => vm.Items.Count(x => x.Name.EndsWith(key)) == 2);
+            await AppHost.Until(() => vm.Items.Count(x => x.Name.EndsWith(key)) == 2);
             var today = vm.Items.Single(x => x.Name == "Today " + key);
             Assert.Equal((SportTypesEnum.run, 1000d, TimeSpan.FromMinutes(10), DateTime.Today), (today.SportType, today.Distance, today.Duration, today.StartDate.Date));
 
@@ -106,7 +100,7 @@ namespace EvsaTra.Tests.App
 
             // deleted on the phone, it stays deleted after the next synchronise
             await AppHost.Run(() => { vm.DeleteCommand.Execute(vm.Items.Single(x => x.Id == localId)); return true; });
-            await Until(() => !vm.Items.Any(x => x.Id == localId));
+            await AppHost.Until(() => !vm.Items.Any(x => x.Id == localId));
             var resync = AppHost.Run(async () => { await ((IAsyncCommand)vm.SyncActivitiesCommand).ExecuteAsync(null); return true; });
             await AppHost.AnswerAsync("Last week");
             await resync;
@@ -119,7 +113,7 @@ namespace EvsaTra.Tests.App
             var vm = await AppHost.Run(() => AppHost.Get<RecordingsDetailViewModel>());
             await AppHost.Run(() => { vm.RefreshCommand.Execute(null); return true; });
 
-            await Until(() => !vm.IsRefreshing);
+            await AppHost.Until(() => !vm.IsRefreshing);
         }
 
         [Fact]
@@ -129,7 +123,7 @@ namespace EvsaTra.Tests.App
 
             var page = await OpenAsync<RecordingDetailPage>($"//recordings/details?activityId={id}");
             var vm = page.ViewModel;
-            await Until(() => vm.Keyfigures != null);
+            await AppHost.Until(() => vm.Keyfigures != null);
 
             Assert.Equal(new object[] { 1000d, TimeSpan.FromMinutes(10), 20d },
                 new Keyfigure[] { Keyfigures.Distance, Keyfigures.TimeTotal, Keyfigures.Ascend }.Select(k => vm.Keyfigures.Single(x => x.Keyfigure == k).Value));

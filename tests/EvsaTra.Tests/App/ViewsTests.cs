@@ -20,12 +20,6 @@ namespace EvsaTra.Tests.App
 {
     public class ViewsTests
     {
-        private static async Task Until(Func<bool> condition)
-        {
-            for (var i = 0; i < 50 && !await AppHost.Run(condition); i++) await Task.Delay(100);
-            Assert.True(await AppHost.Run(condition));
-        }
-
         [Fact]
         public async Task ColumnLayoutRefusesZeroColumnsAndKeepsArranging()
         {
@@ -91,7 +85,7 @@ namespace EvsaTra.Tests.App
             await AppHost.Run(() => { grid.TapCommand.Execute(tile); return true; });
             Assert.True(await AppHost.Run(() => list.IsVisible));
             await AppHost.Run(() => { grid.KeyfigureSelected.Execute(null); return true; });
-            await Until(() => !list.IsVisible);
+            await AppHost.Until(() => !list.IsVisible);
         }
 
         private class Errors : INotifyDataErrorInfo

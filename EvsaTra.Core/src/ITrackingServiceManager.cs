@@ -10,16 +10,19 @@ namespace EvsaTra.Core
     /// </summary>
     public interface ITrackingServiceManager
     {
-        // Summary:
-        //     The live tracking ActivityId
+        /// <summary>
+        /// The live tracking ActivityId
+        /// </summary>
         long? ActivityId { get; set; }
 
-        // Summary:
-        //     Indicates, if the tracking service is paused, tracking or not active.
+        /// <summary>
+        /// Indicates, if the tracking service is paused, tracking or not active.
+        /// </summary>
         TrackingStatus Status { get; }
 
-        // Summary:
-        //     Indicates, which SportType is tracked now.
+        /// <summary>
+        /// Indicates, which SportType is tracked now.
+        /// </summary>
         SportTypesEnum SportType { get; }
 
         /// <summary>
@@ -52,9 +55,10 @@ namespace EvsaTra.Core
         /// </summary>
         Task PauseActivity();
 
-        // Summary:
-        //     Start a new activity, so start tracking as the first step of a new activity (which
-        //     has still to be uploaded).
+        /// <summary>
+        /// Start a new activity, so start tracking as the first step of a new activity (which
+        /// has still to be uploaded).
+        /// </summary>
         Task StartActivity(SportTypesEnum sportType);
 
         /// <summary>

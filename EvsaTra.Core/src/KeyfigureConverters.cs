@@ -65,9 +65,9 @@ namespace EvsaTra.Core
 			if (value != null && value is double)
 			{
 				var wind = (double)value;
-				var siebenZweiVier = wind * 10;
+				var tenthsOfDegree = wind * 10;
 				var directions = new [] { "N", "NNO", "NO", "ONO", "O", "OSO", "SO", "SSO", "S", "SSW", "SW", "WSW", "W", "WNW", "NW", "NNW", "N" };
-				var index = (int)Math.Round(siebenZweiVier % 3600 / 225);
+				var index = (int)Math.Round(tenthsOfDegree % 3600 / 225);
     			
 				return directions[index];
 			}

@@ -8,10 +8,10 @@ namespace EvsaTra.Core
     {
         private readonly Dictionary<KeyfigureType, object> values = new Dictionary<KeyfigureType, object>();
 
-        public object this[KeyfigureType i]
+        public object this[KeyfigureType type]
         {
-            get => values.TryGetValue(i, out object value) ? value : null;
-            set => values[i] = value;
+            get => values.TryGetValue(type, out object value) ? value : null;
+            set => values[type] = value;
         }
 
         public static KeyfigureData CreateDefault()

@@ -47,13 +47,13 @@ namespace EvsaTra.Core
 
             if (values.Count > Length)
             {
-                var dqd = values.Dequeue();
-                ValueDequeued(dqd);
+                var dequeued = values.Dequeue();
+                ValueDequeued(dequeued);
                 Count--;
             }
         }
 
-        protected virtual void ValueDequeued(T dqd)
+        protected virtual void ValueDequeued(T value)
         {
         }
     }

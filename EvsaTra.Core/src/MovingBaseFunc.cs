@@ -53,13 +53,13 @@ namespace EvsaTra.Core
 				{
 					break;
 				}
-				var dqd = values[0];
+				var dequeued = values[0];
 				values.RemoveAt(0);
-				ValueDequeued(dqd);
+				ValueDequeued(dequeued);
 			}
 		}
 
-		protected virtual void ValueDequeued(T dqd)
+		protected virtual void ValueDequeued(T value)
 		{}
 	}
 }

@@ -106,7 +106,7 @@ namespace EvsaTra.Config
             }
         }
 
-                private static readonly JsonSerializerSettings _inheritanceFriendlySettings = new JsonSerializerSettings
+        private static readonly JsonSerializerSettings _inheritanceFriendlySettings = new JsonSerializerSettings
         {
             TypeNameHandling = TypeNameHandling.All
         };
@@ -156,26 +156,26 @@ namespace EvsaTra.Config
         }
 
 
-        private const string TrackingParamters = "PT_TRACKING_PARAMS";
+        private const string TrackingParametersKey = "PT_TRACKING_PARAMS";
 
         public static TrackCalculationParameters TrackingParameters
         {
-            get { return JsonConvert.DeserializeObject<TrackCalculationParameters>(Preferences.Get(TrackingParamters, "{}")); }
-            set { Preferences.Set(TrackingParamters, JsonConvert.SerializeObject(value)); }
+            get { return JsonConvert.DeserializeObject<TrackCalculationParameters>(Preferences.Get(TrackingParametersKey, "{}")); }
+            set { Preferences.Set(TrackingParametersKey, JsonConvert.SerializeObject(value)); }
         }
 
-        private const string AutoUnpauseEnabled = "PT_AutoUnpause_Enabled";
+        private const string AutoUnpauseKey = "PT_AutoUnpause_Enabled";
         public static bool AutoUnpause
         {
-            get { return Preferences.Get(AutoUnpauseEnabled, true); }
-            set { Preferences.Set(AutoUnpauseEnabled, value); }
+            get { return Preferences.Get(AutoUnpauseKey, true); }
+            set { Preferences.Set(AutoUnpauseKey, value); }
         }
         
-        private const string AutoUnpauseDistance = "PT_AutoUnpause_Distance";
+        private const string UnpauseDistanceKey = "PT_AutoUnpause_Distance";
         public static double UnpauseDistance
         {
-            get { return Preferences.Get(AutoUnpauseDistance, 50.0); }
-            set { Preferences.Set(AutoUnpauseDistance, value); }
+            get { return Preferences.Get(UnpauseDistanceKey, 50.0); }
+            set { Preferences.Set(UnpauseDistanceKey, value); }
         }
     }
 }

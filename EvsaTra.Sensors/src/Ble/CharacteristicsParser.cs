@@ -48,14 +48,14 @@ namespace EvsaTra.Sensors.Ble
             var bits = new BitArray(data);
 
             var isPedalPowerBalancePresent = (data[index] & 0x01) > 0;
-            var isPedalPowerBalanceReference =
+            var pedalPowerBalanceReference =
                 (PedalPowerBalanceReference) ((data[index] & 0x02) & 0x000000000000000000);
             var isAccumulatedTorquePresent = (data[index] & 0x04) > 0;
-            var isAccumulatedTorqueSource = (AccumulatedTorqueSource) ((data[index] & 0x08) & 0x000000000000000000);
+            var accumulatedTorqueSource = (AccumulatedTorqueSource) ((data[index] & 0x08) & 0x000000000000000000);
             var isWheelRevolutionDataPresent = (data[index] & 0x10) > 0;
             var isCrankRevolutionDataPresent = (data[index] & 0x20) > 0;
-            var isExtreameForceMagnitudesPresent = (data[index] & 0x40) > 0;
-            var isExtreameTorqueMagnitudesPresent = (data[index] & 0x80) > 0;
+            var isExtremeForceMagnitudesPresent = (data[index] & 0x40) > 0;
+            var isExtremeTorqueMagnitudesPresent = (data[index] & 0x80) > 0;
 
             index += 8;
 
@@ -139,7 +139,7 @@ namespace EvsaTra.Sensors.Ble
                 index += 16;
             }
 
-            if (isExtreameForceMagnitudesPresent)
+            if (isExtremeForceMagnitudesPresent)
             {
                 if (!HasBits(bits, index, 32))
                 {
@@ -153,7 +153,7 @@ namespace EvsaTra.Sensors.Ble
                 index += 16;
             }
 
-            if (isExtreameTorqueMagnitudesPresent)
+            if (isExtremeTorqueMagnitudesPresent)
             {
                 if (!HasBits(bits, index, 32))
                 {
@@ -338,8 +338,8 @@ namespace EvsaTra.Sensors.Ble
             var bits = new BitArray(data);
 
             var isHeartRate16Bit = bits.Get(index);
-            var sensorStates = (SensorContactState) (((data[index] >> 1) & 1) | (((data[index] >> 2) & 1) << 1));
-            var isEnergyExpended = bits.Get(index + 3);
+            var sensorContactState = (SensorContactState) (((data[index] >> 1) & 1) | (((data[index] >> 2) & 1) << 1));
+            var isEnergyExpendedPresent = bits.Get(index + 3);
             var isRrIntervalPresent = bits.Get(index + 4);
             index += 8;
 
@@ -354,7 +354,7 @@ namespace EvsaTra.Sensors.Ble
                     return null;
                 }
 
-                heartRateBpm = (uint?) BitArrayConverter.ConvertUInt16(bits, index);
+                heartRateBpm = BitArrayConverter.ConvertUInt16(bits, index);
                 index += 16;
             }
             else
@@ -364,24 +364,24 @@ namespace EvsaTra.Sensors.Ble
                     return null;
                 }
 
-                heartRateBpm = (uint?) BitArrayConverter.ConvertUInt8(bits, index);
+                heartRateBpm = BitArrayConverter.ConvertUInt8(bits, index);
                 index += 8;
             }
 
-            if (sensorStates == SensorContactState.SupportedAndNotDetected)
+            if (sensorContactState == SensorContactState.SupportedAndNotDetected)
             {
                 // rate is bogus because sensor contact state is not on skin, discard.
                 heartRateBpm = null;
             }
 
-            if (isEnergyExpended)
+            if (isEnergyExpendedPresent)
             {
                 if (!HasBits(bits, index, 16))
                 {
                     return null;
                 }
 
-                energyConsumptionKj = (uint?) BitArrayConverter.ConvertUInt16(bits, index);
+                energyConsumptionKj = BitArrayConverter.ConvertUInt16(bits, index);
                 index += 16;
             }
 
@@ -422,13 +422,13 @@ namespace EvsaTra.Sensors.Ble
 
             var bits = new BitArray(data);
 
-            var isFahrenheitPrecision = bits.Get(index + 0);
-            var isTimesStampPresent = bits.Get(index + 1);
+            var isFahrenheit = bits.Get(index + 0);
+            var isTimeStampPresent = bits.Get(index + 1);
             var isTypePresent = bits.Get(index + 2);
             index += 8;
 
-            double? celsiusPrecision = null;
-            double? fahrenheitPrecision = null;
+            double? celsius = null;
+            double? fahrenheit = null;
             BleTemperatureType? temperatureType = null;
 
             if (!HasBits(bits, index, 32))
@@ -436,19 +436,19 @@ namespace EvsaTra.Sensors.Ble
                 return null;
             }
 
-            if (isFahrenheitPrecision)
+            if (isFahrenheit)
             {
-                fahrenheitPrecision = BitArrayConverter.ConvertFloat32BitIeee11073(bits, index);
-                celsiusPrecision = ConvertFahrenheitToCelsius((float) fahrenheitPrecision);
+                fahrenheit = BitArrayConverter.ConvertFloat32BitIeee11073(bits, index);
+                celsius = ConvertFahrenheitToCelsius((float) fahrenheit);
             }
             else
             {
-                celsiusPrecision = BitArrayConverter.ConvertFloat32BitIeee11073(bits, index);
-                fahrenheitPrecision = ConvertCelsiusToFahrenheit((float) celsiusPrecision);
+                celsius = BitArrayConverter.ConvertFloat32BitIeee11073(bits, index);
+                fahrenheit = ConvertCelsiusToFahrenheit((float) celsius);
             }
 
             index += 32;
-            if (isTimesStampPresent) index += 56; // date time, 7 bytes
+            if (isTimeStampPresent) index += 56; // date time, 7 bytes
 
             if (isTypePresent)
             {
@@ -460,7 +460,7 @@ namespace EvsaTra.Sensors.Ble
                 temperatureType = ParseTemperatureType(bits, index);
             }
 
-            return new BleTemperatureMeasurementData(now, celsiusPrecision, fahrenheitPrecision, temperatureType);
+            return new BleTemperatureMeasurementData(now, celsius, fahrenheit, temperatureType);
         }
 
         public static BleCscMeasurementData ParseCyclingSpeedAndCadenceMeasurement(byte[] data, DateTimeOffset now)
@@ -485,7 +485,6 @@ namespace EvsaTra.Sensors.Ble
 
             if (isWheelRevolutionDataPresent || isCrankRevolutionDataPresent)
             {
-                var indate = now;
                 if (isWheelRevolutionDataPresent)
                 {
                     if (!HasBits(bits, offset, 48))
@@ -511,7 +510,7 @@ namespace EvsaTra.Sensors.Ble
                     crankEventTimeSecondsX1024 = BitArrayConverter.ConvertUInt16(bits, offset);
                 }
 
-                return new BleCscMeasurementData(indate,
+                return new BleCscMeasurementData(now,
                     cumulativeWheelRevolutions,
                     wheelEventTimeSecondsX1024,
                     cumulativeCrankRevolutions,

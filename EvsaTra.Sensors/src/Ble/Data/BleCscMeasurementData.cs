@@ -11,8 +11,8 @@ namespace EvsaTra.Sensors.Ble.Data
         public ushort? WheelEventTimeSecondsX1024 { get; }
         public ushort? CrankEventTimeSecondsX1024 { get; }
 
-        public bool IsWheelDataPreset => CumulativeWheelRevolutions != null && WheelEventTimeSecondsX1024 != null;
-        public bool IsCrankDataPreset => CumulativeCrankRevolutions != null && CrankEventTimeSecondsX1024 != null;
+        public bool IsWheelDataPresent => CumulativeWheelRevolutions != null && WheelEventTimeSecondsX1024 != null;
+        public bool IsCrankDataPresent => CumulativeCrankRevolutions != null && CrankEventTimeSecondsX1024 != null;
 
         public double? WheelDurationSeconds { get; private set; }
         public double? WheelRpm { get; private set; }
@@ -34,10 +34,10 @@ namespace EvsaTra.Sensors.Ble.Data
         /// <summary>Rates since the previous measurement; counters and event times (1/1024 s) roll over.</summary>
         internal void CalculateRates(BleCscMeasurementData previous)
         {
-            if (IsWheelDataPreset && previous?.IsWheelDataPreset == true)
+            if (IsWheelDataPresent && previous?.IsWheelDataPresent == true)
                 (WheelDurationSeconds, WheelRpm) = Rate(CumulativeWheelRevolutions.Value - previous.CumulativeWheelRevolutions.Value,
                     WheelEventTimeSecondsX1024.Value - previous.WheelEventTimeSecondsX1024.Value);
-            if (IsCrankDataPreset && previous?.IsCrankDataPreset == true)
+            if (IsCrankDataPresent && previous?.IsCrankDataPresent == true)
                 (CrankDurationSeconds, CrankRpm) = Rate((ushort) (CumulativeCrankRevolutions.Value - previous.CumulativeCrankRevolutions.Value),
                     CrankEventTimeSecondsX1024.Value - previous.CrankEventTimeSecondsX1024.Value);
         }

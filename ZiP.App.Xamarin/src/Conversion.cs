@@ -41,14 +41,14 @@ namespace ZiP.App.Converters {
 		public static object ConvertCollectionNotEmpty(
 			object bindingDoNothingValue, object value
 		) =>
-			(value as ICollection is ICollection collection) ?
+			(value is ICollection collection) ?
 				collection.Count > 0 :
 				bindingDoNothingValue;
 
 		public static object ConvertEnumDescriptionOrDisplayName(
 			object bindingDoNothingValue,
 			object value,
-			Dictionary<ValueTuple<Type, string>, FieldInfo> fieldInfosCache
+			Dictionary<ValueTuple<Type, string>, FieldInfo> fieldInfoCache
 		) {
 			if (!(value is Enum enumValue)) return bindingDoNothingValue;
 
@@ -56,9 +56,9 @@ namespace ZiP.App.Converters {
 			var enumString = enumValue.ToString();
 			var key = ValueTuple.Create(enumType, enumString);
 
-			if (!fieldInfosCache.TryGetValue(key, out var field)) {
+			if (!fieldInfoCache.TryGetValue(key, out var field)) {
 				field = enumType.GetField(enumString);
-				fieldInfosCache.Add(key, field);
+				fieldInfoCache.Add(key, field);
 			}
 
 			var descriptionAttribute = field?.GetCustomAttribute<ComponentModel.DescriptionAttribute>();
@@ -79,30 +79,30 @@ namespace ZiP.App.Converters {
 			object bindingDoNothingValue,
 			object value,
 			Type targetType,
-			Dictionary<Type, FieldInfo[]> fieldInfoCache
+			Dictionary<Type, FieldInfo[]> fieldInfosCache
 		) {
 			if (value is string str) {
 				try {
 					return Enum.Parse(targetType, str);
 				} catch {
-					if (!fieldInfoCache.TryGetValue(targetType, out var fields)) {
+					if (!fieldInfosCache.TryGetValue(targetType, out var fields)) {
 						fields = targetType.GetFields();
-						fieldInfoCache.Add(targetType, fields);
+						fieldInfosCache.Add(targetType, fields);
 					}
 
 					foreach (var field in fields) {
-						string sever = null;
+						string text = null;
 
 						var descriptionAttribute = field.GetCustomAttribute<ComponentModel.DescriptionAttribute>();
 						var displayNameAttribute = field.GetCustomAttribute<ComponentModel.DisplayNameAttribute>();
 
 						if (descriptionAttribute?.Description != null) {
-							sever = descriptionAttribute.Description;
+							text = descriptionAttribute.Description;
 						} else if (displayNameAttribute?.DisplayName != null) {
-							sever = displayNameAttribute.DisplayName;
+							text = displayNameAttribute.DisplayName;
 						}
 
-						if (str == sever) {
+						if (str == text) {
 							try {
 								return Enum.Parse(targetType, field.Name);
 							} catch {

@@ -57,8 +57,7 @@ namespace ZiP.Reflection.Extensions
             var exBody2 = Expression.Convert(exBody, typeof (object));
             var lambda = Expression.Lambda<Func<object, object>>(exBody2, exTarget);
 
-            var action = lambda.Compile();
-            return action;
+            return lambda.Compile();
         }
     }
 }

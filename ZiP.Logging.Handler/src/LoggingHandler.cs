@@ -6,13 +6,13 @@ namespace ZiP.Logging.Handler
 {
     public class LoggingHandler : IDisposable
     {
-        private readonly bool _dispose;
+        private readonly bool _disposeLoggerFactory;
         private readonly ILoggerFactory _loggerFactory;
 
         public LoggingHandler(ILoggerFactory loggerFactory, bool dispose = true)
         {
             _loggerFactory = loggerFactory ?? throw new ArgumentNullException(nameof(loggerFactory));
-            _dispose = dispose;
+            _disposeLoggerFactory = dispose;
             // Deferred so a logger is only created once an exception is actually reported;
             // GetType() names the category after the runtime type, so subclasses log under their
             // own name.
@@ -47,7 +47,7 @@ namespace ZiP.Logging.Handler
             if (disposing)
             {
                 // When false, the caller keeps ownership of the factory.
-                if (_dispose)
+                if (_disposeLoggerFactory)
                 {
                     _loggerFactory?.Dispose();
                 }

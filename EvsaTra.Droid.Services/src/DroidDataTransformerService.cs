@@ -18,15 +18,13 @@ namespace EvsaTra.Droid.Services
             // Only shrinks: a picture at or under scaleHeight keeps ratio 1. E.g. scaleHeight 1080
             // and a 3240x4320 photo give ratio 0.25, so 810x1080.
             if (scaleHeight < bitmap.Height)
-                ratio = (float)scaleHeight / (float)bitmap.Height;
+                ratio = (float)scaleHeight / bitmap.Height;
 
             using (Matrix matrix = new Matrix())
             {
                 matrix.PostScale(ratio, ratio);
                 // Filtering smooths the resampled pixels when shrinking.
-                var resizedBitmap = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true);
-
-                return resizedBitmap;
+                return Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, true);
             }
         }
 
@@ -64,9 +62,7 @@ namespace EvsaTra.Droid.Services
                         break;
                 }
                 // No filtering, since quarter turns and mirrors move whole pixels.
-                var resizedBitmap = Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, false);
-
-                return resizedBitmap;
+                return Bitmap.CreateBitmap(bitmap, 0, 0, bitmap.Width, bitmap.Height, matrix, false);
             }
         }
 

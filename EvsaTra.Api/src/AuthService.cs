@@ -40,15 +40,15 @@ namespace EvsaTra.Api
             this.clientId = clientId;
             this.logger = logger;
 
-            var messageHandler1 = messageHandler();
-            if (messageHandler1 is HttpClientHandler httpclientHandler)
+            var innerHandler = messageHandler();
+            if (innerHandler is HttpClientHandler httpHandler)
             {
-                httpclientHandler.AutomaticDecompression = DecompressionMethods.Deflate | DecompressionMethods.GZip;
-                httpclientHandler.AllowAutoRedirect = true;
-                httpclientHandler.UseCookies = true;
+                httpHandler.AutomaticDecompression = DecompressionMethods.Deflate | DecompressionMethods.GZip;
+                httpHandler.AllowAutoRedirect = true;
+                httpHandler.UseCookies = true;
             }
 
-            httpClient = new HttpClient(messageHandler1) { BaseAddress = baseUri, Timeout = TimeSpan.FromSeconds(30) };
+            httpClient = new HttpClient(innerHandler) { BaseAddress = baseUri, Timeout = TimeSpan.FromSeconds(30) };
             httpClient.DefaultRequestHeaders.Add("Accept-Language", CultureInfo.CurrentUICulture.IetfLanguageTag);
             httpClient.DefaultRequestHeaders.Add("X-Requested-With", "XMLHttpRequest");
 
@@ -106,10 +106,10 @@ namespace EvsaTra.Api
 
                 if (loginResult != null && !string.IsNullOrEmpty(loginResult.AccessToken))
                 {
-                    var tokeninfo = CreateTokenInfoFromResult(loginResult);
-                    await loginTokenStore.SaveAsync(tokeninfo).ConfigureAwait(false);
+                    var tokenInfo = CreateTokenInfoFromResult(loginResult);
+                    await loginTokenStore.SaveAsync(tokenInfo).ConfigureAwait(false);
 
-                    logger.LogInformation($"User: {loginResult?.UserName} with Roles: [{loginResult?.Roles}] logged in. Valid until {tokeninfo.ExpirationDate}");
+                    logger.LogInformation($"User: {loginResult?.UserName} with Roles: [{loginResult?.Roles}] logged in. Valid until {tokenInfo.ExpirationDate}");
                     return true;
                 }
             }

@@ -99,7 +99,6 @@ namespace EvsaTra.Api {
                     return false;
                 }
 
-                bool result;
                 using var ms = new MemoryStream(wrapper.PictureBytes);
                 var fileItem = new StreamPart(
                     ms,
@@ -116,9 +115,8 @@ namespace EvsaTra.Api {
                     ct).ConfigureAwait(false);
 
                 response.EnsureSuccessStatusCode();
-                result = true;
 
-                return result;
+                return true;
             } catch(Exception ex) {
                 logger.LogError(ex, "Failed to post picture");
             } finally {
@@ -136,9 +134,7 @@ namespace EvsaTra.Api {
                     return null;
                 }
 
-                var result = await api.PostActivityAsync(wrapper, ct).ConfigureAwait(false);
-
-                return result;
+                return await api.PostActivityAsync(wrapper, ct).ConfigureAwait(false);
             } catch(Exception ex) {
                 logger.LogError(ex, "Failed to load Activity");
             } finally {
@@ -156,8 +152,7 @@ namespace EvsaTra.Api {
                     return null;
                 }
 
-                var result = await client.GetActivityAsync(activityId, ct);
-                return result;
+                return await client.GetActivityAsync(activityId, ct);
             } catch(Exception ex) {
                 logger.LogError(ex, "Failed to GetActivityAsync");
             } finally {
@@ -175,9 +170,7 @@ namespace EvsaTra.Api {
                     return null;
                 }
 
-                var result = await client.CreateActivityAsync(importActivity, ct);
-
-                return result;
+                return await client.CreateActivityAsync(importActivity, ct);
             } catch(Exception ex) {
                 logger.LogError(ex, "Failed to push Activity");
             } finally {
@@ -195,9 +188,7 @@ namespace EvsaTra.Api {
                     return null;
                 }
 
-                var result = (await client.SyncActivitiesAsync(sync, ct).ConfigureAwait(false)).ToList();
-
-                return result;
+                return (await client.SyncActivitiesAsync(sync, ct).ConfigureAwait(false)).ToList();
             } catch(Exception ex) {
                 logger.LogError(ex, "Failed to SyncActivites");
             } finally {
@@ -275,9 +266,7 @@ namespace EvsaTra.Api {
                     throw new Exception("Creation of test failed!");
                 }
 
-                var componentTestDto = await client.GetComponentTestAsync(id).ConfigureAwait(false);
-
-                return componentTestDto;
+                return await client.GetComponentTestAsync(id).ConfigureAwait(false);
             } catch(Exception ex) {
                 logger.LogError(ex, "Failed to CreateComponentTest");
             } finally {
@@ -315,9 +304,7 @@ namespace EvsaTra.Api {
                     return null;
                 }
 
-                var fieldTest = await client.GetFieldTestAsync(id).ConfigureAwait(false);
-
-                return fieldTest;
+                return await client.GetFieldTestAsync(id).ConfigureAwait(false);
             } catch(Exception ex) {
                 logger.LogError(ex, $"Failed to {nameof(GetFieldTestAsync)} {id}");
             } finally {
@@ -337,9 +324,7 @@ namespace EvsaTra.Api {
 
                 await client.UpdateFieldTestAsync(fieldTest).ConfigureAwait(false);
 
-                var result = await client.GetFieldTestAsync(fieldTest.Id).ConfigureAwait(false);
-
-                return result;
+                return await client.GetFieldTestAsync(fieldTest.Id).ConfigureAwait(false);
             } catch(Exception ex) {
                 logger.LogError(ex, $"Failed to {nameof(UpdateFieldTestAsync)} {id}");
             } finally {
@@ -357,9 +342,7 @@ namespace EvsaTra.Api {
                     return null;
                 }
 
-                var result = (await client.GetMediaForTestAsync(fieldTestId).ConfigureAwait(false)).ToList();
-
-                return result;
+                return (await client.GetMediaForTestAsync(fieldTestId).ConfigureAwait(false)).ToList();
             } catch(Exception ex) {
                 logger.LogError(ex, $"Failed to {nameof(GetFieldTestMeadiaListAsync)} {fieldTestId}");
             } finally {
@@ -380,9 +363,7 @@ namespace EvsaTra.Api {
                 logger.LogInformation($"Uploading Media ({bytes.Length / 1024.0:F0} KB)");
                 await using var ms = new MemoryStream(bytes);
 
-                var result = await client.AddMediaToTestAsync(fieldTestId, componentId, new FileParameter(ms, filename, contentType)).ConfigureAwait(false);
-
-                return result;
+                return await client.AddMediaToTestAsync(fieldTestId, componentId, new FileParameter(ms, filename, contentType)).ConfigureAwait(false);
             } catch(Exception ex) {
                 logger.LogError(ex, $"Failed to {nameof(UploadFieldTestMedia)} {fieldTestId}");
             } finally {
@@ -400,9 +381,7 @@ namespace EvsaTra.Api {
                     return null;
                 }
 
-                var items = (await client.GetComponentTestCommentByFieldTestAsync(fieldTestId).ConfigureAwait(false)).ToList();
-
-                return items;
+                return (await client.GetComponentTestCommentByFieldTestAsync(fieldTestId).ConfigureAwait(false)).ToList();
             } catch(Exception ex) {
                 logger.LogError(ex, $"Failed to {nameof(GetFieldTestMeadiaListAsync)} {fieldTestId}");
             } finally {
@@ -420,9 +399,7 @@ namespace EvsaTra.Api {
                     return null;
                 }
 
-                var newComment = await client.CreateComponentTestCommentAsync(comment);
-
-                return newComment;
+                return await client.CreateComponentTestCommentAsync(comment);
             } catch(Exception ex) {
                 logger.LogError(ex, $"Failed to {nameof(GetFieldTestMeadiaListAsync)} {fieldTestId}");
             } finally {
@@ -453,14 +430,14 @@ namespace EvsaTra.Api {
             return false;
         }
 
-        public async Task<bool> UpdateTestCaseResult(Guid fieldTestId, Guid componentId, TestGoalResultUpdateDto testcaseUpdate) {
+        public async Task<bool> UpdateTestCaseResult(Guid fieldTestId, Guid componentId, TestGoalResultUpdateDto testCaseUpdate) {
             var methodTimerStopwatch = Stopwatch.StartNew();
             try {
                 if (!networkStatusService.NotifyIfNoInternetConnectionAvailable()) {
                     return false;
                 }
 
-                await client.UpdateTestGoalResultAsync(testcaseUpdate);
+                await client.UpdateTestGoalResultAsync(testCaseUpdate);
 
                 return true;
             } catch(Exception ex) {
@@ -514,9 +491,7 @@ namespace EvsaTra.Api {
                         return null;
                     }
 
-                    var id = await client.CreateProConAsync(proConItem).ConfigureAwait(false);
-
-                    return id;
+                    return await client.CreateProConAsync(proConItem).ConfigureAwait(false);
                 } catch(Exception ex) {
                     logger.LogError(ex, $"Failed to {nameof(AddProCon)} {proConItem.ComponentTestId}");
                 }
@@ -554,17 +529,15 @@ namespace EvsaTra.Api {
             }
         }
 
-        public async Task<AttributeValueDto> AddDetailOrCustomization(Guid fieldTestId, Guid componentId, AttributeValueCreateDto proConItem) {
+        public async Task<AttributeValueDto> AddDetailOrCustomization(Guid fieldTestId, Guid componentId, AttributeValueCreateDto attributeValue) {
             var methodTimerStopwatch = Stopwatch.StartNew();
             try {
                 if (!networkStatusService.NotifyIfNoInternetConnectionAvailable()) {
                     return null;
                 }
 
-                var id = await client.CreateAttributeValueAsync(proConItem).ConfigureAwait(false);
-                var attributeValue = await client.GetAttributeValueAsync(id).ConfigureAwait(false);
-
-                return attributeValue;
+                var id = await client.CreateAttributeValueAsync(attributeValue).ConfigureAwait(false);
+                return await client.GetAttributeValueAsync(id).ConfigureAwait(false);
             } catch(Exception ex) {
                 logger.LogError(ex, $"Failed to {nameof(AddDetailOrCustomization)} {fieldTestId} {componentId}");
             } finally {
@@ -575,14 +548,14 @@ namespace EvsaTra.Api {
             return null;
         }
 
-        public async Task<bool> UpdateDetailOrCustomization(Guid fieldTestId, Guid componentId, AttributeValueUpdateDto proConItem) {
+        public async Task<bool> UpdateDetailOrCustomization(Guid fieldTestId, Guid componentId, AttributeValueUpdateDto attributeValue) {
             var methodTimerStopwatch = Stopwatch.StartNew();
             try {
                 if (!networkStatusService.NotifyIfNoInternetConnectionAvailable()) {
                     return false;
                 }
 
-                await client.UpdateAttributeValueAsync(proConItem).ConfigureAwait(false);
+                await client.UpdateAttributeValueAsync(attributeValue).ConfigureAwait(false);
 
                 return true;
             } catch(Exception ex) {
@@ -602,11 +575,9 @@ namespace EvsaTra.Api {
                     return null;
                 }
 
-                var id = await client.CreateFieldTestAsync(createDto).ConfigureAwait(false);
-
-                return id;
+                return await client.CreateFieldTestAsync(createDto).ConfigureAwait(false);
             } catch(Exception ex) {
-                logger.LogError(ex, string.Concat("Failed to create field test"));
+                logger.LogError(ex, "Failed to create field test");
             } finally {
                 methodTimerStopwatch.Stop();
                 Trace.WriteLine($"{nameof(EvsaTraClient)}.{nameof(CreateFieldTest)} {methodTimerStopwatch.ElapsedMilliseconds}ms");
@@ -622,9 +593,7 @@ namespace EvsaTra.Api {
                     return null;
                 }
 
-                var result = await client.GetFieldTestByShortIdAsync(shortId, ct).ConfigureAwait(false);
-
-                return result;
+                return await client.GetFieldTestByShortIdAsync(shortId, ct).ConfigureAwait(false);
             } catch(Exception ex) {
                 logger.LogError(ex, "Failed to GetFieldTestByShortIdAsync");
             } finally {
@@ -635,14 +604,14 @@ namespace EvsaTra.Api {
             return null;
         }
 
-        public async Task<bool> JoinFieldTest(Guid fieldtestId, CancellationToken ct = default(CancellationToken)) {
+        public async Task<bool> JoinFieldTest(Guid fieldTestId, CancellationToken ct = default(CancellationToken)) {
             var methodTimerStopwatch = Stopwatch.StartNew();
             try {
                 if (!networkStatusService.NotifyIfNoInternetConnectionAvailable()) {
                     return false;
                 }
 
-                await client.JoinFieldTestAsync(fieldtestId, ct).ConfigureAwait(false);
+                await client.JoinFieldTestAsync(fieldTestId, ct).ConfigureAwait(false);
 
                 return true;
             } catch(Exception ex) {
@@ -662,9 +631,7 @@ namespace EvsaTra.Api {
                     return null;
                 }
 
-                var items = (await client.FieldTestEquipmentAsync(ct).ConfigureAwait(false)).ToList();
-
-                return items;
+                return (await client.FieldTestEquipmentAsync(ct).ConfigureAwait(false)).ToList();
             } catch(Exception ex) {
                 logger.LogError(ex, "Failed to GetFieldTestByShortIdAsync");
             } finally {
@@ -766,8 +733,7 @@ namespace EvsaTra.Api {
                     return null;
                 }
 
-                var userInfo = await api.GetUserInfoAsync(cancellationToken).ConfigureAwait(false);
-                return userInfo;
+                return await api.GetUserInfoAsync(cancellationToken).ConfigureAwait(false);
             } catch (Exception ex) {
                 logger.LogError(ex, "Failed to load UserInfo");
             } finally {
@@ -805,9 +771,7 @@ namespace EvsaTra.Api {
                     return null;
                 }
 
-                var feed = await api.GetNewsFeedAsync(startIndex, counter, cancellationToken).ConfigureAwait(false);
-
-                return feed;
+                return await api.GetNewsFeedAsync(startIndex, counter, cancellationToken).ConfigureAwait(false);
             } catch(Exception ex) {
                 logger.LogError(ex, "Failed to get GetNewsFeedAsync");
             } finally {
@@ -825,8 +789,7 @@ namespace EvsaTra.Api {
                     return null;
                 }
 
-                var items = (await client.GetEquipmentStatisticsAsync(cancellationToken)).ToList();
-                return items;
+                return (await client.GetEquipmentStatisticsAsync(cancellationToken)).ToList();
             } catch(Exception ex) {
                 logger.LogError(ex, "Failed to get GetEquipmentsStatisticsAsync");
             } finally {

@@ -12,7 +12,7 @@ namespace EvsaTra.Config
 
         public const int MaxMediaPerActivity = 10;
 
-        public const string APP_STATE_PERFERENCES_KEY = "de.talvozo.evsatra_APPSTATE";
+        public const string AppStatePreferencesKey = "de.talvozo.evsatra_APPSTATE";
 
         public const string LoginTokenKey = "evsatra_login_token";
 

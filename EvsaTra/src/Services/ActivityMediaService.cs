@@ -7,6 +7,7 @@ using Acr.UserDialogs;
 using FFImageLoading;
 using EvsaTra.Common.Persistence;
 using EvsaTra.Common.Persistence.Model;
+using EvsaTra.Config;
 using EvsaTra.Core.Annotations;
 using EvsaTra.Resources;
 using EvsaTra.ViewModels.FieldTesting;
@@ -48,7 +49,7 @@ namespace EvsaTra.Services
 
             // At most ten media per activity. If activity.Media is null, the lifted comparison is
             // false and nothing is saved.
-            for (i = 0; i < promptedMedia.Count && activity.Media?.Count() < 10; i++)
+            for (i = 0; i < promptedMedia.Count && activity.Media?.Count() < AppConstants.MaxMediaPerActivity; i++)
             {
                 var item = promptedMedia[i];
                 // Items without an original path are always saved. Otherwise an item is treated as
@@ -57,9 +58,9 @@ namespace EvsaTra.Services
                 {
                     await Save(activity, item, isTracking);
 
-                    if ((activity.Media?.Count() ?? 0) >= 10)
+                    if ((activity.Media?.Count() ?? 0) >= AppConstants.MaxMediaPerActivity)
                     {
-                        Snackbar.ShowWarning(string.Format(AppResources.MediaAddWarningMaxCountExceeded, 10));
+                        Snackbar.ShowWarning(string.Format(AppResources.MediaAddWarningMaxCountExceeded, AppConstants.MaxMediaPerActivity));
                         i++;
                         break;
                     }

@@ -5,6 +5,7 @@ using FFImageLoading;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using EvsaTra.Api;
+using EvsaTra.Config;
 using EvsaTra.Common.Persistence.Model;
 using EvsaTra.Core;
 using EvsaTra.Core.Annotations;
@@ -143,9 +144,9 @@ namespace EvsaTra.Services
         {
             try
             {
-                if (Preferences.ContainsKey("de.talvozo.evsatra_APPSTATE"))
+                if (Preferences.ContainsKey(AppConstants.AppStatePreferencesKey))
                 {
-                    return JsonConvert.DeserializeObject<AppState>(Preferences.Get("de.talvozo.evsatra_APPSTATE", ""));
+                    return JsonConvert.DeserializeObject<AppState>(Preferences.Get(AppConstants.AppStatePreferencesKey, ""));
                 }
             }
             catch (Exception ex)
@@ -158,7 +159,7 @@ namespace EvsaTra.Services
 
         void SaveAppState()
         {
-            Preferences.Set("de.talvozo.evsatra_APPSTATE", JsonConvert.SerializeObject(appState));
+            Preferences.Set(AppConstants.AppStatePreferencesKey, JsonConvert.SerializeObject(appState));
         }
     }
 }

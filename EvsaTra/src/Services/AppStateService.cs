@@ -28,9 +28,9 @@ namespace EvsaTra.Services
         int isRefreshing = 0;
 
         [Preserve]
-        public AppStateService([NotNull] IApiUrlProvider baseUri, [NotNull] ILoginTokenStore loginTokenStore, [NotNull] IEvsaTraClient evsaTraClient, [NotNull] IAuthService loginService, [NotNull] IImageService imageService, [NotNull] ILogger logger, [NotNull] INetworkStatusService networkStatusService)
+        public AppStateService([NotNull] IApiUrlProvider apiUrlProvider, [NotNull] ILoginTokenStore loginTokenStore, [NotNull] IEvsaTraClient evsaTraClient, [NotNull] IAuthService loginService, [NotNull] IImageService imageService, [NotNull] ILogger logger, [NotNull] INetworkStatusService networkStatusService)
         {
-            this.baseUri = baseUri.BaseUrl ?? throw new ArgumentNullException(nameof(baseUri));
+            this.baseUri = apiUrlProvider.BaseUrl ?? throw new ArgumentNullException(nameof(apiUrlProvider));
             this.loginTokenStore = loginTokenStore ?? throw new ArgumentNullException(nameof(loginTokenStore));
             this.evsaTraClient = evsaTraClient ?? throw new ArgumentNullException(nameof(evsaTraClient));
             this.loginService = loginService ?? throw new ArgumentNullException(nameof(loginService));

@@ -21,7 +21,7 @@ namespace EvsaTra.Services
     public sealed class ActivityService : IDisposable
     {
         readonly IEvsaTraClient client;
-        readonly SemaphoreSlim lo = new SemaphoreSlim(1, 1);
+        readonly SemaphoreSlim syncLock = new SemaphoreSlim(1, 1);
         readonly IDataTransformerService dataTransformerService;
         readonly ILogger logger;
         readonly Func<Mapper> mapperFactory;
@@ -37,7 +37,7 @@ namespace EvsaTra.Services
 
         public void Dispose()
         {
-            lo?.Dispose();
+            syncLock?.Dispose();
         }
 
         public async Task<bool> PushActivityMedia(string localActivityId, IProgress<int> progress = null)
@@ -106,9 +106,7 @@ namespace EvsaTra.Services
                 {
                     var fileName = System.IO.Path.GetFileName(am.MediaFilePath);
 
-                    var path = am.MediaFilePath;
-
-                    var picBytes = await dataTransformerService.GetPictureBytes(path, (ushort)(am.MediaOrientation ?? 1));
+                    var picBytes = await dataTransformerService.GetPictureBytes(am.MediaFilePath, (ushort)(am.MediaOrientation ?? 1));
 
                     var dateTime = am.Timestamp?.LocalDateTime.ToString("yyyy:MM:dd HH:mm:ss");
                     var restPic = new RestPicture
@@ -131,17 +129,17 @@ namespace EvsaTra.Services
             return pictures;
         }
 
-        public async Task<bool> SyncAllActivies(DateTimeOffset start, TimeSpan duration, CancellationToken ct = default, IProgress<SyncProgress> progess = null)
+        public async Task<bool> SyncAllActivies(DateTimeOffset start, TimeSpan duration, CancellationToken ct = default, IProgress<SyncProgress> progress = null)
         {
             var acquired = false;
             try
             {
-                await lo.WaitAsync(ct);
+                await syncLock.WaitAsync(ct);
                 acquired = true;
-                var res1 = await this.PushLocalActivites(ct, progess);
+                var pushed = await this.PushLocalActivities(ct, progress);
 
-                var res2 = await this.PullRemoteActivities(start, duration, ct, progess);
-                return res1 && res2;
+                var pulled = await this.PullRemoteActivities(start, duration, ct, progress);
+                return pushed && pulled;
             }
             catch (Exception e)
             {
@@ -152,7 +150,7 @@ namespace EvsaTra.Services
             {
                 if (acquired)
                 {
-                    lo.Release();
+                    syncLock.Release();
                 }
             }
         }
@@ -164,9 +162,8 @@ namespace EvsaTra.Services
             List<ActivityDto> activityResults;
             do
             {
-                List<string> acids = null;
-                var localActivityDTOs = await db.GetActivities(true);
-                acids = localActivityDTOs.Select(x => x.RemoteId).ToList();
+                var localActivities = await db.GetActivities(true);
+                var acids = localActivities.Select(x => x.RemoteId).ToList();
                 var syncActivityDto = new SyncActivityDto
                 {
                     ActivityIdList = acids,
@@ -176,9 +173,9 @@ namespace EvsaTra.Services
                 };
                 activityResults = await client.SyncActivitesAsync(syncActivityDto, ct);
 
-                var uploadCount = activityResults.Count;
+                var batchCount = activityResults.Count;
                 totalCount += activityResults.Count;
-                progress?.Report(SyncProgress.Upload(totalCount - uploadCount, totalCount));
+                progress?.Report(SyncProgress.Upload(totalCount - batchCount, totalCount));
 
                 foreach (var r in activityResults)
                 {
@@ -189,17 +186,17 @@ namespace EvsaTra.Services
             return true;
         }
 
-        async Task<bool> PushLocalActivites(CancellationToken ct = default, IProgress<SyncProgress> progress = null)
+        async Task<bool> PushLocalActivities(CancellationToken ct = default, IProgress<SyncProgress> progress = null)
         {
             try
             {
                 var result = new List<bool>();
                 var db = await DataAccess.Instance;
-                var activites = await db.GetActivities(false);
+                var activities = await db.GetActivities(false);
                 var index = 0;
-                foreach (var activity in activites)
+                foreach (var activity in activities)
                 {
-                    progress?.Report(SyncProgress.Upload(index, activites.Count));
+                    progress?.Report(SyncProgress.Upload(index, activities.Count));
                     result.Add(await this.SyncActivity(activity.Id, ct) == true);
                     index++;
                 }
@@ -236,14 +233,14 @@ namespace EvsaTra.Services
                 }
             }
 
-            var b = await this.PushActivityMedia(localActivityId, new Progress<int>(x =>
+            var mediaPushed = await this.PushActivityMedia(localActivityId, new Progress<int>(x =>
             {
                 progress?.Report(50 + (x / 2));
             }));
 
             progress?.Report(100);
 
-            return b;
+            return mediaPushed;
         }
 
         [Time]
@@ -295,7 +292,7 @@ namespace EvsaTra.Services
                         var lastPoint = positions[j - 1];
                         if (p.Steps != null && lastPoint.Steps != null)
                         {
-                            steps = 1 * (p.Steps.Value - lastPoint.Steps.Value);
+                            steps = p.Steps.Value - lastPoint.Steps.Value;
                         }
 
                         if (j > 1)
@@ -308,7 +305,7 @@ namespace EvsaTra.Services
                         }
                     }
 
-                    var x = new ActivityPosition
+                    var position = new ActivityPosition
                     {
                         ActivityId = activity.Id,
                         Activity = activity,
@@ -328,7 +325,7 @@ namespace EvsaTra.Services
                         Steps = steps
                     };
 
-                    activity.Positions.Add(x);
+                    activity.Positions.Add(position);
                 }
             }
 
@@ -365,8 +362,7 @@ namespace EvsaTra.Services
             var points = new List<ImportActivityItemDto>(activity.Positions.Count);
             foreach (var p in activity.Positions)
             {
-                var map = mapper.Map<ImportActivityItemDto>(p);
-                points.Add(map);
+                points.Add(mapper.Map<ImportActivityItemDto>(p));
             }
             dto.Data = points;
 
@@ -389,8 +385,7 @@ namespace EvsaTra.Services
 
                 activity.IsDeleted = true;
 
-                var ok = await db.UpdateActivity(activity);
-                return ok;
+                return await db.UpdateActivity(activity);
             }
             catch (Exception e)
             {

@@ -190,12 +190,12 @@ namespace EvsaTra.Services
             return false;
         }
 
-        public async Task<bool> ImportRouteFromString(string result, string suggestedName)
+        public async Task<bool> ImportRouteFromString(string xml, string suggestedName)
         {
             Route route = null;
             try
             {
-                route = Load(result, suggestedName);
+                route = Load(xml, suggestedName);
             }
             catch (Exception e)
             {
@@ -211,12 +211,11 @@ namespace EvsaTra.Services
             return await ImportRouteAsync(route);
         }
 
-        public async Task<bool> ImportRoute(string result, bool showAsModal = true)
+        public async Task<bool> ImportRoute(string filePath, bool showAsModal = true)
         {
             Route route = null;
             try
             {
-                var filePath = result;
                 var fileName = Path.GetFileNameWithoutExtension(filePath);
                 var text = await File.ReadAllTextAsync(filePath);
                 route = Load(text, fileName);
@@ -259,7 +258,7 @@ namespace EvsaTra.Services
                 Timestamp = timestamp,
                 RouteSegments = new List<RouteSegment>()
             };
-            var routeSegments = CreateRoute(trk, route);
+            var routeSegments = CreateRouteSegments(trk, route);
             foreach (var routeSegment in routeSegments)
                 route.RouteSegments.Add(routeSegment);
 
@@ -267,7 +266,7 @@ namespace EvsaTra.Services
             return route;
         }
 
-        private static List<RouteSegment> CreateRoute(trkType trk, Route route)
+        private static List<RouteSegment> CreateRouteSegments(trkType trk, Route route)
         {
             var routeSegments = new List<RouteSegment>();
             if (trk.trkseg != null)

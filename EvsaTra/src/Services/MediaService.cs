@@ -46,14 +46,12 @@ namespace EvsaTra.Services
             var method = await PromptMethodIfNecessaryAsync(false);
             if (method == AppResources.MediaCapture)
             {
-                var result = await CaptureAsync(crop);
-                return result;
+                return await CaptureAsync(crop);
             }
 
             if (method == AppResources.MediaPick)
             {
-                var result = await PickAsync(crop);
-                return result;
+                return await PickAsync(crop);
             }
 
             return null;
@@ -78,8 +76,7 @@ namespace EvsaTra.Services
 
             if (method == AppResources.MediaPick)
             {
-                var result = await PickMultipleAsync();
-                return result;
+                return await PickMultipleAsync();
             }
 
             return new Result<IReadOnlyList<Media>>(new ReadOnlyCollection<Media>(new List<Media>()), false, true, null);
@@ -87,8 +84,7 @@ namespace EvsaTra.Services
 
         public async Task<Result<IReadOnlyList<Media>>> PickMultipleAsync()
         {
-            var result = await galleryService.PickAsync(true, false);
-            return result;
+            return await galleryService.PickAsync(true, false);
         }
 
         public async Task<Result<Media>> PickAsync(bool crop = false)
@@ -103,8 +99,7 @@ namespace EvsaTra.Services
 
         public async Task<Result<Media>> CaptureAsync(bool crop = false)
         {
-            var result = await cameraService.CaptureImageAsync(crop);
-            return result;
+            return await cameraService.CaptureImageAsync(crop);
         }
 
         private async Task<string> PromptMethodIfNecessaryAsync(bool multiple)

@@ -82,12 +82,12 @@ public class EquipmentService
 
             if (equipments.Any())
             {
-                var eqips = mapper.Map<List<Equipment>>(equipments);
+                var entities = mapper.Map<List<Equipment>>(equipments);
 
                 var instance = await DataAccess.Instance;
 
-                await instance.InsertEquipments(eqips);
-                PreLoadEquipmentImages(eqips);
+                await instance.InsertEquipments(entities);
+                PreLoadEquipmentImages(entities);
             }
 
             return true;
@@ -169,7 +169,7 @@ public class EquipmentService
 
     public async Task<Equipment> GetEquipment(string equipmentId)
     {
-        var instance = (await DataAccess.Instance);
+        var instance = await DataAccess.Instance;
         return await instance.GetEquipment(equipmentId);
     }
 

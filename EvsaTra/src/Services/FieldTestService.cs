@@ -211,7 +211,7 @@ public class FieldTestService
             var attributeValue = new AttributeValueDto()
             {
                 Key = attribute.Id,
-                ChangeDate = (DateTimeOffset)DateTime.Now,
+                ChangeDate = DateTime.Now,
                 Id = Guid.Empty
             };
             var resultVm = new AttributeEditorViewModel()

@@ -17,7 +17,7 @@ namespace EvsaTra.Config
                 .ForMember(x => x.RemoteId, opt => opt.MapFrom(x => x.Acid))
                 .ForMember(x => x.StartTime, opt => opt.MapFrom(x => x.StartDate))
                 .ForMember(x => x.FinishTime, opt => opt.MapFrom(x => x.EndDate))
-                .ForMember(x => x.Distance, opt => opt.MapFrom(x => x.Distance * 1000 * 1.0))
+                .ForMember(x => x.Distance, opt => opt.MapFrom(x => x.Distance * 1000))
                 .ForMember(x => x.SportType, opt => opt.MapFrom(x => x.SportType))
                 .ForMember(x => x.IsCompleted, exp => exp.MapFrom(x => true))
                 .ForMember(x => x.UserId, exp => exp.Ignore())

@@ -98,15 +98,15 @@ namespace EvsaTra.Config
             where TDestination : EditableAndValidatableBase
         {
             return mapping
-.ForMember(
-                            e => e.HasErrors,
-                            c => c.Ignore())
-                        .ForMember(
-                            e => e.IsChanged,
-                            c => c.Ignore())
-                        .ForMember(
-                            e => e.IsEditing,
-                            c => c.Ignore());
+                .ForMember(
+                    e => e.HasErrors,
+                    c => c.Ignore())
+                .ForMember(
+                    e => e.IsChanged,
+                    c => c.Ignore())
+                .ForMember(
+                    e => e.IsEditing,
+                    c => c.Ignore());
         }
     }
 }

@@ -14,9 +14,7 @@ namespace EvsaTra.Config
             where T : Enum
         {
             return source.ToString()
-                .Split(new[] { ", " }, StringSplitOptions.RemoveEmptyEntries)
-                .Select(f => f)
-                .ToArray();
+                .Split(new[] { ", " }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         /// <summary>

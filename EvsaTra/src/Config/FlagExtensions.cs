@@ -21,7 +21,7 @@ namespace EvsaTra.Config
         /// Names match case-insensitively and unknown names are skipped. An empty sequence gives
         /// zero.
         /// </summary>
-        public static T ToEnum<T>(this IEnumerable<string> value)
+        public static T ToEnum<T>(this IEnumerable<string> names)
            where T : Enum
         {
             var enumType = typeof(T);
@@ -29,11 +29,11 @@ namespace EvsaTra.Config
 
             var values = Enum.GetValues(enumType).Cast<T>().ToArray();
 
-            foreach (var eValue in value)
+            foreach (var name in names)
             {
                 foreach (var v in values)
                 {
-                    if (string.Equals(v.ToString("G"), eValue, StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(v.ToString("G"), name, StringComparison.OrdinalIgnoreCase))
                     {
                         // The "D" format yields the numeric value, so any underlying integral type
                         // is read through a long.

@@ -17,7 +17,7 @@ namespace EvsaTra.Config
     {
         public static MapperConfiguration Configure()
         {
-            var config = new MapperConfiguration(cfg =>
+            return new MapperConfiguration(cfg =>
             {
                 cfg.CreateMap<ActivityViewResult, Activity>()
                     .ForMember(x => x.RemoteId, exp => exp.MapFrom(x => x.AcId))
@@ -89,8 +89,6 @@ namespace EvsaTra.Config
                 
                 cfg.AddProfile<ActivityProfile>();
             });
-
-            return config;
         }
 
         public static IMappingExpression<TSource, TDestination> IgnoreEditableAndValidatableBaseProperties<TSource, TDestination>(

@@ -52,9 +52,7 @@ namespace EvsaTra.Services
                 if (canControlAdapterState || canOpenSettings)
                 {
                     message += " Möchten Sie Bluetooth aktivieren?";
-                    var confirmation = await userDialogs.ConfirmAsync(message, title, "OK", "Abbrechen");
-
-                    ok = confirmation;
+                    ok = await userDialogs.ConfirmAsync(message, title, "OK", "Abbrechen");
                 }
                 else
                 {

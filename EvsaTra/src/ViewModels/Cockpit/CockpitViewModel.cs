@@ -54,14 +54,14 @@ namespace EvsaTra.ViewModels.Cockpit
             this.batteryService = batteryService;
             this.mapper = mapper;
             MessagingCenter.Subscribe<EquipmentSportTypeSelectionViewModel, EquipmentSelectionModel>(this,
-                "EquipmentSelectedMessage",
+                EquipmentSportTypeSelectionViewModel.EquipmentSelectedMessage,
                 EquipmentSelected);
             MessagingCenter.Subscribe<FieldTestSelectionViewModel, FieldTestSelectionMessageData>(this,
-                "FieldTestSelectedMessage",
+                FieldTestSelectionViewModel.FieldTestSelectedMessage,
                 FieldTestSelected);
-            MessagingCenter.Subscribe<RoutesViewModel, string>(this, "SelectedRouteChangedMessage", TrackSelected);
+            MessagingCenter.Subscribe<RoutesViewModel, string>(this, RoutesViewModel.SelectedRouteChangedMessage, TrackSelected);
             MessagingCenter.Subscribe<Services.RouteService, string>(this,
-                "RouteImportedMessage",
+                Services.RouteService.RouteImportedMessage,
                 TrackSelected);
             CurrentEquipment = AppStateService.AppState.SelectedEquipment;
             CurrentFieldTest = AppStateService.AppState.SelectedFieldTest;
@@ -75,11 +75,11 @@ namespace EvsaTra.ViewModels.Cockpit
 
                     try
                     {
-                        var componentTests = await OfflineCache
+                        var componentTypes = await OfflineCache
                             .GetFromCacheIfOffline(x => x.GetComponentsListAsync(),
                                 "GetComponentsListAsync");
 
-                        await Device.InvokeOnMainThreadAsync(() => InitFieldTest(fieldTest, componentTests));
+                        await Device.InvokeOnMainThreadAsync(() => InitFieldTest(fieldTest, componentTypes));
                     }
                     catch (Exception ex)
                     {
@@ -251,7 +251,7 @@ namespace EvsaTra.ViewModels.Cockpit
 
         private async Task ShowFieldTestPage()
         {
-            MessagingCenter.Send(this, "HideEquipmentSelectionMessage");
+            MessagingCenter.Send(this, CockpitPage.HideEquipmentSelectionMessage);
 
             if (ComponentTypes == null)
             {
@@ -259,10 +259,9 @@ namespace EvsaTra.ViewModels.Cockpit
 
                 try
                 {
-                    var componentTests = await OfflineCache
+                    ComponentTypes = await OfflineCache
                         .GetFromCacheIfOffline(x => x.GetComponentsListAsync(),
                             "GetComponentsListAsync");
-                    ComponentTypes = componentTests;
                 }
                 finally
                 {
@@ -515,18 +514,18 @@ namespace EvsaTra.ViewModels.Cockpit
 
             activeSensorsSubscription = SensorService.ConnectedSensors.Subscribe(newActiveSensors =>
             {
-                foreach (var aDevice in newActiveSensors)
+                foreach (var sensor in newActiveSensors)
                 {
-                    if (!ActiveSensors.Contains(aDevice))
+                    if (!ActiveSensors.Contains(sensor))
                     {
-                        ActiveSensors.Add(aDevice);
+                        ActiveSensors.Add(sensor);
                     }
                 }
 
-                var toRemoveFromGui = ActiveSensors.Where(sens => !newActiveSensors.Contains(sens)).ToList();
-                foreach (var listItem in toRemoveFromGui)
+                var toRemoveFromGui = ActiveSensors.Where(sensor => !newActiveSensors.Contains(sensor)).ToList();
+                foreach (var sensor in toRemoveFromGui)
                 {
-                    ActiveSensors.Remove(listItem);
+                    ActiveSensors.Remove(sensor);
                 }
             });
         }
@@ -565,7 +564,7 @@ namespace EvsaTra.ViewModels.Cockpit
 
         private void EquipmentSelected(EquipmentSportTypeSelectionViewModel x, EquipmentSelectionModel newEquipment)
         {
-            MessagingCenter.Send(this, "HideEquipmentSelectionMessage");
+            MessagingCenter.Send(this, CockpitPage.HideEquipmentSelectionMessage);
             MessagingCenter.Send(this, "UpdateToolbarItemsMessage", newEquipment.SportType);
             CurrentEquipment = newEquipment;
             CurrentFieldTest = null;

@@ -79,8 +79,7 @@ namespace EvsaTra.ViewModels.FieldTesting
             var result = Validate(Model, validator);
             if (result is not {IsValid: true})
             {
-                var message = $"Field-Test is invalid or incomplete. Please complete the form and try again.";
-                Snackbar.ShowError(message);
+                Snackbar.ShowError("Field-Test is invalid or incomplete. Please complete the form and try again.");
                 return;
             }
 

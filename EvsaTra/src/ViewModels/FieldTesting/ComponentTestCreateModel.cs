@@ -8,7 +8,7 @@ namespace EvsaTra.ViewModels.FieldTesting
         private int modelYear = DateTime.Now.Year;
         private string manufacturer;
         private string modelName;
-        private string component;
+        private string componentType;
 
         public string Manufacturer
         {
@@ -54,13 +54,13 @@ namespace EvsaTra.ViewModels.FieldTesting
 
         public string ComponentType
         {
-            get => component;
+            get => componentType;
             set
             {
-                if (string.Equals(component, value, StringComparison.Ordinal))
+                if (string.Equals(componentType, value, StringComparison.Ordinal))
                     return;
 
-                component = value;
+                componentType = value;
                 IsChanged = true;
                 OnPropertyChanged();
             }

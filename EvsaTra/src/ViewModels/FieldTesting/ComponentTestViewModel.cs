@@ -257,8 +257,8 @@ namespace EvsaTra.ViewModels.FieldTesting
             if(attribute != null)
             {
                 // Technical entries are keyed by the attribute Id, not by its short name.
-                var val = ComponentTest.Technical.FirstOrDefault(x => x.Key == attribute.Id);
-                return val?.Value?.ToString();
+                var entry = ComponentTest.Technical.FirstOrDefault(x => x.Key == attribute.Id);
+                return entry?.Value?.ToString();
             }
             return "";
         }
@@ -421,7 +421,7 @@ namespace EvsaTra.ViewModels.FieldTesting
             OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
         }
 
-        #region Property changed foddy
+        #region Property changed (Fody)
 
         [global::System.CodeDom.Compiler.GeneratedCode("PropertyChanged.Fody", "3.4.0.0")]
         [global::System.Diagnostics.DebuggerNonUserCode]
@@ -429,13 +429,13 @@ namespace EvsaTra.ViewModels.FieldTesting
         {
             // The handler is copied to a local first, so an unsubscribe between the null check and
             // the call cannot leave a null delegate to invoke.
-            var _localPropertyChangedEventHandler = PropertyChanged;
-            if (_localPropertyChangedEventHandler != null)
+            var handler = PropertyChanged;
+            if (handler != null)
             {
-                _localPropertyChangedEventHandler(this, eventArgs);
+                handler(this, eventArgs);
             }
         }
-        #endregion Property changed foddy
+        #endregion Property changed (Fody)
 
         #endregion INotifying stuff
     }

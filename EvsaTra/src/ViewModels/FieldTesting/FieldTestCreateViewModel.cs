@@ -63,8 +63,7 @@ namespace EvsaTra.ViewModels.FieldTesting
             var result = Validate(Model, validator);
             if (result == null || !result.IsValid)
             {
-                var message = "Field-Test is invalid or incomplete. Please complete the form and try again.";
-                Snackbar.ShowError(message);
+                Snackbar.ShowError("Field-Test is invalid or incomplete. Please complete the form and try again.");
                 return;
             }
 

@@ -442,7 +442,7 @@ namespace EvsaTra.ViewModels.FieldTesting
                         .GroupBy(x => x.ComponentType.Id)
                         .Select(x =>
                         {
-                            var grouping = new ComponentTestGroupingViewModel(
+                            return new ComponentTestGroupingViewModel(
                                 componentTypes.First(t => t.Id == x.Key), x
                                     .Select((item, i) =>
                                     {
@@ -450,8 +450,6 @@ namespace EvsaTra.ViewModels.FieldTesting
                                         return item;
                                     })
                             );
-
-                            return grouping;
                         })
                         .ToList()
                         .AsReadOnly();
@@ -480,20 +478,20 @@ namespace EvsaTra.ViewModels.FieldTesting
             {
                 return;
             }
-            foreach (var control in ComponentTests.Select(x => x.Customizations))
+            foreach (var customizations in ComponentTests.Select(x => x.Customizations))
             {
                 if (add)
                 {
-                    control.CollectionChanged += AttributeEditorViewModel_CollectionChanged;
+                    customizations.CollectionChanged += Customizations_CollectionChanged;
                 }
                 else
                 {
-                    control.CollectionChanged -= AttributeEditorViewModel_CollectionChanged;
+                    customizations.CollectionChanged -= Customizations_CollectionChanged;
                 }
             }
         }
 
-        private void AttributeEditorViewModel_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        private void Customizations_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             isChanged = true;
         }
@@ -514,23 +512,23 @@ namespace EvsaTra.ViewModels.FieldTesting
             return null;
         }
 
-        public async Task PromptActions(ComponentTestViewModel compTest)
+        public async Task PromptActions(ComponentTestViewModel componentTest)
         {
             var actions = new string[] { "Note", "Media", "Pro", "Con" };
             var result = await Dialogs.ActionSheetAsync("Add", "Cancel", "", CancellationToken.None, actions);
             switch (result)
             {
                 case "Note":
-                    compTest.AddNote();
+                    componentTest.AddNote();
                     break;
                 case "Media":
-                    compTest.AddMedia();
+                    componentTest.AddMedia();
                     break;
                 case "Pro":
-                    compTest.AddPro();
+                    componentTest.AddPro();
                     break;
                 case "Con":
-                    compTest.AddCon();
+                    componentTest.AddCon();
                     break;
             }
         }

@@ -36,16 +36,16 @@ namespace EvsaTra.ViewModels.FieldTesting
             Source.Type = Type;
         }
 
-        public static ProConViewModel Create(ProConDto x)
+        public static ProConViewModel Create(ProConDto proCon)
         {
             return new ProConViewModel
             {
-                Source = x,
-                ComponentTestId = x.ComponentTestId,
-                Id = x.Id,
-                Header = x.Header,
-                Text = x.Text,
-                Type = x.Type
+                Source = proCon,
+                ComponentTestId = proCon.ComponentTestId,
+                Id = proCon.Id,
+                Header = proCon.Header,
+                Text = proCon.Text,
+                Type = proCon.Type
             };
         }
 

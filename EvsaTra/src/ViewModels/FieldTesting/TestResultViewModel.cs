@@ -131,22 +131,22 @@ namespace EvsaTra.ViewModels.FieldTesting
             }
         }
 
-        public static TestResultViewModel Create(ComponentTypeDto componentType, TestGoalResultDto x)
+        public static TestResultViewModel Create(ComponentTypeDto componentType, TestGoalResultDto goalResult)
         {
             return new TestResultViewModel
             {
-                Result = x,
-                Rating = int.Parse(x.Value?.ToString() ?? "0"),
-                Note = x.Note,
-                TestGoalId = x.TestGoalId,
-                Id = x.Id,
-                Name = componentType.TestGoals.FirstOrDefault(t => t.Id == x.TestGoalId)?.Name,
+                Result = goalResult,
+                Rating = int.Parse(goalResult.Value?.ToString() ?? "0"),
+                Note = goalResult.Note,
+                TestGoalId = goalResult.TestGoalId,
+                Id = goalResult.Id,
+                Name = componentType.TestGoals.FirstOrDefault(t => t.Id == goalResult.TestGoalId)?.Name,
             };
         }
 
-        public static TestResultViewModel Create(ComponentTypeDto componentType, TestGoalDto x)
+        public static TestResultViewModel Create(ComponentTypeDto componentType, TestGoalDto goal)
         {
-            return Create(componentType, new TestGoalResultDto { Id = Guid.Empty, Indate = DateTime.Now, Note = null, TestGoalId = x.Id, Value = null });
+            return Create(componentType, new TestGoalResultDto { Id = Guid.Empty, Indate = DateTime.Now, Note = null, TestGoalId = goal.Id, Value = null });
         }
     }
 }

@@ -80,7 +80,7 @@ public class SensorDataViewModel : EvsaTraViewModelBase
 
         this.evsaTraSensorDataSubscription = this.evsaTraSensorService.WhenSensorDataReceived
             .ObserveOn(UIThreadScheduler)
-            .Subscribe(this.OnSensorDataReceived2);
+            .Subscribe(this.OnSensorDataReceived);
     }
 
     public override async Task OnDisappearingAsync(CancellationToken arg)
@@ -91,7 +91,7 @@ public class SensorDataViewModel : EvsaTraViewModelBase
         this.Data = null;
     }
 
-    private void OnSensorDataReceived2(EvsaTraSensorData evsaTraSensorData)
+    private void OnSensorDataReceived(EvsaTraSensorData evsaTraSensorData)
     {
         if (evsaTraSensorData != null)
         {

@@ -285,14 +285,14 @@ public class SensorsViewModel : EvsaTraViewModelBase
             this.scanCts = new CancellationTokenSource();
 
             (await this.evsaTraSensorService.RefreshSensors(this.scanCts.Token))
-                .Subscribe(x =>
+                .Subscribe(foundSensors =>
                 {
                     this.RemoveHandlers(this.sensors);
                     this.sensors.Clear();
 
-                    foreach (var s in x)
+                    foreach (var sensor in foundSensors)
                     {
-                        this.sensors.Add(s);
+                        this.sensors.Add(sensor);
                     }
 
                     this.UpdateSensorGroupings();
@@ -319,22 +319,22 @@ public class SensorsViewModel : EvsaTraViewModelBase
     {
         var sourceItems = this.sensors.Where(x => x.ConnectionType == connectionType).ToList();
 
-        var nativeGrouping = this.SensorGroupings.First(
+        var grouping = this.SensorGroupings.First(
             x => x.Key == connectionType);
 
         // add sensor items where missing
         foreach (var sensor in sourceItems.Where(
-                     sensor => !nativeGrouping.Contains(sensor)))
+                     sensor => !grouping.Contains(sensor)))
         {
-            nativeGrouping.Add(sensor);
+            grouping.Add(sensor);
         }
 
         // remove sensor items where obsolete
-        foreach (var sensorBase in nativeGrouping
+        foreach (var sensorBase in grouping
                      .Where(sensorBase => !this.sensors.Contains(sensorBase))
                      .ToList())
         {
-            nativeGrouping.Remove(sensorBase);
+            grouping.Remove(sensorBase);
         }
     }
 }

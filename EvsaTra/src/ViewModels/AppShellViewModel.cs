@@ -35,7 +35,7 @@ public class AppShellViewModel : EvsaTraViewModelBase
         this.IsFieldTester = this.AuthService.IsInRole("FieldTester");
     }
 
-    public DeviceIdiom DeviceIdom => DeviceInfo.Idiom;
+    public DeviceIdiom DeviceIdiom => DeviceInfo.Idiom;
 
     public DevicePlatform DevicePlatform => DeviceInfo.Platform;
 

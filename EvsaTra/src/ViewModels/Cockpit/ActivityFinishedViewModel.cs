@@ -113,8 +113,8 @@ namespace EvsaTra.ViewModels.Cockpit
                 return;
             }
 
-            var mediaSaving = await ActivityMediaService.SaveActivityMedia(Activity.Id, result.Value);
-            if (mediaSaving > 0)
+            var savedCount = await ActivityMediaService.SaveActivityMedia(Activity.Id, result.Value);
+            if (savedCount > 0)
             {
                 await LoadActivity(Activity.Id);
             }

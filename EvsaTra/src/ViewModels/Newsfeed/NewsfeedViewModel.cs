@@ -42,7 +42,7 @@ namespace EvsaTra.ViewModels.Newsfeed
         }
 
 
-        private int currendIndex = 0;
+        private int currentIndex = 0;
 
         private ObservableCollection<Feed> newsfeedCollection = new ObservableCollection<Feed>();
 
@@ -65,7 +65,7 @@ namespace EvsaTra.ViewModels.Newsfeed
         [CommandDependsOn(nameof(IsBusy))]
         public ICommand RefreshCommand => CreateCommand(async () =>
         {
-            currendIndex = 0;
+            currentIndex = 0;
             await GetNewsFeedAsync(CancellationToken.None);
         }, () => !IsBusy);
 
@@ -110,7 +110,7 @@ namespace EvsaTra.ViewModels.Newsfeed
         {
             NetworkStatusService.NotifyIfNoInternetConnectionAvailable();
             
-            if (currendIndex == 0)
+            if (currentIndex == 0)
                 await GetNewsFeedAsync(CancellationToken.None);
         }
 
@@ -126,25 +126,25 @@ namespace EvsaTra.ViewModels.Newsfeed
 
             try
             {
-                var response = await Client.GetNewsFeedAsync(currendIndex, LoadCount, token);
+                var response = await Client.GetNewsFeedAsync(currentIndex, LoadCount, token);
 
 
 
                 if (response != null)
                 {
-                    if (currendIndex == 0)
+                    if (currentIndex == 0)
                         NewsfeedCollection.Clear();
 
-                    currendIndex += response.Length;
+                    currentIndex += response.Length;
 
                     if (response.Length == 0)
                         CanLoadMore = false;
                     else
                         CanLoadMore = true;
 
-                    foreach (var f in response)
+                    foreach (var feedItem in response)
                     {
-                        NewsfeedCollection.Add(f);
+                        NewsfeedCollection.Add(feedItem);
                     }
                 }
                 else

@@ -392,10 +392,10 @@ namespace EvsaTra.ViewModels.Recordings
                 Positions = new List<Tuple<double, ActivityPosition>>();
                 var positionList = Activity.Positions.OrderBy(x => x.Timestamp).ToList();
                 double distance = 0;
-                foreach (var p in positionList)
+                foreach (var position in positionList)
                 {
-                    distance += p.Distance;
-                    Positions.Add(Tuple.Create(distance, p));
+                    distance += position.Distance;
+                    Positions.Add(Tuple.Create(distance, position));
                 }
             }
 
@@ -428,8 +428,8 @@ namespace EvsaTra.ViewModels.Recordings
                     var fileName = Path.GetFileName(item.MediaFilePath);
                     if (fileName != null)
                     {
-                        var local_path = Path.Combine(appPath, fileName);
-                        Media.Add(ImageSource.FromFile(local_path));
+                        var localPath = Path.Combine(appPath, fileName);
+                        Media.Add(ImageSource.FromFile(localPath));
                     }
                 }
                 else
@@ -573,7 +573,7 @@ namespace EvsaTra.ViewModels.Recordings
 
 
         private async Task<(List<ChartEntry> data, double maxvalue, double minValue)> CreateChartEntries(
-            Activity activityId,
+            Activity activity,
             Func<ActivityPosition, double> valueSelector,
             Func<ActivityPosition, SKColor> colorSelector)
         {
@@ -583,12 +583,12 @@ namespace EvsaTra.ViewModels.Recordings
             var maxIndex = 0;
             var data = await Task.Run(() =>
             {
-                if (activityId.Positions == null || !activityId.Positions.Any())
+                if (activity.Positions == null || !activity.Positions.Any())
                 {
                     return new List<ChartEntry>();
                 }
 
-                var activityPositions = activityId.Positions.ToList();
+                var activityPositions = activity.Positions.ToList();
                 var entries = new List<ChartEntry>();
                 for (var index = 0; index < activityPositions.Count; index++)
                 {

@@ -301,7 +301,7 @@ namespace EvsaTra.ViewModels.Recordings
             activityDeleteDisposable.Dispose();
         }
 
-        private void ActivityDeleted(RecordingsDetailViewModel rdvm, string activityId)
+        private void ActivityDeleted(RecordingsDetailViewModel sender, string activityId)
         {
             var index = Items.IndexOf(x => x.Id == activityId);
             if(index >= 0)
@@ -352,9 +352,9 @@ namespace EvsaTra.ViewModels.Recordings
                             AppResources.TimeRangeLastYear,
                             AppResources.TimeRangeAll
                         };
-                        var s = await Dialogs.ActionSheetAsync(AppResources.CommonSync, AppResources.CommonCancel, null, null, options);
+                        var selected = await Dialogs.ActionSheetAsync(AppResources.CommonSync, AppResources.CommonCancel, null, null, options);
 
-                        int index = Array.IndexOf(options, s);
+                        int index = Array.IndexOf(options, selected);
 
                         TimeSpan duration;
                         switch (index)
@@ -434,16 +434,16 @@ namespace EvsaTra.ViewModels.Recordings
                     progressDialog.PercentComplete = 10;
                 }
 
-                void OnProgress(SyncProgress s)
+                void OnProgress(SyncProgress progress)
                 {
                     if (silent)
                         return;
 
                     Device.InvokeOnMainThreadAsync(() =>
                     {
-                        if (s.Direction == SyncDirection.Pull)
+                        if (progress.Direction == SyncDirection.Pull)
                         {
-                            var percent = 10 + (s.Index / (s.Total * 1.0)) * 50.0;
+                            var percent = 10 + (progress.Index / (progress.Total * 1.0)) * 50.0;
                             if (progressDialog != null)
                                 progressDialog.PercentComplete = (int) percent;
                         }

@@ -113,9 +113,9 @@ namespace EvsaTra.ViewModels.Routes
             await OnRefreshAsync();
         }
 
-        private async void OnSelectRoute(RoutePreviewWrapper obj)
+        private async void OnSelectRoute(RoutePreviewWrapper preview)
         {
-            var route = obj.Route;
+            var route = preview.Route;
 
             var page = new RouteImportPage(route,
                 IsSelection,

@@ -21,16 +21,16 @@ namespace EvsaTra.ViewModels.Startup
 {
     public class UserLoginModel : EditableAndValidatableBase
     {
-        private string email;
+        private string userNameOrEmail;
         private string password;
 
         public string UserNameOrEmail
         {
-            get => email;
+            get => userNameOrEmail;
             set
             {
-                if (string.Equals(email, value, StringComparison.Ordinal)) return;
-                email = value;
+                if (string.Equals(userNameOrEmail, value, StringComparison.Ordinal)) return;
+                userNameOrEmail = value;
                 IsChanged = true;
                 OnPropertyChanged(nameof(UserNameOrEmail));
             }

@@ -24,7 +24,7 @@ namespace EvsaTra.ViewModels.User
     public class UserProfileViewModel : EvsaTraViewModelBase
     {
         private readonly UserProfileValidator userProfileValidator;
-        private bool isCaptureing;
+        private bool isCapturing;
         private UserProfileModel profile;
 
         [Preserve]
@@ -176,7 +176,7 @@ namespace EvsaTra.ViewModels.User
 
         public override async Task OnAppearingAsync(CancellationToken arg)
         {
-            if (isCaptureing)
+            if (isCapturing)
                 return;
 
             MapProfile();
@@ -211,9 +211,9 @@ namespace EvsaTra.ViewModels.User
 
         private async Task OnChangePictureAsync()
         {
-            isCaptureing = true;
+            isCapturing = true;
             var result = await MediaService.PickOrCaptureAsync(true);
-            isCaptureing = false;
+            isCapturing = false;
             if (result?.IsOk != true)
                 return;
 

@@ -36,10 +36,10 @@ public class ActivitiesWebViewModel : EvsaTraWebViewModelBase
         }
     }
 
-    public void LoadActivity(string acid, string usid)
+    public void LoadActivity(string activityId, string userId)
     {
-        this.activityId = acid;
-        this.userId = usid;
+        this.activityId = activityId;
+        this.userId = userId;
 
         this.UpdateURL();
     }

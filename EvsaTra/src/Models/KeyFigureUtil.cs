@@ -4,13 +4,13 @@ namespace EvsaTra.Models
 {
     public class KeyFigureUtil
     {
-        public static Icon GetIconForKeyfigure(KeyfigureType keyfigure)
+        public static Icon GetIconForKeyfigure(KeyfigureType keyfigureType)
         {
             var icon = Icon.Default;
-            var keyfigureVar = Keyfigures.GetKeyfigureByType(keyfigure);
-            if (keyfigureVar != null)
+            var keyfigure = Keyfigures.GetKeyfigureByType(keyfigureType);
+            if (keyfigure != null)
             {
-                icon = keyfigureVar.Icon ?? Icon.Default;
+                icon = keyfigure.Icon ?? Icon.Default;
             }
             return icon;
         }

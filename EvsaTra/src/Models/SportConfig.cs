@@ -111,10 +111,10 @@ namespace EvsaTra.Models
         /// The SetSortIndex.
         /// </summary>
         /// <param name="sportType">The sportType<see cref="SportTypesEnum"/>.</param>
-        /// <param name="i">The i<see cref="int"/>.</param>
-        private void SetSortIndex(SportTypesEnum sportType, int i)
+        /// <param name="sortIndex">The sortIndex<see cref="int"/>.</param>
+        private void SetSortIndex(SportTypesEnum sportType, int sortIndex)
         {
-            this[sportType].SortIndex = i;
+            this[sportType].SortIndex = sortIndex;
         }
 
         #endregion

@@ -159,8 +159,7 @@ namespace EvsaTra.ViewModels.Startup
 
             if (!(credentialsResult?.IsValid ?? false))
             {
-                var msg = string.Format(AppResources.IncompletePluralError, AppResources.Credentials);
-                Snackbar.ShowError(msg);
+                Snackbar.ShowError(string.Format(AppResources.IncompletePluralError, AppResources.Credentials));
                 return;
             }
 

@@ -137,8 +137,7 @@ namespace EvsaTra.ViewModels.Startup
             var validation = await ValidateAsync(UserRegister, userRegisterValidator, userRegisterDetailsValidator);
             if (validation.Primary?.IsValid != true || validation.Secondary?.IsValid != true)
             {
-                var text = string.Format(AppResources.CommonInvalidOrIncompleteError, AppResources.Registration);
-                Snackbar.ShowError(text);
+                Snackbar.ShowError(string.Format(AppResources.CommonInvalidOrIncompleteError, AppResources.Registration));
                 return;
             }
 

@@ -104,8 +104,7 @@ namespace EvsaTra.ViewModels.User
             var validation = await ValidateAsync(Profile, userProfileValidator);
             if (validation?.IsValid != true)
             {
-                var text = string.Format(AppResources.CommonInvalidOrIncompleteError, AppResources.Profile);
-                Snackbar.ShowError(text);
+                Snackbar.ShowError(string.Format(AppResources.CommonInvalidOrIncompleteError, AppResources.Profile));
                 return;
             }
             var dto = MapperFactory().Map<UserUpdateDto>(Profile);

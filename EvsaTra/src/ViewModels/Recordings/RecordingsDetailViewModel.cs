@@ -314,9 +314,8 @@ namespace EvsaTra.ViewModels.Recordings
             {
                 if (Activity != null)
                 {
-                    var activityTmp = Activity;
                     await Shell.Current.Navigation.PushAsync(new ActivityWebViewPage
-                        { ActivityId = activityTmp.RemoteId + ";;" + activityTmp.Name });
+                        { ActivityId = Activity.RemoteId + ";;" + Activity.Name });
                 }
             }
             else if (result == AppResources.CommonSync)

@@ -331,7 +331,7 @@ namespace EvsaTra.Tracking
             }
         }
 
-        private KeyfigureData ResultSelector((PositionAdvanced pos, KeyfigureData data) x, long a)
+        private KeyfigureData ResultSelector((PositionAdvanced pos, KeyfigureData data) x, long tick)
         {
             KeyfigureData data = x.data ?? new KeyfigureData();
             data.Set(Keyfigures.TimeTotal, DateTimeOffset.Now - trackCalculation.StartDate);
@@ -342,12 +342,12 @@ namespace EvsaTra.Tracking
             if(deltaSeconds > TimeSpan.FromSeconds(9))
             {
                 var lerpValue = deltaSeconds.Seconds / 9.0;
-                var newsspeed = (data.Get<double>(Keyfigures.CurrentSpeed)).Lerp(0.0, lerpValue);
-                if(newsspeed < 0.5)
+                var newSpeed = data.Get<double>(Keyfigures.CurrentSpeed).Lerp(0.0, lerpValue);
+                if(newSpeed < 0.5)
                 {
-                    newsspeed = 0.0;
+                    newSpeed = 0.0;
                 }
-                data.Set(Keyfigures.CurrentSpeed, newsspeed);
+                data.Set(Keyfigures.CurrentSpeed, newSpeed);
             }
 
 
@@ -429,9 +429,9 @@ namespace EvsaTra.Tracking
                         trackCalculation.StartDate = trackPoint.Timestamp;
                     }
 
-                    foreach (var trackPointPoint in list)
+                    foreach (var activityPosition in list)
                     {
-                        var position = trackPointPoint.ToPostion();
+                        var position = activityPosition.ToPosition();
                         (PositionAdvanced poss, KeyfigureData data) result = trackCalculation.NewPosition(position, true);
 
                         if (result.poss != null)

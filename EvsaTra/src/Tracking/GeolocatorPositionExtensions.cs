@@ -12,7 +12,7 @@ namespace EvsaTra.Tracking
         }
 
         /// <summary>The stored track point back as a fix, with the values that were stored from it.</summary>
-        public static PositionAdvanced ToPostion(this ActivityPosition p)
+        public static PositionAdvanced ToPosition(this ActivityPosition p)
         {
             return new PositionAdvanced(new Position
             {

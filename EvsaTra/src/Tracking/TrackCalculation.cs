@@ -48,9 +48,9 @@ namespace EvsaTra.Tracking
             if (badLocations.Count >= 3)
             {
                 var bestBadLocation = badLocations.Peek();
-                foreach (var verybadLocation in badLocations)
-                    if (verybadLocation.Accuracy < bestBadLocation.Accuracy)
-                        bestBadLocation = verybadLocation;
+                foreach (var badLocation in badLocations)
+                    if (badLocation.Accuracy < bestBadLocation.Accuracy)
+                        bestBadLocation = badLocation;
 
                 badLocations.Clear();
                 result = bestBadLocation;
@@ -60,7 +60,7 @@ namespace EvsaTra.Tracking
                 result = null;
             else if (location?.Timestamp - result?.Timestamp > TimeSpan.FromSeconds(5))
                 result = null;
-            else if (result != null && location != null && result != null && result.CalculateDistanceMeter(location) > 50)
+            else if (result != null && location != null && result.CalculateDistanceMeter(location) > 50)
                 result = null;
 
             if (result != null)
@@ -70,9 +70,7 @@ namespace EvsaTra.Tracking
 
         private void CalculateElevationGainAndLoss(PositionAdvanced currentPos)
         {
-            double alt;
-
-            alt = currentPos.Altitude;
+            var alt = currentPos.Altitude;
 
             if (lastUsedAltitude.HasValue)
             {
@@ -91,12 +89,12 @@ namespace EvsaTra.Tracking
 
         public KeyfigureData CalculateKeyFigures(PositionAdvanced currentPosition, PositionAdvanced previousPosition)
         {
-            var currenTime = DateTimeOffset.Now;
+            var currentTime = DateTimeOffset.Now;
             double speed = 0;
             double currentAltitude = 0;
             if (currentPosition != null)
             {
-                currenTime = currentPosition.Timestamp;
+                currentTime = currentPosition.Timestamp;
                 if (currentPosition.DistanceToPrevious < 0.5)
 
                 {
@@ -108,7 +106,7 @@ namespace EvsaTra.Tracking
                 currentAltitude = currentPosition.Altitude;
             }
 
-            var averageSpeed = sumDistance / (currenTime - StartDate).TotalSeconds;
+            var averageSpeed = sumDistance / (currentTime - StartDate).TotalSeconds;
             if (double.IsNaN(averageSpeed) || double.IsInfinity(averageSpeed) || averageSpeed < 0)
                 averageSpeed = 0;
 
@@ -126,9 +124,9 @@ namespace EvsaTra.Tracking
             keyfigureData.Set(Keyfigures.StopTime, default(DateTimeOffset));
 
             keyfigureData.Set(Keyfigures.TimeInPause, timeInPause);
-            keyfigureData.Set(Keyfigures.TimeInMotion, currenTime - StartDate - timeInPause);
+            keyfigureData.Set(Keyfigures.TimeInMotion, currentTime - StartDate - timeInPause);
 
-            keyfigureData.Set(Keyfigures.TimeTotal, currenTime - StartDate);
+            keyfigureData.Set(Keyfigures.TimeTotal, currentTime - StartDate);
             keyfigureData.Set<double?>(Keyfigures.Distance, sumDistance);
             keyfigureData.Set(Keyfigures.AverageSpeed, averageSpeed);
 
@@ -265,7 +263,7 @@ namespace EvsaTra.Tracking
         }
 
         public (PositionAdvanced newLocation, KeyfigureData keyfigures) NewPosition(
-            Position ePosition,
+            Position position,
             bool restoring = false,
             EvsaTraSensorData sensorData = null)
         {
@@ -273,7 +271,7 @@ namespace EvsaTra.Tracking
 
             if (restoring)
             {
-                if (ePosition is PositionAdvanced positionAdvanced)
+                if (position is PositionAdvanced positionAdvanced)
                 {
                     filteredLocation = positionAdvanced;
                     filteredLocation.Counter = counter;
@@ -282,7 +280,7 @@ namespace EvsaTra.Tracking
             }
             else
             {
-                var clonedPosition = new Position(ePosition);
+                var clonedPosition = new Position(position);
                 var positionNow = FilterLocation(clonedPosition, previousLocation);
                 if (positionNow != null) filteredLocation = DoCalculations(positionNow, previousLocation);
             }

@@ -76,24 +76,24 @@ namespace EvsaTra.Map
                 };
 
                 Position? lastPosition = null;
-                var routeLenth = 0d;
+                var routeLength = 0d;
                 var marker = 0;
-                foreach (var positionExtensions in newValue)
+                foreach (var position in newValue)
                 {
-                    route.Geopath.Add(positionExtensions);
+                    route.Geopath.Add(position);
 
                     if (lastPosition != null)
                     {
-                        routeLenth += positionExtensions.CalculateDistance(lastPosition.Value);
-                        if ((int)routeLenth / 1000 > marker)
+                        routeLength += position.CalculateDistance(lastPosition.Value);
+                        if ((int)routeLength / 1000 > marker)
                         {
-                            var bearing = lastPosition.Value.Bearing(positionExtensions);
-                            DistanceMarkers.Add(new Pin { Position = positionExtensions, Type = PinType.Generic, Label = $"{marker + 1}" });
+                            var bearing = lastPosition.Value.Bearing(position);
+                            DistanceMarkers.Add(new Pin { Position = position, Type = PinType.Generic, Label = $"{marker + 1}" });
 
                             marker++;
                         }
                     }
-                    lastPosition = positionExtensions;
+                    lastPosition = position;
                 }
 
                 if (route.Geopath.Any())

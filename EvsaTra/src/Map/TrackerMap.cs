@@ -360,19 +360,19 @@ namespace EvsaTra.Map
             {
                 AddPositions(MapModel.Positions);
 
-                Plugin.Geolocator.Abstractions.Position lastOrDefault = MapModel.Positions.LastOrDefault();
-                if (lastOrDefault != null)
+                var lastPosition = MapModel.Positions.LastOrDefault();
+                if (lastPosition != null)
                 {
-                    MoveToRegion(MapSpan.FromCenterAndRadius(new Position(lastOrDefault.Latitude, lastOrDefault.Longitude), Xamarin.Forms.Maps.Distance.FromMeters(100)));
+                    MoveToRegion(MapSpan.FromCenterAndRadius(new Position(lastPosition.Latitude, lastPosition.Longitude), Xamarin.Forms.Maps.Distance.FromMeters(100)));
                 }
             }
 
             try
             {
-                Plugin.Geolocator.Abstractions.Position lastKnownLocationAsync = await CrossGeolocator.Current.GetLastKnownLocationAsync();
-                if (lastKnownLocationAsync != null)
+                var lastKnownPosition = await CrossGeolocator.Current.GetLastKnownLocationAsync();
+                if (lastKnownPosition != null)
                 {
-                    MoveToRegion(MapSpan.FromCenterAndRadius(new Position(lastKnownLocationAsync.Latitude, lastKnownLocationAsync.Longitude), Xamarin.Forms.Maps.Distance.FromMeters(100)));
+                    MoveToRegion(MapSpan.FromCenterAndRadius(new Position(lastKnownPosition.Latitude, lastKnownPosition.Longitude), Xamarin.Forms.Maps.Distance.FromMeters(100)));
                 }
             }
             catch (Exception ex)

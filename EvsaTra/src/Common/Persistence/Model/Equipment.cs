@@ -204,7 +204,7 @@ namespace EvsaTra.Common.Persistence.Model {
     public int? Type {
       get => this._type;
       set {
-        if (object.Equals((object) this.Type, (object) value))
+        if (object.Equals(this.Type, value))
           return;
         this._type = value;
         this.RaisePropertyChanged(nameof (Type));
@@ -282,7 +282,7 @@ namespace EvsaTra.Common.Persistence.Model {
     public int? Intensity {
       get => this._intensity;
       set {
-        if (object.Equals((object) this.Intensity, (object) value))
+        if (object.Equals(this.Intensity, value))
           return;
         this._intensity = value;
         this.RaisePropertyChanged(nameof (Intensity));
@@ -295,7 +295,7 @@ namespace EvsaTra.Common.Persistence.Model {
     public double? PreviousEquipmentMileage {
       get => this._previousEquipmentMileage;
       set {
-        if (object.Equals((object) this.PreviousEquipmentMileage, (object) value))
+        if (object.Equals(this.PreviousEquipmentMileage, value))
           return;
         this._previousEquipmentMileage = value;
         this.RaisePropertyChanged(nameof (PreviousEquipmentMileage));
@@ -438,7 +438,7 @@ namespace EvsaTra.Common.Persistence.Model {
       PropertyChangedEventHandler changedEventHandler = this.PropertyChanged;
       if (changedEventHandler == null)
         return;
-      changedEventHandler((object) this, eventArgs);
+      changedEventHandler(this, eventArgs);
     }
   }
 }

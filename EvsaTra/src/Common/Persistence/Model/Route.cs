@@ -61,7 +61,7 @@ namespace EvsaTra.Common.Persistence.Model {
     public DateTimeOffset? Timestamp {
       get => this._timestamp;
       set {
-        if (object.Equals((object) this.Timestamp, (object) value))
+        if (object.Equals(this.Timestamp, value))
           return;
         this._timestamp = value;
         this.RaisePropertyChanged(nameof (Timestamp));
@@ -122,7 +122,7 @@ namespace EvsaTra.Common.Persistence.Model {
     public double? Lat {
       get => this._lat;
       set {
-        if (this._lat.Equals((object) value))
+        if (this._lat.Equals(value))
           return;
         this._lat = value;
         this.RaisePropertyChanged(nameof (Lat));
@@ -132,7 +132,7 @@ namespace EvsaTra.Common.Persistence.Model {
     public double? Lon {
       get => this._lon;
       set {
-        if (this._lon.Equals((object) value))
+        if (this._lon.Equals(value))
           return;
         this._lon = value;
         this.RaisePropertyChanged(nameof (Lon));
@@ -142,7 +142,7 @@ namespace EvsaTra.Common.Persistence.Model {
     public double? LatEnd {
       get => this._latEnd;
       set {
-        if (this._latEnd.Equals((object) value))
+        if (this._latEnd.Equals(value))
           return;
         this._latEnd = value;
         this.RaisePropertyChanged(nameof (LatEnd));
@@ -152,7 +152,7 @@ namespace EvsaTra.Common.Persistence.Model {
     public double? LonEnd {
       get => this._lonEnd;
       set {
-        if (this._lonEnd.Equals((object) value))
+        if (this._lonEnd.Equals(value))
           return;
         this._lonEnd = value;
         this.RaisePropertyChanged(nameof (LonEnd));
@@ -166,7 +166,7 @@ namespace EvsaTra.Common.Persistence.Model {
     public IList<RouteSegment> RouteSegments {
       get => this._routeSegments;
       set {
-        if (object.Equals((object) this.RouteSegments, (object) value))
+        if (object.Equals(this.RouteSegments, value))
           return;
         this._routeSegments = value;
         this.RaisePropertyChanged(nameof (RouteSegments));
@@ -186,7 +186,7 @@ namespace EvsaTra.Common.Persistence.Model {
       PropertyChangedEventHandler changedEventHandler = this.PropertyChanged;
       if (changedEventHandler == null)
         return;
-      changedEventHandler((object) this, eventArgs);
+      changedEventHandler(this, eventArgs);
     }
   }
 }

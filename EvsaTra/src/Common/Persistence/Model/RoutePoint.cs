@@ -37,7 +37,7 @@ namespace EvsaTra.Common.Persistence.Model {
     public double? Elevation {
       get => this._elevation;
       set {
-        if (object.Equals((object) this.Elevation, (object) value))
+        if (object.Equals(this.Elevation, value))
           return;
         this._elevation = value;
         this.RaisePropertyChanged(nameof (Elevation));
@@ -72,7 +72,7 @@ namespace EvsaTra.Common.Persistence.Model {
     public DateTimeOffset? Timestamp {
       get => this._timestamp;
       set {
-        if (object.Equals((object) this.Timestamp, (object) value))
+        if (object.Equals(this.Timestamp, value))
           return;
         this._timestamp = value;
         this.RaisePropertyChanged(nameof (Timestamp));
@@ -107,7 +107,7 @@ namespace EvsaTra.Common.Persistence.Model {
       PropertyChangedEventHandler changedEventHandler = this.PropertyChanged;
       if (changedEventHandler == null)
         return;
-      changedEventHandler((object) this, eventArgs);
+      changedEventHandler(this, eventArgs);
     }
   }
 }

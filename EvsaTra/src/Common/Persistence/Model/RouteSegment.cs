@@ -17,7 +17,7 @@ namespace EvsaTra.Common.Persistence.Model {
     public Route Route {
       get => this._route;
       set {
-        if (object.Equals((object) this._route, (object) value))
+        if (object.Equals(this._route, value))
           return;
         this._route = value;
         this.RaisePropertyChanged(nameof (Route));
@@ -28,7 +28,7 @@ namespace EvsaTra.Common.Persistence.Model {
     public IList<RoutePoint> RoutePoints {
       get => this._routePoints;
       set {
-        if (object.Equals((object) this.RoutePoints, (object) value))
+        if (object.Equals(this.RoutePoints, value))
           return;
         this._routePoints = value;
         this.RaisePropertyChanged(nameof (RoutePoints));
@@ -67,7 +67,7 @@ namespace EvsaTra.Common.Persistence.Model {
     public DateTimeOffset? Timestamp {
       get => this._timestamp;
       set {
-        if (object.Equals((object) this.Timestamp, (object) value))
+        if (object.Equals(this.Timestamp, value))
           return;
         this._timestamp = value;
         this.RaisePropertyChanged(nameof (Timestamp));
@@ -88,7 +88,7 @@ namespace EvsaTra.Common.Persistence.Model {
       PropertyChangedEventHandler changedEventHandler = this.PropertyChanged;
       if (changedEventHandler == null)
         return;
-      changedEventHandler((object) this, eventArgs);
+      changedEventHandler(this, eventArgs);
     }
   }
 }

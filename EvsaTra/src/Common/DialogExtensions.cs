@@ -7,34 +7,34 @@ namespace EvsaTra.Common
     /// </summary>
     public static class DialogExtensions
     {
-        public static void ShowError(this IUserDialogs dialgos, string message)
+        public static void ShowError(this IUserDialogs dialogs, string message)
         {
             var toastCfg = new ToastConfig(message);
             // The colour is read when the toast is shown, so the application resources must
             // already be loaded.
             toastCfg.BackgroundColor = AppColors.Error;
-            dialgos.Toast(toastCfg);
+            dialogs.Toast(toastCfg);
         }
 
-        public static void ShowInfo(this IUserDialogs dialgos, string message)
+        public static void ShowInfo(this IUserDialogs dialogs, string message)
         {
             var toastCfg = new ToastConfig(message);
             toastCfg.BackgroundColor = AppColors.Info;
-            dialgos.Toast(toastCfg);
+            dialogs.Toast(toastCfg);
         }
 
-        public static void ShowWarning(this IUserDialogs dialgos, string message)
+        public static void ShowWarning(this IUserDialogs dialogs, string message)
         {
             var toastCfg = new ToastConfig(message);
             toastCfg.BackgroundColor = AppColors.Warning;
-            dialgos.Toast(toastCfg);
+            dialogs.Toast(toastCfg);
         }
 
-        public static void ShowSuccess(this IUserDialogs dialgos, string message)
+        public static void ShowSuccess(this IUserDialogs dialogs, string message)
         {
             var toastCfg = new ToastConfig(message);
             toastCfg.BackgroundColor = AppColors.Success;
-            dialgos.Toast(toastCfg);
+            dialogs.Toast(toastCfg);
         }
     }
 }

@@ -1,5 +1,5 @@
 namespace EvsaTra.Common {
   public interface IKeyboardHelper {
-    public abstract void HideKeyboard();
+    void HideKeyboard();
   }
 }

@@ -50,13 +50,13 @@ namespace EvsaTra.Common.Animations
                 var element = elements[i];
                 if (element.IsVisible)
                 {
-                    var n = 0;
+                    var nextIndex = 0;
                     if (i < elements.Length - 1)
                     {
-                        n = i + 1;
+                        nextIndex = i + 1;
                     }
 
-                    await FlipAnimation.Flip(elements[n], element, timeout);
+                    await FlipAnimation.Flip(elements[nextIndex], element, timeout);
                     break;
                 }
             }

@@ -11,9 +11,9 @@ namespace EvsaTra.Common.Simplify
         public static IList<T> Simplify<T>(this IList<T> points, Func<T, T, bool> equalityChecker, Func<T, double> xExtractor, Func<T, double> yExtractor, Func<T, double> zExtractor, double tolerance = 1, bool highestQuality = false)
         {
             // Z only ranks which points are kept; the kept points are returned as they are.
-            var s3d = new Simplifier3D<T>(equalityChecker, xExtractor, yExtractor, zExtractor);
+            var simplifier = new Simplifier3D<T>(equalityChecker, xExtractor, yExtractor, zExtractor);
 
-            return s3d.Simplify(points, tolerance, highestQuality);
+            return simplifier.Simplify(points, tolerance, highestQuality);
         }
 
         /// <summary>
@@ -22,9 +22,9 @@ namespace EvsaTra.Common.Simplify
         public static IList<T> Simplify<T>(this IList<T> points, Func<T, T, bool> equalityChecker, Func<T, double> xExtractor, Func<T, double> yExtractor, double tolerance = 1, bool highestQuality = false)
         {
             // The equality checker and extractors are handed straight to Simplifier2D.
-            var s2d = new Simplifier2D<T>(equalityChecker, xExtractor, yExtractor);
+            var simplifier = new Simplifier2D<T>(equalityChecker, xExtractor, yExtractor);
 
-            return s2d.Simplify(points, tolerance, highestQuality);
+            return simplifier.Simplify(points, tolerance, highestQuality);
         }
     }
 }

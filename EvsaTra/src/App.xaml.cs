@@ -72,10 +72,10 @@ namespace EvsaTra
             // other host or segment count is ignored.
             if (uri.Host.EndsWith("tracking-app.example", StringComparison.OrdinalIgnoreCase) && uri.Segments != null && uri.Segments.Length == 3)
             {
-                var c = uri.Segments[1].Replace("/", "");
+                var action = uri.Segments[1].Replace("/", "");
                 var msg = uri.Segments[2];
 
-                if (c == "hello")
+                if (action == "hello")
                 {
                     if (!string.IsNullOrEmpty(msg))
                     {
@@ -96,21 +96,21 @@ namespace EvsaTra
             base.OnStart();
 
             // Subscribers match on the App sender and this exact message name.
-            MessagingCenter.Send(this, "Start");
+            MessagingCenter.Send(this, AppMessages.Start);
         }
 
         protected override void OnSleep()
         {
             base.OnSleep();
 
-            MessagingCenter.Send(this, "Sleep");
+            MessagingCenter.Send(this, AppMessages.Sleep);
         }
 
         protected override void OnResume()
         {
             base.OnResume();
 
-            MessagingCenter.Send(this, "Resume");
+            MessagingCenter.Send(this, AppMessages.Resume);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace EvsaTra.Styles
             if (theme == CurrentTheme && !forceTheme) return;
 
             var currentResources = Application.Current.Resources;
-            ResourceDictionary theme2;
+            ResourceDictionary themeResources;
 
             if (theme == Theme.Default)
             {
@@ -35,19 +35,19 @@ namespace EvsaTra.Styles
             switch (theme)
             {
                 case Theme.Dark:
-                    theme2 = new DarkTheme();
+                    themeResources = new DarkTheme();
                     break;
                 case Theme.Light:
-                    theme2 = new LightTheme();
+                    themeResources = new LightTheme();
                     break;
                 default:
-                    theme2 = new DarkTheme();
+                    themeResources = new DarkTheme();
                     break;
             }
 
             // Keys are written into the live dictionary rather than replacing it, so keys missing
             // from the new theme keep their old values.
-            ManuallyCopyThemes(theme2, currentResources);
+            ManuallyCopyThemes(themeResources, currentResources);
 
             CurrentTheme = theme;
 

@@ -181,7 +181,7 @@ namespace EvsaTra.Api {
             return null;
         }
 
-        public async Task<List<ActivityDto>> SyncActivitesAsync(SyncActivityDto sync, CancellationToken ct = default(CancellationToken)) {
+        public async Task<List<ActivityDto>> SyncActivitiesAsync(SyncActivityDto sync, CancellationToken ct = default(CancellationToken)) {
             var methodTimerStopwatch = Stopwatch.StartNew();
             try {
                 if (!networkStatusService.NotifyIfNoInternetConnectionAvailable()) {
@@ -193,7 +193,7 @@ namespace EvsaTra.Api {
                 logger.LogError(ex, "Failed to SyncActivites");
             } finally {
                 methodTimerStopwatch.Stop();
-                Trace.WriteLine($"{nameof(EvsaTraClient)}.{nameof(SyncActivitesAsync)} {methodTimerStopwatch.ElapsedMilliseconds}ms");
+                Trace.WriteLine($"{nameof(EvsaTraClient)}.{nameof(SyncActivitiesAsync)} {methodTimerStopwatch.ElapsedMilliseconds}ms");
             }
 
             return null;
@@ -335,7 +335,7 @@ namespace EvsaTra.Api {
             return null;
         }
 
-        public async Task<List<FieldTestMediaDto>> GetFieldTestMeadiaListAsync(Guid fieldTestId) {
+        public async Task<List<FieldTestMediaDto>> GetFieldTestMediaListAsync(Guid fieldTestId) {
             var methodTimerStopwatch = Stopwatch.StartNew();
             try {
                 if (!networkStatusService.NotifyIfNoInternetConnectionAvailable()) {
@@ -344,10 +344,10 @@ namespace EvsaTra.Api {
 
                 return (await client.GetMediaForTestAsync(fieldTestId).ConfigureAwait(false)).ToList();
             } catch(Exception ex) {
-                logger.LogError(ex, $"Failed to {nameof(GetFieldTestMeadiaListAsync)} {fieldTestId}");
+                logger.LogError(ex, $"Failed to {nameof(GetFieldTestMediaListAsync)} {fieldTestId}");
             } finally {
                 methodTimerStopwatch.Stop();
-                Trace.WriteLine($"{nameof(EvsaTraClient)}.{nameof(GetFieldTestMeadiaListAsync)} {methodTimerStopwatch.ElapsedMilliseconds}ms");
+                Trace.WriteLine($"{nameof(EvsaTraClient)}.{nameof(GetFieldTestMediaListAsync)} {methodTimerStopwatch.ElapsedMilliseconds}ms");
             }
 
             return null;
@@ -383,7 +383,7 @@ namespace EvsaTra.Api {
 
                 return (await client.GetComponentTestCommentByFieldTestAsync(fieldTestId).ConfigureAwait(false)).ToList();
             } catch(Exception ex) {
-                logger.LogError(ex, $"Failed to {nameof(GetFieldTestMeadiaListAsync)} {fieldTestId}");
+                logger.LogError(ex, $"Failed to {nameof(GetFieldTestMediaListAsync)} {fieldTestId}");
             } finally {
                 methodTimerStopwatch.Stop();
                 Trace.WriteLine($"{nameof(EvsaTraClient)}.{nameof(GetCommentListAsync)} {methodTimerStopwatch.ElapsedMilliseconds}ms");
@@ -401,7 +401,7 @@ namespace EvsaTra.Api {
 
                 return await client.CreateComponentTestCommentAsync(comment);
             } catch(Exception ex) {
-                logger.LogError(ex, $"Failed to {nameof(GetFieldTestMeadiaListAsync)} {fieldTestId}");
+                logger.LogError(ex, $"Failed to {nameof(GetFieldTestMediaListAsync)} {fieldTestId}");
             } finally {
                 methodTimerStopwatch.Stop();
                 Trace.WriteLine($"{nameof(EvsaTraClient)}.{nameof(AddCommentAsync)} {methodTimerStopwatch.ElapsedMilliseconds}ms");
@@ -421,7 +421,7 @@ namespace EvsaTra.Api {
 
                 return true;
             } catch(Exception ex) {
-                logger.LogError(ex, $"Failed to {nameof(GetFieldTestMeadiaListAsync)} {fieldTestId}");
+                logger.LogError(ex, $"Failed to {nameof(GetFieldTestMediaListAsync)} {fieldTestId}");
             } finally {
                 methodTimerStopwatch.Stop();
                 Trace.WriteLine($"{nameof(EvsaTraClient)}.{nameof(DeleteCommentAsync)} {methodTimerStopwatch.ElapsedMilliseconds}ms");

@@ -14,14 +14,14 @@ namespace EvsaTra.Api
         Task<bool> PushActivityMediaAsync(RestPicture wrapper, CancellationToken ct = default(CancellationToken));
         Task<ActivityDto> GetActivityAsync(string activityId, CancellationToken ct = default(CancellationToken));
         Task<string> PushActivityAsync(ImportActivityV3Dto importActivity, CancellationToken ct = default(CancellationToken));
-        Task<List<ActivityDto>> SyncActivitesAsync(SyncActivityDto sync, CancellationToken ct = default(CancellationToken));
+        Task<List<ActivityDto>> SyncActivitiesAsync(SyncActivityDto sync, CancellationToken ct = default(CancellationToken));
         Task<List<FieldTestDto>> GetFieldTestListAsync();
         Task<List<ComponentAttributeDto>> GetComponentAttributeListAsync();
         Task<List<ComponentTypeDto>> GetComponentsListAsync();
         Task<ComponentTestDto> CreateComponentTest(ComponentTestCreateDto componentTest);
         Task<bool> UpdateComponentTest(ComponentTestUpdateDto dto);
         Task<FieldTestDto> GetFieldTestAsync(Guid id);
-        Task<List<FieldTestMediaDto>> GetFieldTestMeadiaListAsync(Guid fieldTestId);
+        Task<List<FieldTestMediaDto>> GetFieldTestMediaListAsync(Guid fieldTestId);
         Task<FieldTestMediaDto> UploadFieldTestMedia(Guid fieldTestId, Guid componentId, byte[] bytes, string filename, string contentType);
         Task<List<ComponentTestCommentDto>> GetCommentListAsync(Guid fieldTestId);
         Task<ComponentTestCommentDto> AddCommentAsync(Guid fieldTestId, ComponentTestCommentCreateDto comment);

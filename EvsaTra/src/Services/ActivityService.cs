@@ -171,7 +171,7 @@ namespace EvsaTra.Services
                     To = start,
                     MaxActivities = 10
                 };
-                activityResults = await client.SyncActivitesAsync(syncActivityDto, ct);
+                activityResults = await client.SyncActivitiesAsync(syncActivityDto, ct);
 
                 var batchCount = activityResults.Count;
                 totalCount += activityResults.Count;

@@ -231,7 +231,7 @@ public class FieldTestService
     {
         var fieldTestWithDetails = await client.GetFieldTestAsync(fieldTestId);
         var comments = await client.GetCommentListAsync(fieldTestId);
-        var media = await client.GetFieldTestMeadiaListAsync(fieldTestId);
+        var media = await client.GetFieldTestMediaListAsync(fieldTestId);
 
         foreach (var comment in comments)
         {

@@ -129,7 +129,7 @@ namespace EvsaTra.Services
             return pictures;
         }
 
-        public async Task<bool> SyncAllActivies(DateTimeOffset start, TimeSpan duration, CancellationToken ct = default, IProgress<SyncProgress> progress = null)
+        public async Task<bool> SyncAllActivities(DateTimeOffset start, TimeSpan duration, CancellationToken ct = default, IProgress<SyncProgress> progress = null)
         {
             var acquired = false;
             try

@@ -29,7 +29,7 @@ namespace EvsaTra.Services
             return (await (await DataAccess.Instance).GetActivitiesRecord()).Select(x => mapper.Map<RecordingItem>(x)).ToList();
         }).Result;
 
-        public Task Synchronization() => activityService.SyncAllActivies(DateTimeOffset.Now.AddDays(1), TimeSpan.FromDays(8));
+        public Task Synchronization() => activityService.SyncAllActivities(DateTimeOffset.Now.AddDays(1), TimeSpan.FromDays(8));
 
         public async Task DeleteAllItems()
         {

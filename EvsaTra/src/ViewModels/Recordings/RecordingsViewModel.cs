@@ -455,7 +455,7 @@ namespace EvsaTra.ViewModels.Recordings
                     });
                 }
 
-                result = await ActivityService.SyncAllActivies(DateTimeOffset.Now.AddDays(1), duration.Add(TimeSpan.FromDays(1)), cts.Token, new Progress<SyncProgress>(OnProgress));
+                result = await ActivityService.SyncAllActivities(DateTimeOffset.Now.AddDays(1), duration.Add(TimeSpan.FromDays(1)), cts.Token, new Progress<SyncProgress>(OnProgress));
 
                 //update the Items List with the received values
                 var itemsFromDb = await LoadItemsFromDatabase(CancellationToken.None, MapperFactory());

@@ -22,7 +22,7 @@ namespace EvsaTra.Core
             values.Any() ? values.Select((p, i) => p.Altitude * (i + 1)).Sum() / values.Select((p, i) => (double)(i + 1)).Sum() : 0;
 
         /// <summary>Positions weigh by how exact their altitude is: 1 / accuracy² (an accuracy under 1 m counts as 1 m).</summary>
-        public double AverageWeightedByTOlerance()
+        public double AverageWeightedByTolerance()
         {
             if (!values.Any()) return 0;
             var weights = values.Select(p => 1 / System.Math.Pow(System.Math.Max(p.AltitudeAccuracy, 1), 2)).ToList();

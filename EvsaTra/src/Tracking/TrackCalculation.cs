@@ -226,7 +226,7 @@ namespace EvsaTra.Tracking
                 {
                     ElevationAveragingAlgo.Average => altitudeMovingAverage.Average(),
                     ElevationAveragingAlgo.AverageWeight => altitudeMovingAverage.AverageWeighted(),
-                    ElevationAveragingAlgo.AverageTolerance => altitudeMovingAverage.AverageWeightedByTOlerance(),
+                    ElevationAveragingAlgo.AverageTolerance => altitudeMovingAverage.AverageWeightedByTolerance(),
                     _ => throw new ArgumentOutOfRangeException()
                 };
             }

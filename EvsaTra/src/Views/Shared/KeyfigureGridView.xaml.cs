@@ -23,7 +23,7 @@ namespace EvsaTra.Views.Shared
         public static readonly BindableProperty SensorsProperty = 
             BindableProperty.Create(nameof(Sensors), typeof(IEnumerable<SensorBase>), typeof(KeyfigureGridView),
                 null, BindingMode.OneWay, null,
-                (bindable, value, newValue) => (bindable as KeyfigureGridView)?.SensorsPropertyChanged(value as IEnumerable<SensorBase>, newValue as IEnumerable<SensorBase>));
+                (bindable, oldValue, newValue) => (bindable as KeyfigureGridView)?.SensorsPropertyChanged(oldValue as IEnumerable<SensorBase>, newValue as IEnumerable<SensorBase>));
 
         private readonly KeyfigureView[] keyfigureViews;
         private bool canToggle;
@@ -110,14 +110,14 @@ namespace EvsaTra.Views.Shared
         {
             // Detaching from the replaced collection stops its changes from updating this view.
             if (oldValue is INotifyCollectionChanged oldCollection)
-                oldCollection.CollectionChanged -= SennsorsOnCollectionChange;
+                oldCollection.CollectionChanged -= SensorsOnCollectionChanged;
             if (newValue is INotifyCollectionChanged newCollection)
-                newCollection.CollectionChanged += SennsorsOnCollectionChange;
+                newCollection.CollectionChanged += SensorsOnCollectionChanged;
             // The sensors already in the new list are watched as well.
-            SennsorsOnCollectionChange(newValue, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            SensorsOnCollectionChanged(newValue, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
-        private void SennsorsOnCollectionChange(object sender, NotifyCollectionChangedEventArgs e)
+        private void SensorsOnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             // A reset names no items: every sensor watched so far is let go and the current list watched.
             var reset = e.Action == NotifyCollectionChangedAction.Reset;
@@ -126,18 +126,18 @@ namespace EvsaTra.Views.Shared
             if (oldItems != null)
                 foreach (var item in oldItems)
                     if (item is INotifyPropertyChanged oldItem && watchedSensors.Remove(oldItem))
-                        oldItem.PropertyChanged -= Ntf_PropertyChanged;
+                        oldItem.PropertyChanged -= Sensor_PropertyChanged;
             if (newItems != null)
                 foreach (var item in newItems)
                     if (item is INotifyPropertyChanged newItem)
                     {
-                        newItem.PropertyChanged += Ntf_PropertyChanged;
+                        newItem.PropertyChanged += Sensor_PropertyChanged;
                         watchedSensors.Add(newItem);
                     }
             UpdateKeyfigureSensorStatus();
         }
         
-        private void Ntf_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void Sensor_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == nameof(SensorBase.IsConnected))
                 UpdateKeyfigureSensorStatus();
@@ -157,8 +157,8 @@ namespace EvsaTra.Views.Shared
                 switch (view.KeyfigureType)
                 {
                     case KeyfigureType.Power:
-                        var stvm = this.Sensors.FirstOrDefault(x => x.Type == SensorDataType.BleCyclingPower);
-                        view.IsUnderlyingSourceActive = stvm != null && stvm.IsConnected && stvm.IsActivated;
+                        var powerSensor = this.Sensors.FirstOrDefault(x => x.Type == SensorDataType.BleCyclingPower);
+                        view.IsUnderlyingSourceActive = powerSensor != null && powerSensor.IsConnected && powerSensor.IsActivated;
                         break;
                     case KeyfigureType.CurrentHeartrate:
                         var hrSensor = this.Sensors.FirstOrDefault(x => x.Type == SensorDataType.BleHeartrate);
@@ -171,10 +171,10 @@ namespace EvsaTra.Views.Shared
             }
         }
 
-        private async void ToggleSelectionSideBar(KeyfigureView o)
+        private async void ToggleSelectionSideBar(KeyfigureView tappedView)
         {
-            if (o == null) return;
-            lastTapped = o;
+            if (tappedView == null) return;
+            lastTapped = tappedView;
             if (lastTapped.KeyfigureType.HasValue)
             {
                 // Keep this order: the flag goes false before SelectedKeyfigure changes and true
@@ -256,8 +256,8 @@ namespace EvsaTra.Views.Shared
             else
             {
                 // Closing slides the list back to the same off-screen start it used for that side.
-                var t1 = side == Side.Right ? KeyfigureSelectionGrid.TranslateTo(ContentGrid.Width, 0, 250) : KeyfigureSelectionGrid.TranslateTo(-ContentGrid.Width / 2, 0, 250);
-                await System.Threading.Tasks.Task.WhenAll(t1,
+                var slideOut = side == Side.Right ? KeyfigureSelectionGrid.TranslateTo(ContentGrid.Width, 0, 250) : KeyfigureSelectionGrid.TranslateTo(-ContentGrid.Width / 2, 0, 250);
+                await System.Threading.Tasks.Task.WhenAll(slideOut,
                     KeyfigureGrid.TranslateTo(0, 0, 250));
                 // The list is hidden only once both slides have finished, so it stays visible
                 // while moving out.

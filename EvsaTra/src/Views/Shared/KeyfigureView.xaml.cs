@@ -10,7 +10,7 @@ namespace EvsaTra.Views.Shared
     public partial class KeyfigureView : ContentView
     {
 	    public static readonly BindableProperty KeyfigureTypeProperty = BindableProperty.Create(
-		    nameof(KeyfigureType), typeof(KeyfigureType?), typeof(KeyfigureView), EvsaTra.Core.KeyfigureType.KCal, BindingMode.OneWay, null, (bindable, value, newValue) => (bindable as KeyfigureView)?.KeyfigureTypeChanged(value as KeyfigureType?, newValue as KeyfigureType?));
+		    nameof(KeyfigureType), typeof(KeyfigureType?), typeof(KeyfigureView), EvsaTra.Core.KeyfigureType.KCal, BindingMode.OneWay, null, (bindable, oldValue, newValue) => (bindable as KeyfigureView)?.KeyfigureTypeChanged(oldValue as KeyfigureType?, newValue as KeyfigureType?));
 	    public static readonly BindableProperty KeyfigureValueProperty = BindableProperty.Create(
 		    nameof(KeyfigureValue), typeof(object), typeof(KeyfigureView), null, BindingMode.OneWay);
 	    public static readonly BindableProperty IsUnderlyingSourceActiveProperty = BindableProperty.Create(

@@ -40,29 +40,20 @@ namespace EvsaTra.Views.FieldTesting {
                 double targetHeight = DeviceDisplay.MainDisplayInfo.Orientation == DisplayOrientation.Landscape
                     ? DeviceDisplay.MainDisplayInfo.Height
                     : DeviceDisplay.MainDisplayInfo.Width;
-                double aspectRatio = DeviceDisplay.MainDisplayInfo.Orientation == DisplayOrientation.Landscape
+                double targetWidth = DeviceDisplay.MainDisplayInfo.Orientation == DisplayOrientation.Landscape
                     ? DeviceDisplay.MainDisplayInfo.Width
                     : DeviceDisplay.MainDisplayInfo.Height;
-                double targetRatio = aspectRatio / targetHeight;
-                return availableResolutions.Select(r => new {
-                        r,
-                        aspectRatio = r.Width / (double)r.Height
-                    })
-                    .Select(a => new {
-                        a,
-                        aspectRatioDiff = Math.Abs(a.aspectRatio - targetRatio)
-                    })
-                    .Select(a => new {
-                        a,
-                        heightDiff = Math.Abs(a.a.r.Height - targetHeight)
-                    })
-                    .OrderBy(a => a.a.aspectRatioDiff)
-                    .ThenBy(a => a.heightDiff)
-                    .Select(a => a.a.a.r)
+                double targetRatio = targetWidth / targetHeight;
+                return (from r in availableResolutions
+                        let aspectRatio = r.Width / (double)r.Height
+                        let aspectRatioDiff = Math.Abs(aspectRatio - targetRatio)
+                        let heightDiff = Math.Abs(r.Height - targetHeight)
+                        orderby aspectRatioDiff, heightDiff
+                        select r)
                     .FirstOrDefault();
             };
 
-            zxing.OnScanResult += ZXingScannerView_OnOnScanResult;
+            zxing.OnScanResult += ZXingScannerView_OnScanResult;
         }
 
         public bool IsFlashLightOn {
@@ -88,7 +79,7 @@ namespace EvsaTra.Views.FieldTesting {
         }
 
 
-        private void ZXingScannerView_OnOnScanResult(Result result) {
+        private void ZXingScannerView_OnScanResult(Result result) {
             Device.InvokeOnMainThreadAsync(async () => {
                 try {
                     // Generate a standard vibration of 250ms

@@ -105,24 +105,24 @@ namespace EvsaTra.Views.FieldTesting
 
         private DatePicker CreateDatePicker(string path)
         {
-            DatePicker page = new DatePicker()
+            DatePicker datePicker = new DatePicker()
             {
                 BindingContext = this
             };
 
-            page.SetBinding(DatePicker.DateProperty, path, BindingMode.TwoWay);
-            return page;
+            datePicker.SetBinding(DatePicker.DateProperty, path, BindingMode.TwoWay);
+            return datePicker;
         }
 
         private CheckBox CreateCheckBox(string path)
         {
-            var bbtn = new CheckBox()
+            var checkBox = new CheckBox()
             {
                 BindingContext = this
             };
 
-            bbtn.SetBinding(Xamarin.Forms.CheckBox.IsCheckedProperty, path , BindingMode.TwoWay);
-            return bbtn;
+            checkBox.SetBinding(Xamarin.Forms.CheckBox.IsCheckedProperty, path , BindingMode.TwoWay);
+            return checkBox;
         }
 
         private AutoSuggestBox CreateOptionsEntry(ComponentAttributeDto attribute, string path)
@@ -130,7 +130,7 @@ namespace EvsaTra.Views.FieldTesting
             var possibleValues = new List<string>();
             if (attribute.PossibleValues != null)
             {
-                possibleValues.AddRange(attribute.PossibleValues.Select(o1 => o1.ToString()));
+                possibleValues.AddRange(attribute.PossibleValues.Select(value => value.ToString()));
             }
 
             var entry = new AutoSuggestBox() { ItemsSource = possibleValues };
@@ -185,8 +185,7 @@ namespace EvsaTra.Views.FieldTesting
             Entry entry = new Entry();
             entry.Keyboard = Keyboard.Numeric;
             entry.BindingContext = this;
-            var intValidationBehavior = new NumericValidationBehavior();
-            entry.Behaviors.Add(intValidationBehavior);
+            entry.Behaviors.Add(new NumericValidationBehavior());
             entry.SetBinding(Entry.TextProperty, path, BindingMode.TwoWay);
             return entry;
         }
@@ -196,8 +195,7 @@ namespace EvsaTra.Views.FieldTesting
             Entry entry = new Entry();
             entry.Keyboard = Keyboard.Numeric;
             entry.BindingContext = this;
-            var intValidationBehavior = new NumericValidationBehavior();
-            entry.Behaviors.Add(intValidationBehavior);
+            entry.Behaviors.Add(new NumericValidationBehavior());
             entry.SetBinding(Entry.TextProperty, path, BindingMode.TwoWay);
             return entry;
         }

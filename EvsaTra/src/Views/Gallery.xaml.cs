@@ -59,7 +59,7 @@ namespace EvsaTra.Views
             // button.
             layout.Children.Add(carousel);
 
-            var b = new Button
+            var backButton = new Button
             {
                 WidthRequest = 60, HeightRequest = 60, CornerRadius = 25, Background = Brush.Transparent,
                 ImageSource = new FontImageSource()
@@ -71,12 +71,12 @@ namespace EvsaTra.Views
                 }
             };
 
-            b.Released += B_Pressed;
+            backButton.Released += BackButton_Released;
             carousel.Position = 0;
-            layout.Children.Add(b);
+            layout.Children.Add(backButton);
 
-            b.VerticalOptions = LayoutOptions.Start;
-            b.HorizontalOptions = LayoutOptions.Start;
+            backButton.VerticalOptions = LayoutOptions.Start;
+            backButton.HorizontalOptions = LayoutOptions.Start;
 
             Content = layout;
 
@@ -87,7 +87,7 @@ namespace EvsaTra.Views
             carousel.ItemsSource = images.ToList();
         }
 
-        private void B_Pressed(object sender, System.EventArgs e)
+        private void BackButton_Released(object sender, System.EventArgs e)
         {
             // Assumes the gallery was pushed modally through Shell navigation.
             Shell.Current.Navigation.PopModalAsync();

@@ -27,7 +27,7 @@ namespace EvsaTra.Views.Cockpit
                 async (s) => await HideMenuAction());
 
             MessagingCenter.Instance.Subscribe<CockpitViewModel, SportTypesEnum>(this, UpdateToolbarItemsMessage,
-                 (s, x) => UpdateToolbarItem(x));
+                 (s, sportType) => UpdateToolbarItem(sportType));
 
             UpdateToolbarItem(ViewModel?.CurrentEquipment?.SportType ?? SportTypesEnum.other);
         }
@@ -71,7 +71,7 @@ namespace EvsaTra.Views.Cockpit
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    MessagingCenter.Instance.Send(this, "RefreshEquipments");
+                    MessagingCenter.Instance.Send(this, EquipmentSportTypeSelectionViewModel.RefreshEquipments);
                 });
             });
         }

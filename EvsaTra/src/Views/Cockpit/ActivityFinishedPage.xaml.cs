@@ -15,9 +15,9 @@ using Xamarin.Forms.Xaml;
 
 namespace EvsaTra.Views.Cockpit
 {
-[global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-[global::Xamarin.Forms.QueryPropertyAttribute("ActivityId", "activityId")]
-public partial class ActivityFinishedPage : global::EvsaTra.Views.MvvmContentPage<global::EvsaTra.ViewModels.Cockpit.ActivityFinishedViewModel> {
+[XamlCompilation(XamlCompilationOptions.Compile)]
+[QueryProperty("ActivityId", "activityId")]
+public partial class ActivityFinishedPage : MvvmContentPage<ActivityFinishedViewModel> {
 	
 	string _activityId;
 	public string ActivityId {
@@ -40,7 +40,7 @@ public partial class ActivityFinishedPage : global::EvsaTra.Views.MvvmContentPag
 
 	private void Slider_OnValueChanged(object sender, ValueChangedEventArgs e)
 	{
-		//devia be a discrete slider
+		// Rounds to whole steps, so the slider moves in discrete steps.
 		var newStep = Math.Round(e.NewValue / 1);
 		Slider.Value = newStep * 1;
 	}

@@ -23,7 +23,6 @@ namespace EvsaTra.Views.Newsfeed {
 		public NewsFeedPage () {
 			InitializeComponent ();
 		}
-		double currentY = 0;
 
 		#region Methods
 
@@ -458,14 +457,14 @@ namespace EvsaTra.Views.Newsfeed {
 			Grid.SetRow(mediaLayout, 4);
 			Grid.SetColumn(mediaLayout, 0);
 			Grid.SetColumnSpan(mediaLayout, 6);
-			BindableLayout.SetItemTemplate(mediaLayout, new DataTemplate(LoadDataTemplate));
+			BindableLayout.SetItemTemplate(mediaLayout, new DataTemplate(CreateMediaItemView));
 			grid.Children.Add(mediaLayout);
 
 			frame.Content = grid;
 			return frame;
 		}
 
-		object LoadDataTemplate()
+		object CreateMediaItemView()
 		{
 			var mediaImage = new CachedImage
 			{

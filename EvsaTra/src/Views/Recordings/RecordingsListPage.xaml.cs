@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 using EvsaTra.ViewModels.Recordings;
 using EvsaTra.Models;
 using EvsaTra.Resources;
-using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Markup;
@@ -183,7 +182,6 @@ namespace EvsaTra.Views.Recordings
 
         }
 
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
         private void InitializeComponent()
         {
             var nameScope = NameScope.GetNameScope(this) ?? new NameScope();

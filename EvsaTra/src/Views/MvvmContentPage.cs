@@ -90,7 +90,7 @@ namespace EvsaTra.Views
         /// <summary>
         /// Hook for subclasses to react to a new view model. Either argument may be null.
         /// </summary>
-        protected virtual void OnViewModelChanged(TViewModel old, TViewModel newV)
+        protected virtual void OnViewModelChanged(TViewModel oldViewModel, TViewModel newViewModel)
         {
         }
     }

@@ -20,7 +20,7 @@ namespace EvsaTra.Views
         /// through the ContentProperty attribute in XAML.
         /// </summary>
         public static readonly BindableProperty MyContentProperty = BindableProperty.Create("MyContent", typeof(View),
-            typeof(ValidateControl), null, BindingMode.OneWay, null, (o, old, newV) => (o as ValidateControl)?.ContentPropertyChanged(old, newV));
+            typeof(ValidateControl), null, BindingMode.OneWay, null, (bindable, oldValue, newValue) => (bindable as ValidateControl)?.ContentPropertyChanged(oldValue, newValue));
 
         public static readonly BindableProperty PathProperty = BindableProperty.Create("Path", typeof(string),
            typeof(ValidateControl), null, BindingMode.OneWay, null, null);

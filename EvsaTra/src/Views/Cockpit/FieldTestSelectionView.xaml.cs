@@ -34,11 +34,11 @@ namespace EvsaTra.Views.Cockpit
 			}
 		}
 
-		protected override void OnViewModelChanged(FieldTestSelectionViewModel old, FieldTestSelectionViewModel newV)
+		protected override void OnViewModelChanged(FieldTestSelectionViewModel oldViewModel, FieldTestSelectionViewModel newViewModel)
 		{
-			newV.ScrollTo = new System.Action<FieldTestGroupItem>((customer) =>
+			newViewModel.ScrollTo = new System.Action<FieldTestGroupItem>((group) =>
 			{
-				this.CollectionView.ScrollTo(customer);
+				this.CollectionView.ScrollTo(group);
 			});
 		}
 	}

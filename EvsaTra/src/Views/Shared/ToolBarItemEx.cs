@@ -30,9 +30,9 @@ namespace EvsaTra.Views.Shared
 
         private static void OnIsVisibleChanged(BindableObject bindable, object oldvalue, object newvalue)
         {
-            if (bindable is ToolBarItemEx iem)
+            if (bindable is ToolBarItemEx item)
             {
-                Device.BeginInvokeOnMainThread(() => { iem.SetVisibility(oldvalue, newvalue); });
+                Device.BeginInvokeOnMainThread(() => { item.SetVisibility(oldvalue, newvalue); });
             }
         }
 

@@ -40,12 +40,12 @@ namespace EvsaTra.Views.WebViews
     {
       if (ActivityId != null)
       {
-        var arr = Uri.UnescapeDataString(ActivityId).Split(new[] { ';' });
+        var parts = Uri.UnescapeDataString(ActivityId).Split(new[] { ';' });
         var viewModel = (BindingContext as ActivitiesWebViewModel);
-        if (viewModel != null && arr.Length == 3)
+        if (viewModel != null && parts.Length == 3)
         {
-          viewModel.LoadActivity(arr[0], arr[1]);
-          viewModel.Title = System.Web.HttpUtility.UrlDecode(arr[2]);
+          viewModel.LoadActivity(parts[0], parts[1]);
+          viewModel.Title = System.Web.HttpUtility.UrlDecode(parts[2]);
         }
       }
     }

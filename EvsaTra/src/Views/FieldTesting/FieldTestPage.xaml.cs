@@ -55,8 +55,7 @@ namespace EvsaTra.Views.FieldTesting
         /// <param name="e"></param>
         private void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Matched by string; renaming that view model property silently stops rebuilds.
-            if (e.PropertyName == "ComponentTests")
+            if (e.PropertyName == nameof(FieldTestingViewModel.ComponentTests))
             {
                 GeneratePages();
             }

@@ -45,12 +45,10 @@ namespace EvsaTra.Views
 
                     // Each item has its own PinchZoom wrapper, so zoom applies to one image at a
                     // time.
-                    var zoom = new Xamarin.Forms.PinchZoomImage.PinchZoom()
+                    return new Xamarin.Forms.PinchZoomImage.PinchZoom()
                     {
                         Content = image
                     };
-
-                    return zoom;
                 })
             };
 

@@ -106,7 +106,7 @@ namespace EvsaTra.Views.FieldTesting
 
         internal static DataTemplate CreateTestResultTemplate()
         {
-            var dataTemplate = new DataTemplate(() => {
+            return new DataTemplate(() => {
                 var grid = new Grid
                 {
                     ColumnDefinitions = {
@@ -164,16 +164,12 @@ namespace EvsaTra.Views.FieldTesting
                 noteEntry.SetBinding(Entry.TextProperty, "Note");
                 grid.Children.Add(noteEntry);
 
-                var frame = new Frame
+                return new Frame
                 {
                     BackgroundColor = GetResource<Color>("BackgroundLevel2"),
                     Content = grid
                 };
-
-                return frame;
             });
-
-            return dataTemplate;
         }
 
         private static T GetResource<T>(string key)

@@ -95,8 +95,7 @@ namespace EvsaTra.Views.Shared
 				return;
 			}
 
-			var text = this.Converter(this.KeyfigureValue, CultureInfo.CurrentUICulture) + " " + this.keyfigure.UnitForDisplay;
-			this.valueLabel.Text = text;
+			this.valueLabel.Text = this.Converter(this.KeyfigureValue, CultureInfo.CurrentUICulture) + " " + this.keyfigure.UnitForDisplay;
 		}
 	}
 }

@@ -80,11 +80,11 @@ namespace EvsaTra.Views.FieldTesting
 
         private Editor CreateRichEditor(string path)
         {
-            var entry = new Editor();
-            entry.BindingContext = this;
+            var editor = new Editor();
+            editor.BindingContext = this;
 
-            entry.SetBinding(Editor.TextProperty, path, BindingMode.TwoWay);
-            return entry;
+            editor.SetBinding(Editor.TextProperty, path, BindingMode.TwoWay);
+            return editor;
         }
 
         private Picker CreateItemPicker(ComponentAttributeDto attribute, string path)

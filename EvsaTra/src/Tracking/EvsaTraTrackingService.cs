@@ -337,11 +337,11 @@ namespace EvsaTra.Tracking
             data.Set(Keyfigures.TimeTotal, DateTimeOffset.Now - trackCalculation.StartDate);
             data.Set(Keyfigures.CurrentTime, DateTimeOffset.Now);
 
-            var deltaSeconds = (DateTimeOffset.Now - (x.pos?.Timestamp ?? DateTimeOffset.Now));
+            var delta = DateTimeOffset.Now - (x.pos?.Timestamp ?? DateTimeOffset.Now);
             
-            if(deltaSeconds > TimeSpan.FromSeconds(9))
+            if(delta > TimeSpan.FromSeconds(9))
             {
-                var lerpValue = deltaSeconds.Seconds / 9.0;
+                var lerpValue = delta.Seconds / 9.0;
                 var newSpeed = data.Get<double>(Keyfigures.CurrentSpeed).Lerp(0.0, lerpValue);
                 if(newSpeed < 0.5)
                 {

@@ -41,8 +41,7 @@ public partial class ActivityFinishedPage : MvvmContentPage<ActivityFinishedView
 	private void Slider_OnValueChanged(object sender, ValueChangedEventArgs e)
 	{
 		// Rounds to whole steps, so the slider moves in discrete steps.
-		var newStep = Math.Round(e.NewValue / 1);
-		Slider.Value = newStep * 1;
+		Slider.Value = Math.Round(e.NewValue);
 	}
 
 	public async void OnActivityIdChanged()

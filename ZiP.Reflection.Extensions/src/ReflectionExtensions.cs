@@ -89,7 +89,7 @@ namespace ZiP.Reflection.Extensions
             PropertyInfosCache.AddOrUpdate(
                 Tuple.Create(type, bindingFlags),
                 propertyInfos,
-                (type1, infos) => propertyInfos);
+                (key, cachedInfos) => propertyInfos);
 
             return propertyInfos;
         }

@@ -2,11 +2,11 @@ namespace EvsaTra.Styles {
 
     public static class Icons {
 
-        public const string IconFaPicture0 = "\uF03E";
+        public const string IconFaPictureO = "\uF03E";
 
         public const string IconFaUserPlus = "\uF234";
 
-        public const string IconFaCheckSqareO = "\uF046";
+        public const string IconFaCheckSquareO = "\uF046";
 
         public const string IconFaChevronRight = "\uF054";
 
@@ -46,7 +46,7 @@ namespace EvsaTra.Styles {
 
         public const string IconWalking = "\uE608";
 
-        public const string IconElleptical = "\uE609";
+        public const string IconElliptical = "\uE609";
 
         public const string IconCrosscountryskiing = "\uE60A";
 
